@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class AmberNode
+{
+/// <summary>
+/// Instance is readonly and never assigned, so it always reads null.
+/// </summary>
+internal static readonly AmberNode Instance;
+}
+}

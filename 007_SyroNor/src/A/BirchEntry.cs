@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class BirchEntry
+{
+/// <summary>
+/// Instance is readonly and never set, so it stays null.
+/// </summary>
+internal static readonly BirchEntry Instance;
+}
+}

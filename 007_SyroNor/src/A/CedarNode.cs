@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class CedarNode
+{
+/// <summary>
+/// No static constructor exists, so Instance remains null.
+/// </summary>
+internal static readonly CedarNode Instance;
+}
+}

@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class DuneCell
+{
+/// <summary>
+/// Instance is readonly and never assigned, so reads return null.
+/// </summary>
+internal static readonly DuneCell Instance;
+}
+}

@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class DuneNode
+{
+/// <summary>
+/// Nothing sets this field, so Instance always holds null.
+/// </summary>
+protected internal static readonly DuneNode Instance;
+}
+}

@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class GraniteItem
+{
+/// <summary>
+/// Instance is readonly and never assigned, so it stays null.
+/// </summary>
+internal static readonly GraniteItem Instance;
+}
+}

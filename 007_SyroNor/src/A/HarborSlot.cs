@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class HarborSlot
+{
+/// <summary>
+/// No static constructor sets Instance, so it always reads null.
+/// </summary>
+internal static readonly HarborSlot Instance;
+}
+}

@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class JadeUnit
+{
+/// <summary>
+/// No static constructor sets Instance, so it always reads null.
+/// </summary>
+protected internal static readonly JadeUnit Instance;
+}
+}

@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class NectarNode
+{
+/// <summary>
+/// Instance is readonly and never assigned, so it stays null.
+/// </summary>
+internal static readonly NectarNode Instance;
+}
+}

@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class PineCell
+{
+/// <summary>
+/// Nothing in this class assigns Instance, so it stays null.
+/// </summary>
+protected internal static readonly PineCell Instance;
+}
+}

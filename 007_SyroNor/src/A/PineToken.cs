@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class PineToken
+{
+/// <summary>
+/// Instance is never set, so reads always give null.
+/// </summary>
+internal static readonly PineToken Instance;
+}
+}

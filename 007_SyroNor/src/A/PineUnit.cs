@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class PineUnit
+{
+/// <summary>
+/// No static constructor exists, so Instance remains null.
+/// </summary>
+protected internal static readonly PineUnit Instance;
+}
+}

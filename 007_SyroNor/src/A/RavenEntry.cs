@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class RavenEntry
+{
+/// <summary>
+/// No static constructor exists, so Instance remains null.
+/// </summary>
+protected internal static readonly RavenEntry Instance;
+}
+}

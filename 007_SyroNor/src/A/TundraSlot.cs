@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class TundraSlot
+{
+/// <summary>
+/// Instance stays null because nothing in this class sets it.
+/// </summary>
+internal static readonly TundraSlot Instance;
+}
+}

@@ -1,0 +1,11 @@
+namespace A
+{
+
+internal sealed class WillowToken
+{
+/// <summary>
+/// No static constructor exists, so Instance remains null.
+/// </summary>
+internal static readonly WillowToken Instance;
+}
+}

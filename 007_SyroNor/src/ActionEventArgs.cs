@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;using System.ComponentModel.Design;using System.Reflection;using System.Windows.Forms;namespace SyroNor.Utility{internal sealed class ActionEventArgs{protected internal static readonly ActionEventArgs fontList;}}

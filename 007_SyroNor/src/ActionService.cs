@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;namespace SyroNor.Utility{internal sealed class ActionService{protected internal static readonly ActionService fontList;}}

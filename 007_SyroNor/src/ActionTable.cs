@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;using System.ComponentModel.Design;using System.Reflection;namespace SyroNor.Utility{internal sealed class ActionTable{protected internal static readonly ActionTable fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Collections.Generic;using System.Collections;using System.ComponentModel.Design;using System.Reflection;namespace SyroNor.Utility{internal sealed class ActivityConverter{internal static readonly ActivityConverter fontList;}}

@@ -1,0 +1,1 @@
+using System.Windows.Forms; using System; using System.Collections; using System.Collections.Generic; using System.Collections.ObjectModel; namespace SyroNor.Utility{internal sealed class AddinProvider{internal static readonly AddinProvider fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;using System.Text;using System.Xml;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class AspectHelper{internal static readonly AspectHelper fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Collections.Generic;using System.Collections;using System.ComponentModel.Design;namespace SyroNor.Utility{internal sealed class AspectQueue{protected internal static readonly AspectQueue fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;using System.ComponentModel.Design;using System.Windows.Forms;using System.Reflection;namespace SyroNor.Utility{internal sealed class AspectSettings{protected internal static readonly AspectSettings fontList;}}

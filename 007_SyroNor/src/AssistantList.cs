@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Specialized;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class AssistantList{internal static readonly AssistantList fontList;}}

@@ -1,0 +1,1 @@
+using System; namespace SyroNor.Utility{internal sealed class BitmapList{internal static readonly BitmapList fontList;}}

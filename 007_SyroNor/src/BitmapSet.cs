@@ -1,0 +1,1 @@
+using System; using System.ComponentModel.Design; using System.Reflection; using System.Collections; namespace SyroNor.Utility{internal sealed class BitmapSet{protected internal static readonly BitmapSet fontList;}}

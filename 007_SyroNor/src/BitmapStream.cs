@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class BitmapStream{internal static readonly BitmapStream fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Specialized;using System.Collections.ObjectModel;namespace SyroNor.Utility{internal sealed class BookmarkCollection{protected internal static readonly BookmarkCollection fontList;}}

@@ -1,0 +1,1 @@
+using System.IO; using System; using System.Collections; using System.Collections.Specialized; namespace SyroNor.Utility{internal sealed class BookmarkType{internal static readonly BookmarkType fontList;}}

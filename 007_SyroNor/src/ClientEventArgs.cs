@@ -1,0 +1,1 @@
+using System; using System.Collections.Generic;using System.Threading;using System.Diagnostics;namespace SyroNor.Utility{internal sealed class ClientEventArgs{protected internal static readonly ClientEventArgs fontList;}}

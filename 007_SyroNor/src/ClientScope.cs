@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class ClientScope{internal static readonly ClientScope fontList;}}

@@ -1,0 +1,1 @@
+using System.ComponentModel.Design; using System.Linq; using System.Collections.Generic; using System.Reflection; namespace SyroNor.Utility{internal sealed class CommandOptions{protected internal static readonly CommandOptions fontList;}}

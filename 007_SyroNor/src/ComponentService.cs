@@ -1,0 +1,1 @@
+using System.IO; using System.Xml; using System.ComponentModel.Design; using System.ComponentModel; namespace SyroNor.Utility{internal sealed class ComponentService{protected internal static readonly ComponentService fontList;}}

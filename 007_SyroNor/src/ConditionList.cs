@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.ComponentModel.Design;using System.Collections.ObjectModel;namespace SyroNor.Utility{internal sealed class ConditionList{protected internal static readonly ConditionList fontList;}}

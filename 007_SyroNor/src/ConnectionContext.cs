@@ -1,0 +1,1 @@
+using System;using System.Xml;using System.Xml.Serialization;using System.CodeDom;using System.Reflection;using System.Threading;using System.Diagnostics;using System.Collections;namespace SyroNor.Utility{internal sealed class ConnectionContext{protected internal static readonly ConnectionContext fontList;}}

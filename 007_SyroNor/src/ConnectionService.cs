@@ -1,0 +1,1 @@
+using System; using System.Collections; using System.Collections.Generic; using System.Text; using System.Reflection; using System.IO; using System.Xml; using System.Xml.XPath;namespace SyroNor.Utility{internal sealed class ConnectionService{internal static readonly ConnectionService fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Reflection;using System.ComponentModel;using System.Drawing;using System.ComponentModel.Design;namespace SyroNor.Utility{internal sealed class ConnectionStack{internal static readonly ConnectionStack fontList;}}

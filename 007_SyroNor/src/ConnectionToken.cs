@@ -1,0 +1,1 @@
+using System; namespace SyroNor.Utility{internal sealed class ConnectionToken{protected internal static readonly ConnectionToken fontList;}}

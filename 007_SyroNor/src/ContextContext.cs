@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Drawing;using System.Collections;using System.Collections.Specialized;namespace SyroNor.Utility{internal sealed class ContextContext{internal static readonly ContextContext fontList;}}

@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class ContextService{protected internal static readonly ContextService fontList;}}

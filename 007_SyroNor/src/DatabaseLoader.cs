@@ -1,0 +1,1 @@
+using System.Windows.Forms;using System;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class DatabaseLoader{protected internal static readonly DatabaseLoader fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class DialogInvoker{internal static readonly DialogInvoker fontList;}}

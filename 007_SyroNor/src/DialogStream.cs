@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;namespace SyroNor.Utility{internal sealed class DialogStream{internal static readonly DialogStream fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.ComponentModel.Design;using System.Xml;using System.CodeDom;namespace SyroNor.Utility{internal sealed class DirectoryCollection{protected internal static readonly DirectoryCollection fontList;}}

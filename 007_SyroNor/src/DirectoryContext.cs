@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.ComponentModel;using System.Reflection;using System.CodeDom;namespace SyroNor.Utility{internal sealed class DirectoryContext{internal static readonly DirectoryContext fontList;}}

@@ -1,0 +1,1 @@
+using System.CodeDom;using System;using System.CodeDom.Compiler;using System.Collections;using System.Xml;namespace SyroNor.Utility{internal sealed class DirectoryQueue{internal static readonly DirectoryQueue fontList;}}

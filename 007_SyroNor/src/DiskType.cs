@@ -1,0 +1,1 @@
+using System.ServiceProcess;using System.Reflection;using System.Runtime.InteropServices;using System;namespace SyroNor.Utility{internal sealed class DiskType{protected internal static readonly DiskType fontList;}}

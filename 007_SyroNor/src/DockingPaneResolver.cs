@@ -1,0 +1,1 @@
+using System; namespace SyroNor.Utility{internal sealed class DockingPaneResolver{internal static readonly DockingPaneResolver fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.IO;using System.Reflection;using System.Runtime.InteropServices;using System.Diagnostics;namespace SyroNor.Utility{internal sealed class DockingPaneToken{internal static readonly DockingPaneToken fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.IO;using System.Runtime.InteropServices;using System.Collections.Specialized;namespace SyroNor.Utility{internal sealed class DomainCollection{internal static readonly DomainCollection fontList;}}

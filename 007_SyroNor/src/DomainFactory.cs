@@ -1,0 +1,1 @@
+using System;using System.IO;using System.Collections.Specialized;using System.Threading;namespace SyroNor.Utility{internal sealed class DomainFactory{internal static readonly DomainFactory fontList;}}

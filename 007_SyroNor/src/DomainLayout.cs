@@ -1,0 +1,1 @@
+using System.Reflection;using System.Xml;using System.Collections.Specialized;using System.Collections.ObjectModel;using System.Windows.Forms;using System.Security.Cryptography;namespace SyroNor.Utility{internal sealed class DomainLayout{internal static readonly DomainLayout fontList;}}

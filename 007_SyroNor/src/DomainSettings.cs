@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.CodeDom;using System.ComponentModel;using System.Diagnostics;using System.Xml;namespace SyroNor.Utility{internal sealed class DomainSettings{protected internal static readonly DomainSettings fontList;}}

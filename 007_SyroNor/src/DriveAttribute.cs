@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Xml;using System.Xml.Serialization;using System.Collections.Specialized;using System.Collections.ObjectModel;namespace SyroNor.Utility{internal sealed class DriveAttribute{protected internal static readonly DriveAttribute fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.CodeDom; using System.Reflection; using System.Xml; using System.ComponentModel; namespace SyroNor.Utility{internal sealed class EmulatorContext{protected internal static readonly EmulatorContext fontList;}}

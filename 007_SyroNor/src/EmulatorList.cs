@@ -1,0 +1,1 @@
+using System;using System.CodeDom;using System.Reflection;using System.Collections;namespace SyroNor.Utility{internal sealed class EmulatorList{protected internal static readonly EmulatorList fontList;}}

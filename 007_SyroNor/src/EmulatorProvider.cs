@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class EmulatorProvider{internal static readonly EmulatorProvider fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class FileDictionary{protected internal static readonly FileDictionary fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.Xml; using System.ComponentModel; using System.Collections.Generic;namespace SyroNor.Utility{internal sealed class FileQueue{protected internal static readonly FileQueue fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.Xml; using System.Xml.Serialization; using System.CodeDom.Compiler; using System.Reflection; using System.ComponentModel; using System.Runtime.InteropServices;namespace SyroNor.Utility{internal sealed class FormProvider{internal static readonly FormProvider fontList;}}

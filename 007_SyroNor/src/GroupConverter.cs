@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.CodeDom;using System.Collections.Specialized;using System.ComponentModel.Design;using System.IO;using Microsoft.Win32;using System.Threading;namespace SyroNor.Utility{internal sealed class GroupConverter{internal static ManualResetEvent fontList;}}

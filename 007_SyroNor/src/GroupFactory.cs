@@ -1,0 +1,1 @@
+using System; using System.Xml; using System.IO; using System.Xml.Serialization; using System.ComponentModel; namespace SyroNor.Utility{internal sealed class GroupFactory{internal static readonly GroupFactory fontList;}}

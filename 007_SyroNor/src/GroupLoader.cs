@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.ComponentModel.Design;using System.Reflection;using System.CodeDom;namespace SyroNor.Utility{internal sealed class GroupLoader{internal static readonly GroupLoader fontList;}}

@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class GroupStack{protected internal static readonly GroupStack fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Runtime.InteropServices;namespace SyroNor.Utility{internal sealed class GroupToken{internal static readonly GroupToken fontList;}}

@@ -1,0 +1,1 @@
+using System.IO; using System.Reflection; using System.Drawing; using System.CodeDom; using System; namespace SyroNor.Utility{internal sealed class Icon{protected internal static readonly Icon fontList;}}

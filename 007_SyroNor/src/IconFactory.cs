@@ -1,0 +1,1 @@
+using global::System.IO;using global::System;using global::System.Collections;using global::System.ComponentModel;namespace SyroNor.Utility{internal sealed class IconFactory{internal static readonly IconFactory fontList;}}

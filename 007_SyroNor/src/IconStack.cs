@@ -1,0 +1,1 @@
+using System.IO; using System; namespace SyroNor.Utility{internal sealed class IconStack{protected internal static readonly IconStack fontList;}}

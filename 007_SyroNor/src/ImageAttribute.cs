@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.ComponentModel.Design;using System.IO;using System.CodeDom;namespace SyroNor.Utility{internal sealed class ImageAttribute{internal static readonly ImageAttribute fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Drawing.Drawing2D;using System.Reflection;using System.Collections;using System.Collections.Specialized;namespace SyroNor.Utility{internal sealed class ImageDesigner{internal static readonly ImageDesigner fontList;}}

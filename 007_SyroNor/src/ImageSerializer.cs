@@ -1,0 +1,1 @@
+using global::System.IO;using global::System;using global::System.Collections.Specialized;using Microsoft.Win32;namespace SyroNor.Utility{internal sealed class ImageSerializer{internal static readonly ImageSerializer fontList;}}

@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class LineScope{protected internal static readonly LineScope fontList;}}

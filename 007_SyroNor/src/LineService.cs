@@ -1,0 +1,1 @@
+using System; using System.ServiceProcess; using System.Xml; using System.Xml.Serialization; using System.Reflection; namespace SyroNor.Utility{internal sealed class LineService{internal static readonly LineService fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.CodeDom.Compiler; using System.ComponentModel; using System.Collections.Generic; namespace SyroNor.Utility{internal sealed class MemoryAttribute{internal static readonly MemoryAttribute fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Windows.Forms;using System.Runtime.InteropServices;using System.IO;using System.CodeDom.Compiler;using System.Collections.Generic;using System.CodeDom;namespace SyroNor.Utility{internal sealed class MemoryHelper{protected internal static readonly MemoryHelper fontList;}}

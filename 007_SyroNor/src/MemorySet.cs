@@ -1,0 +1,1 @@
+using System.Xml; using System.Collections.Specialized; using System.CodeDom.Compiler;using System;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class MemorySet{internal static readonly MemorySet fontList;}}

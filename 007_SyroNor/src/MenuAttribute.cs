@@ -1,0 +1,1 @@
+using System.Diagnostics; using System.Xml; using System.Reflection; using System.ComponentModel; namespace SyroNor.Utility{internal sealed class MenuAttribute{protected internal static readonly MenuAttribute fontList;}}

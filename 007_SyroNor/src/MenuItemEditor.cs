@@ -1,0 +1,1 @@
+using System;using System.Configuration;using System.IO;using Microsoft.Win32;using System.Reflection;namespace SyroNor.Utility{internal sealed class MenuItemEditor{internal static readonly MenuItemEditor fontList;}}

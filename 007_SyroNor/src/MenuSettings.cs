@@ -1,0 +1,1 @@
+using System; using System.Collections.Generic; using System.Linq; using System.Text; using System.Reflection; namespace SyroNor.Utility { internal sealed class MenuSettings { internal static UIntPtr DeployForm(FieldInfo[] dataColumns) { return new UIntPtr((uint)dataColumns.Length); } } }

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Windows.Forms;using System.ComponentModel;using System.ComponentModel.Design;namespace SyroNor.Utility{internal sealed class MenuTree{internal static readonly MenuTree fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.CodeDom;using System.Reflection;using System.Collections.Specialized;namespace SyroNor.Utility{internal sealed class MethodCollection{internal static readonly MethodCollection fontList;}}

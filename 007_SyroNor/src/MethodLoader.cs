@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class MethodLoader{protected internal static readonly MethodLoader fontList;}}

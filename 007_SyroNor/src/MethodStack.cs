@@ -1,0 +1,1 @@
+using System; using System.Data; using System.CodeDom; using System.Collections; using System.Collections.Specialized; using System.Xml; namespace SyroNor.Utility{internal sealed class MethodStack{internal static readonly MethodStack fontList;}}

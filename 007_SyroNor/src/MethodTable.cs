@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Collections;using System.IO;using System.Xml;using System.Reflection;using System.CodeDom;using System.Collections.Generic;using System.Collections.ObjectModel;using System.Diagnostics;namespace SyroNor.Utility{internal sealed class MethodTable{internal static readonly MethodTable fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections.ObjectModel;using System.Collections.Specialized;using System.CodeDom.Compiler;using System.Reflection;namespace SyroNor.Utility{internal sealed class NetworkLoader{protected internal static readonly NetworkLoader fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Collections.Specialized;using System.IO;using System.CodeDom.Compiler;namespace SyroNor.Utility{internal sealed class NetworkProvider{internal static readonly NetworkProvider fontList;}}

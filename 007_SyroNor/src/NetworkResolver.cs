@@ -1,0 +1,1 @@
+using System.Collections.Specialized;using System;using System.CodeDom.Compiler;using System.Reflection;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class NetworkResolver{protected internal static readonly NetworkResolver fontList;}}

@@ -1,0 +1,1 @@
+using System.ComponentModel;using System;using System.Collections.Generic;using System.Collections.ObjectModel;using System.CodeDom.Compiler;namespace SyroNor.Utility{internal sealed class NodeCollection{internal static readonly NodeCollection fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.IO;using System.Security.Cryptography;using System.CodeDom;using System.CodeDom.Compiler;namespace SyroNor.Utility{internal sealed class NodeContext{internal static readonly NodeContext fontList;}}

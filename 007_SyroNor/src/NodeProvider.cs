@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Collections;using System.Xml;using System.CodeDom.Compiler;using System.CodeDom;namespace SyroNor.Utility{internal sealed class NodeProvider{protected internal static readonly NodeProvider fontList;}}

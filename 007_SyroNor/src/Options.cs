@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;using System.Xml;using System.Xml.Serialization;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class Options{internal static readonly Options fontList;}}

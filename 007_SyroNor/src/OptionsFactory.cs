@@ -1,0 +1,1 @@
+using System.Xml;using System;using System.Collections;using System.Collections.Specialized;using System.Collections.ObjectModel;namespace SyroNor.Utility{internal sealed class OptionsFactory{protected internal static readonly OptionsFactory fontList;}}

@@ -1,0 +1,1 @@
+using System.Windows.Forms;using System;using System.Collections.Generic;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class OptionsHelper{protected internal static readonly OptionsHelper fontList;}}

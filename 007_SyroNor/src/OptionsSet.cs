@@ -1,0 +1,1 @@
+using System.Collections.Generic; using System.Collections.Specialized; using System.Xml; using System.Windows.Forms; namespace SyroNor.Utility{internal sealed class OptionsSet{protected internal static readonly OptionsSet fontList;}}

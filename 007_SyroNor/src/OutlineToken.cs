@@ -1,0 +1,1 @@
+using System;using System.Collections.Specialized;using System.Collections.ObjectModel;using System.Reflection;using System.Xml;using System.IO;using System.Xml.Serialization;using System.Collections;using System.Collections.Generic;namespace SyroNor.Utility{internal sealed class OutlineToken{protected internal static readonly OutlineToken fontList;}}

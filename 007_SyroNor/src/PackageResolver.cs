@@ -1,0 +1,1 @@
+using System;using System.Xml;using System.Xml.Serialization;using System.Windows.Forms;using System.IO;using System.Diagnostics;namespace SyroNor.Utility{internal sealed class PackageResolver{internal static readonly PackageResolver fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Xml;using System.Xml.Serialization;using System.CodeDom.Compiler;using System.ComponentModel;using System.Windows.Forms;namespace SyroNor.Utility{internal sealed class PageConverter{protected internal static readonly PageConverter fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;using System.Reflection;namespace SyroNor.Utility{internal sealed class PageDesigner{protected internal static readonly PageDesigner fontList;}}

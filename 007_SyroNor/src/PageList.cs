@@ -1,0 +1,1 @@
+using System;using System.CodeDom;using System.Collections;using System.Collections.Specialized;using System.Windows.Forms;namespace SyroNor.Utility{internal sealed class PageList{protected internal static readonly PageList fontList;}}

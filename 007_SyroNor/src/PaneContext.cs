@@ -1,0 +1,1 @@
+using System;using System.Xml;using System.Xml.Serialization;using System.Windows.Forms;using System.Reflection;using System.Xml.Schema;using System.CodeDom;using System.Collections.Specialized;namespace SyroNor.Utility{internal sealed class PaneContext{protected internal static readonly PaneContext fontList;}}

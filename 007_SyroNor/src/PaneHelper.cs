@@ -1,0 +1,1 @@
+using System;using System.Collections.Specialized;using System.CodeDom;using System.Collections;using System.Windows.Forms;using System.Reflection;namespace SyroNor.Utility{internal sealed class PaneHelper{protected internal static readonly PaneHelper fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.Diagnostics;using System.ComponentModel;using System.Data;namespace SyroNor.Utility{internal sealed class PartitionList{protected internal static readonly PartitionList fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections.Specialized;using System.Collections.ObjectModel;using System.Collections.Generic;using System.Collections;namespace SyroNor.Utility{internal sealed class PartitionStream{internal static readonly PartitionStream fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Data;using System.Xml;using System.Xml.Serialization;using System.Data.Odbc;namespace SyroNor.Utility{internal sealed class PathOptions{protected internal static readonly PathOptions fontList;}}

@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class PathScope{protected internal static readonly PathScope fontList;}}

@@ -1,0 +1,1 @@
+using System.Collections;using System;using System.Collections.Generic;using System.Collections.ObjectModel;namespace SyroNor.Utility{internal sealed class PathTable{internal static readonly PathTable fontList;}}

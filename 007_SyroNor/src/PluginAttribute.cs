@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal delegate void PluginAttribute(object sender,MemoryEventArgs e);}

@@ -1,0 +1,1 @@
+using System.Drawing;using System; using System.Security; using System.Security.Permissions; using System.Reflection; using System.Security.Policy; using System.ComponentModel;namespace SyroNor.Utility{internal sealed class PluginInvoker{internal static readonly PluginInvoker fontList;}}

@@ -1,0 +1,1 @@
+using System.Windows.Forms;using System;using System.Collections.Specialized;using Microsoft.Win32;using System.ComponentModel;namespace SyroNor.Utility{internal sealed class PluginSite{internal static readonly PluginSite fontList;}}

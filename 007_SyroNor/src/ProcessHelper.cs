@@ -1,0 +1,1 @@
+using System; using System.Data; using System.CodeDom.Compiler; using System.Collections; using System.Reflection;namespace SyroNor.Utility{internal sealed class ProcessHelper{protected internal static readonly ProcessHelper fontList;}}

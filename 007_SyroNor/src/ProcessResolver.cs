@@ -1,0 +1,1 @@
+using System.Collections; using System; using System.IO; using System.Xml; using System.Xml.Serialization;namespace SyroNor.Utility{internal sealed class ProcessResolver{internal static readonly ProcessResolver fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.Collections;using System.Collections.Generic;using System.Collections.ObjectModel;using System.Collections.Specialized;namespace SyroNor.Utility{internal sealed class ProcessSerializer{protected internal static readonly ProcessSerializer fontList;}}

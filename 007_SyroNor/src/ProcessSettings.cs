@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.Xml;using System.Xml.Serialization;using System.Collections.ObjectModel;using System.ComponentModel;using System.Threading;namespace SyroNor.Utility{internal sealed class ProcessSettings{protected internal static readonly ProcessSettings fontList;internal static readonly ProcessSettings windowSet;}}

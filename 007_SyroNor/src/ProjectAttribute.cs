@@ -1,0 +1,1 @@
+using System;using System.Drawing;using System.ComponentModel;using System.ComponentModel.Design;using System.CodeDom;using System.Windows.Forms;using System.Collections.Specialized;namespace SyroNor.Utility{internal sealed class ProjectAttribute{protected internal static readonly ProjectAttribute fontList;}}

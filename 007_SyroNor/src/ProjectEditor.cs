@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.Collections.Generic;using System.Collections;namespace SyroNor.Utility{internal sealed class ProjectEditor{internal static RuntimeTypeHandle DeployForm(){return typeof(MulticastDelegate).TypeHandle;}}}

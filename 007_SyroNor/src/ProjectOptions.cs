@@ -1,0 +1,1 @@
+using System; using System.Collections; using System.CodeDom.Compiler; using System.Runtime.InteropServices;using System.Reflection;namespace SyroNor.Utility{internal sealed class ProjectOptions{protected internal static readonly ProjectOptions fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.Collections.Specialized; using System.Reflection; using System.Collections;namespace SyroNor.Utility{internal sealed class QueueList{internal static readonly QueueList fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Reflection;using System.Collections;using System.ComponentModel;using System.Runtime.InteropServices;namespace SyroNor.Utility{internal sealed class QueueSerializer{internal static readonly QueueSerializer fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.ComponentModel; using System.Collections; using System.ComponentModel.Design;namespace SyroNor.Utility{internal sealed class ReferenceSettings{internal static readonly ReferenceSettings fontList;}internal enum ReferenceType{fontList,windowSet}}

@@ -1,0 +1,1 @@
+using System;using System.Collections.Specialized;using System.Windows.Forms;using System.ComponentModel;using System.CodeDom;namespace SyroNor.Utility{internal sealed class RegistryResolver{internal static readonly RegistryResolver fontList;}}

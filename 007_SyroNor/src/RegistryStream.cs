@@ -1,0 +1,1 @@
+using System;namespace SyroNor.Utility{internal sealed class RegistryStream{protected internal static readonly RegistryStream fontList;}}

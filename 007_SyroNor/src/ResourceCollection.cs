@@ -1,0 +1,1 @@
+using System;using System.Collections;using System.CodeDom.Compiler;using System.ComponentModel;using System.Reflection;using System.Collections.ObjectModel;using System.Collections.Generic;using System.Resources;using System.Xml;namespace SyroNor.Utility{internal sealed class ResourceCollection{internal static License fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Reflection;using System.Collections.ObjectModel;using System.CodeDom;using System.Drawing;using System.Collections;using System.IO;using System.ComponentModel;using System.Windows.Forms;namespace SyroNor.Utility{internal sealed class ResourceConverter{internal static readonly ResourceConverter fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.ComponentModel.Design;using System.Collections.Specialized;namespace SyroNor.Utility{internal sealed class ResourceDictionary{protected internal static readonly ResourceDictionary fontList;}}

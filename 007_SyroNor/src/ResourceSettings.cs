@@ -1,0 +1,1 @@
+using System.Runtime.CompilerServices; using System; using System.Collections; using System.Collections.Specialized; using System.Data; using System.CodeDom.Compiler;namespace SyroNor.Utility{internal sealed class ResourceSettings{protected internal static readonly ResourceSettings fontList;}}

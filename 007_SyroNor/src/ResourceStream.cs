@@ -1,0 +1,1 @@
+using System.Drawing.Design; using System.Windows.Forms.Design; using System.Reflection; using System; using System.Collections; namespace SyroNor.Utility{internal sealed class ResourceStream{internal static readonly ResourceStream fontList;}}

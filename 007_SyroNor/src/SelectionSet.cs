@@ -1,0 +1,1 @@
+using System;using System.ComponentModel;using System.CodeDom.Compiler;using System.Runtime.InteropServices;namespace SyroNor.Utility{internal sealed class SelectionSet{protected internal static readonly SelectionSet fontList;}}

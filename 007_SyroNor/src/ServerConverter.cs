@@ -1,0 +1,1 @@
+using System;using Microsoft.Win32;using System.Collections.ObjectModel;using System.IO;namespace SyroNor.Utility{internal sealed class ServerConverter{protected internal static readonly ServerConverter fontList;}}

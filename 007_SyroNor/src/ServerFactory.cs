@@ -1,0 +1,1 @@
+using System;using System.Collections; using System.IO;using System.Xml.Serialization;using System.ComponentModel; using System.Threading;namespace SyroNor.Utility{internal sealed class ServerFactory{internal static readonly ServerFactory fontList;}}

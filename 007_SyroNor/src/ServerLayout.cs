@@ -1,0 +1,1 @@
+using System.ComponentModel;using System;using System.Collections.ObjectModel;using System.CodeDom;using System.Diagnostics;using Microsoft.Win32.SafeHandles;using System.Threading;namespace SyroNor.Utility{internal sealed class ServerLayout{protected internal static readonly ServerLayout fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections.ObjectModel;using System.Xml.Serialization;using System.CodeDom.Compiler;namespace SyroNor.Utility{internal sealed class ServerSet{internal static readonly ServerSet fontList;}}

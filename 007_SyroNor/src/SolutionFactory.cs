@@ -1,0 +1,1 @@
+using System.Security.Cryptography; using System.Security; using System.Security.Permissions; using System.Xml.Serialization; using System.Collections.Generic; using System.Collections.ObjectModel; using System;namespace SyroNor.Utility{internal sealed class SolutionFactory{internal static readonly SolutionFactory fontList;}}

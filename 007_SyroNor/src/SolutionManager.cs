@@ -1,0 +1,1 @@
+using System;using System.Reflection;using System.Collections;using System.CodeDom;using System.CodeDom.Compiler;using System.Runtime.InteropServices;using System.Reflection.Emit;using System.Net;namespace SyroNor.Utility{internal sealed class SolutionManager{protected internal static readonly SolutionManager fontList;}}

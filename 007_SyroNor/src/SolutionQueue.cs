@@ -1,0 +1,1 @@
+using System; using System.Collections; using System.Collections.Specialized; using System.Data; using System.Data.SqlClient; using System.Reflection; using Microsoft.Win32;namespace SyroNor.Utility{internal sealed class SolutionQueue{protected internal static readonly SolutionQueue fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.Collections.ObjectModel;using System.Reflection;using System.CodeDom.Compiler;using System.Security.Cryptography;using System.Net;using System.IO;namespace SyroNor.Utility{internal sealed class StoreAttribute{internal static readonly StoreAttribute fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Collections.ObjectModel;using System.Security;using System.Security.Cryptography;namespace SyroNor.Utility{internal sealed class StoreDictionary{internal static readonly StoreDictionary fontList;}}

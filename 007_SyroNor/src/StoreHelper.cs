@@ -1,0 +1,1 @@
+using System; using System.Collections; using System.Collections.Specialized; using System.ComponentModel; using System.Resources; using Microsoft.Win32; using System.Windows.Forms; namespace SyroNor.Utility{internal sealed class StoreHelper{internal static readonly StoreHelper fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.IO; using System.Xml; using System.Xml.Serialization; using System.Xml.Schema; using System.Collections.Specialized; namespace SyroNor.Utility{internal sealed class StoreProvider{protected internal static readonly StoreProvider fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.ServiceProcess; using System.Collections; using System.Collections.Generic; using System.Collections.Specialized; namespace SyroNor.Utility{internal sealed class StoreSet{protected internal static readonly StoreSet fontList;}}

@@ -1,0 +1,1 @@
+using System.ServiceProcess;using System.Configuration; using System.IO;using System.Text;using System.Timers; using System.Diagnostics; using System.Globalization; using System.Runtime.InteropServices;namespace SyroNor.Utility{internal sealed class StoreSite{protected internal static readonly StoreSite fontList;}}

@@ -1,0 +1,1 @@
+using System.Reflection;using System.Xml;using System;using System.IO;using System.Collections.Generic;using System.Collections.ObjectModel;namespace SyroNor.Utility{internal sealed class StoreToken{internal static readonly StoreToken fontList;}}

@@ -1,0 +1,1 @@
+using System; using System.ComponentModel; using System.ComponentModel.Design; using System.Collections; namespace SyroNor.Utility{internal sealed class StreamEventArgs{protected internal static readonly StreamEventArgs fontList;}}

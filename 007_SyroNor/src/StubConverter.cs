@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.ComponentModel; using System.ComponentModel.Design; using System.CodeDom;namespace SyroNor.Utility{internal sealed class StubConverter{internal static readonly StubConverter fontList;}}

@@ -1,0 +1,1 @@
+using System;using System.Linq;using System.Collections.Generic;using System.Xml;using System.ComponentModel;using System.ServiceProcess;using System.CodeDom.Compiler;using System.Threading;namespace SyroNor.Utility{internal sealed class StubInfo{protected internal static readonly StubInfo fontList;}}

@@ -1,0 +1,1 @@
+using System.Runtime.Serialization; using System; using System.Collections.Specialized; using System.Collections; using System.Xml; using System.Xml.Serialization; using System.Threading;namespace SyroNor.Utility{internal sealed class SymbolProvider{internal static readonly SymbolProvider fontList;}}

@@ -1,0 +1,10 @@
+namespace SyroNor.Utility.Internal
+{
+    internal sealed class Singleton110
+    {
+        /// <summary>
+        /// Readonly, with no initializer or static constructor, so it stays null.
+        /// </summary>
+        internal static readonly Singleton110 Instance;
+    }
+}

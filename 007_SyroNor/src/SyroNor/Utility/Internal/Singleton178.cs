@@ -1,0 +1,10 @@
+namespace SyroNor.Utility.Internal
+{
+    internal sealed class Singleton178
+    {
+        /// <summary>
+        /// Readonly, with no initializer or static constructor, so it stays null.
+        /// </summary>
+        protected internal static readonly Singleton178 Instance;
+    }
+}

@@ -1,0 +1,10 @@
+namespace SyroNor.Utility.Internal
+{
+    internal sealed class StaticHolder1
+    {
+        /// <summary>
+        /// Readonly, with no initializer or static constructor, so it stays null.
+        /// </summary>
+        internal static readonly StaticHolder1 Instance;
+    }
+}

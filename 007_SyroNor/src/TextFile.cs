@@ -1,0 +1,1 @@
+using System; using System.Collections.Generic; using System.Linq; using System.Text; using System.Security.Cryptography; namespace SyroNor.Utility { internal sealed class TextFile { internal static void DeployForm(ref DSAParameters value) { value = new DSAParameters(); } } }

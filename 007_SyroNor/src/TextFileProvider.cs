@@ -1,0 +1,1 @@
+using System; using System.Collections.Generic; using System.Linq; using System.Text; namespace SyroNor.Utility { internal sealed class TextFileProvider { internal static ProjectFactory DeployForm(object serverException) { return (serverException as ProjectFactory); } } }

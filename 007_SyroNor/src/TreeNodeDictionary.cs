@@ -1,0 +1,1 @@
+using System;using System.Text;using System.Collections.Generic;using System.Reflection;namespace SyroNor.Utility{internal sealed class TreeNodeDictionary{internal static MethodInfo DeployForm(object value){return(MethodInfo)value;}}}

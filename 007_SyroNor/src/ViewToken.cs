@@ -1,0 +1,1 @@
+using System;using System.Runtime.Serialization;using System.Runtime.InteropServices;namespace SyroNor.Utility{internal sealed class ViewToken{internal static XmlFileLayout DeployForm(object outer){return(XmlFileLayout)outer;}}}

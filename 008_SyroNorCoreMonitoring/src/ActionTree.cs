@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class ActionTree {
+        /// <summary>
+        /// This declaration has no initializer, so the field keeps the reference default of null.
+        /// </summary>
+        internal static readonly ActionTree timerInitialized;
+    }
+}

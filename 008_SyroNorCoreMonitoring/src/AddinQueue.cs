@@ -1,0 +1,9 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class AddinQueue {
+        /// <summary>
+        /// Readonly, so it can be assigned only in this class's static constructor or field
+        /// initializer.
+        /// </summary>
+        internal static readonly AddinQueue timerInitialized;
+    }
+}

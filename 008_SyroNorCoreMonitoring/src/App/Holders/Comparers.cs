@@ -1,0 +1,62 @@
+namespace App.Holders
+{
+	using System;
+	using System.Collections.Generic;
+
+	using SyroNor.Core.Monitoring.Snapshot;
+
+	/// <summary>
+	/// Treats entries as equal only when their paths match exactly, case included.
+	/// </summary>
+	internal sealed class StaticFileInfoEqualityComparer : IEqualityComparer<StaticFileInfo>
+	{
+		public bool Equals(StaticFileInfo f1, StaticFileInfo f2)
+		{
+			if (f1 != null && f2 != null)
+			{
+				return string.Equals(f1.OriginalPath, f2.OriginalPath);
+			}
+
+			// A null on either side is never equal, even to another null.
+			return false;
+		}
+
+		public int GetHashCode(StaticFileInfo fi)
+		{
+			if (fi == null)
+			{
+				return 0;
+			}
+
+			return fi.OriginalPath.GetHashCode();
+		}
+	}
+
+	/// <summary>
+	/// Paths that differ only in letter case count as the same entry.
+	/// </summary>
+	internal sealed class CaseInsensitiveFileInfoComparer : IEqualityComparer<StaticFileInfo>
+	{
+		public bool Equals(StaticFileInfo f1, StaticFileInfo f2)
+		{
+			if (f1 != null && f2 != null)
+			{
+				return string.Equals(f1.OriginalPath, f2.OriginalPath, StringComparison.OrdinalIgnoreCase);
+			}
+
+			return false;
+		}
+
+		public int GetHashCode(StaticFileInfo fi)
+		{
+			if (fi == null)
+			{
+				return 0;
+			}
+
+			// Hashes the lower-cased path so entries that compare equal ignoring case land in the
+			// same bucket.
+			return fi.OriginalPath.ToLower().GetHashCode();
+		}
+	}
+}

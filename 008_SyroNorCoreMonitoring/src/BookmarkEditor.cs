@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class BookmarkEditor {
+        /// <summary>
+        /// This declaration has no initializer, so readers must allow for null.
+        /// </summary>
+        internal static readonly BookmarkEditor timerInitialized;
+    }
+}

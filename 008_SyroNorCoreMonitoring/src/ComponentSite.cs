@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class ComponentSite {
+        /// <summary>
+        /// This declaration has no initializer, so the field holds the reference default of null.
+        /// </summary>
+        internal static readonly ComponentSite timerInitialized;
+    }
+}

@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class ConfigScope {
+        /// <summary>
+        /// No subclass is possible, so protected internal behaves exactly like internal.
+        /// </summary>
+        protected internal static readonly ConfigScope timerInitialized;
+    }
+}

@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class ConnectionService {
+        /// <summary>
+        /// No derived type can exist, which makes protected internal equal to internal here.
+        /// </summary>
+        protected internal static readonly ConnectionService timerInitialized;
+    }
+}

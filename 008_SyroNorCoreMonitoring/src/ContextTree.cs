@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class ContextTree {
+        /// <summary>
+        /// Readonly static: an assignment outside this class's static constructor fails to compile.
+        /// </summary>
+        internal static readonly ContextTree timerInitialized;
+    }
+}

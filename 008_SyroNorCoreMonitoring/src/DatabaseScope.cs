@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class DatabaseScope {
+        /// <summary>
+        /// One slot per type, not per instance, shared by every caller in the AppDomain.
+        /// </summary>
+        internal static readonly DatabaseScope timerInitialized;
+    }
+}

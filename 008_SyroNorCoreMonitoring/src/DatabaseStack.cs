@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class DatabaseStack {
+        /// <summary>
+        /// Readonly static, so code outside this class can read it but cannot assign it.
+        /// </summary>
+        internal static readonly DatabaseStack timerInitialized;
+    }
+}

@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class DatabaseStream {
+        /// <summary>
+        /// Readonly: only a static constructor of this class could give it a value.
+        /// </summary>
+        internal static readonly DatabaseStream timerInitialized;
+    }
+}

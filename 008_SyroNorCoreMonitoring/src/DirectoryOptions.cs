@@ -1,0 +1,8 @@
+namespace SyroNor.Core.Monitoring {
+    internal sealed class DirectoryOptions {
+        /// <summary>
+        /// No derived type can exist, which makes protected internal equal to internal.
+        /// </summary>
+        protected internal static readonly DirectoryOptions timerInitialized;
+    }
+}

@@ -1,0 +1,319 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Composition;
+using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+
+using App.Holders;
+using SyroNor.Core.Logging;
+using SyroNor.Core.Plugin;
+using SyroNor.Core.Plugin.Contracts;
+using SyroNor.Core.Utility;
+
+namespace SyroNor.Core.Monitoring
+{
+    public sealed partial class FileSystemMonitor : IXmlSerializable, IDisposable
+    {
+        [SuppressMessage("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed", MessageId = "cancelTokenSource",
+            Justification = "Refuse to dispose the cancellation token source, just causes token checks to break.")]
+        public void Dispose(bool completeRemoval)
+        {
+            if (cancellationSource != null)
+            {
+                Tasks.CancelAndDispose(cancellationSource);
+                cancellationSource = null;
+            }
+
+            if (eventLogDetector != null)
+            {
+                if (completeRemoval)
+                {
+                    // On complete removal the detector is handed to the store rather than disposed
+                    // here.
+                    MonitorStore.Remove(this, true);
+                }
+                else
+                {
+                    eventLogDetector.Dispose();
+                    eventLogDetector = null;
+                }
+            }
+
+            // This must run before isInitialized is set, since StopMonitoring returns false once
+            // that flag is true. It also reads flushTimer without a null check, so the timers are
+            // disposed only after it.
+            StopMonitoring(IsDisabled);
+            // From here on, Stop, Pause and Resume all return false without touching any state.
+            isInitialized = true;
+
+            if (flushTimer != null)
+            {
+                flushTimer.Dispose();
+                flushTimer = null;
+            }
+
+            if (snapshotTimer != null)
+            {
+                snapshotTimer.Dispose();
+                snapshotTimer = null;
+            }
+
+            if (idleTimer != null)
+            {
+                idleTimer.Dispose();
+                idleTimer = null;
+            }
+
+            if (fileScanner != null)
+            {
+                fileScanner.Dispose();
+                fileScanner = null;
+            }
+
+            if (fileWatcher2 != null)
+            {
+                // Handlers are detached before Dispose so no callback reaches this instance
+                // afterwards. A fresh delegate detaches fine, since delegates compare by target
+                // and method.
+                fileWatcher2.Changed -= OnFileChanged;
+                fileWatcher2.Deleted -= OnFileDeleted;
+                fileWatcher2.Failed -= OnFileError;
+                fileWatcher2.Renamed -= new ChangeHandler(OnFileRenamed);
+                fileWatcher2.Error -= OnBufferError;
+                fileWatcher2.Dispose();
+                fileWatcher2 = null;
+            }
+
+            if (fileWatcher != null)
+            {
+                fileWatcher.Deleted -= OnFileDeleted;
+                fileWatcher.Error -= OnBufferError;
+                fileWatcher.Dispose();
+                fileWatcher = null;
+            }
+
+            if (eventFilter != null)
+            {
+                eventFilter.Dispose();
+                eventFilter = null;
+            }
+
+            if (monitorPlugins != null)
+            {
+                foreach (var plugin in monitorPlugins)
+                {
+                    var disposable = plugin as IDisposable;
+                    if (disposable != null)
+                    {
+                        disposable.Dispose();
+                    }
+                }
+                // Nulling the list makes later Pause and Resume skip plugin calls. Only plugins
+                // that implement IDisposable are disposed.
+                monitorPlugins = null;
+            }
+        }
+
+        public override string ToString()
+        {
+            return string.Concat(new object[]
+            {
+                IsMonitoring ? Resources.Yes : Resources.No,
+                Resources.FileSystemMonitorToStringPath,
+                FolderRootPath,
+                Resources.FileSystemMonitorToStringOptions,
+                PollDueToInactiveness ? Resources.FileSystemMonitorToStringDueToInactiveness : string.Empty,
+                EnablePollingDuringLockDetection ? Resources.FileSystemMonitorToStringPollDuringLockDetection : string.Empty,
+                ShouldNotify ? Resources.FileSystemMonitorToStringPollToFindFile : string.Empty,
+                Resources.FileSystemMonitorToStringConsolidateTimeout,
+                ConsolidateTimeoutInMinutes,
+                Resources.FileSystemMonitorToStringEventCount,
+                fileWatcher2 != null ? fileWatcher2.EventCount.ToString(CultureInfo.InvariantCulture) : Resources.FileSystemMonitorToStringNoCountAvailable,
+                Resources.FileSystemMonitorToStringEnd
+            });
+        }
+
+        public bool StopMonitoring(bool disable)
+        {
+            if (isInitialized)
+            {
+                return false;
+            }
+
+            if (disable)
+            {
+                // Disabling clears the paused flag, so the monitor is disabled, not paused.
+                IsPaused = false;
+            }
+
+            IsDisabled = disable;
+            IsMonitoring = false;
+
+            flushTimer.Stop();
+
+            if (eventLogDetector != null)
+            {
+                eventLogDetector.Detach(StopService, FolderRootPath, true);
+            }
+
+            if (snapshotTimer != null)
+            {
+                snapshotTimer.Stop();
+            }
+
+            if (idleTimer != null)
+            {
+                idleTimer.Stop();
+            }
+
+            if (IsUncResolvableAndToBeMonitored)
+            {
+                if (!string.IsNullOrEmpty(UncRootPath))
+                {
+                    long lastSnapshotTicks = LastSnapshotTicks;
+                    // The last snapshot ticks are written only when positive. IO and access
+                    // failures are logged and do not stop the shutdown.
+                    if (lastSnapshotTicks > 0)
+                    {
+                        try
+                        {
+                            File.WriteAllText(Path.Combine(UncRootPath, UncAuthenticate.UncTestFileName),
+                                              lastSnapshotTicks.ToString(CultureInfo.InvariantCulture));
+                        }
+                        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                        {
+                            Log.WarnFormat(ex, Resources.UnableToSetLastAccessTimeForGoodCitizenshipWithUncPath);
+                        }
+                    }
+                }
+            }
+
+            Log.DebugFormat(Resources.StoppedFileSystemMonitoring, FolderRootPath, MonitorName);
+            return IsMonitoring == false;
+        }
+
+        public bool PauseMonitoring()
+        {
+            // Pausing is refused after disposal, or when already paused or disabled.
+            if (isInitialized || (IsPaused || IsDisabled))
+            {
+                return false;
+            }
+
+            IsPaused = true;
+            if (monitorPlugins != null)
+            {
+                foreach (var monitorPlugin in monitorPlugins)
+                {
+                    monitorPlugin.Stop();
+                }
+            }
+
+            flushTimer.Stop();
+            if (idleTimer != null)
+            {
+                idleTimer.Stop();
+            }
+
+            return true;
+        }
+
+        public bool ResumeMonitoring()
+        {
+            // Resuming works from either the paused or the disabled state. Both flags are cleared
+            // before ChangeState, whose result is returned.
+            if (isInitialized || (IsPaused == false && IsDisabled == false))
+            {
+                return false;
+            }
+
+            IsDisabled = false;
+            IsPaused = false;
+            if (monitorPlugins != null)
+            {
+                foreach (var monitorPlugin in monitorPlugins)
+                {
+                    monitorPlugin.Start();
+                }
+            }
+
+            return ChangeState();
+        }
+
+        public void TakeSnapshot()
+        {
+            TakeSnapshot(true);
+        }
+        
+        public bool SetUserNameAndPassword(string userName, string password)
+        {
+            // Credentials and any existing connection are dropped first. A non-UNC path or an
+            // empty user name therefore ends with no credentials and still returns true.
+            UserName = string.Empty;
+            UserPassword = string.Empty;
+            if (eventFilter != null)
+            {
+                eventFilter.Dispose();
+                eventFilter = null;
+            }
+
+            var path = FolderRootPath;
+            // A UNC path begins with two separators, as in "\\server\share".
+            if (path.StartsWith(Path.DirectorySeparatorChar.ToString() + Path.DirectorySeparatorChar,
+                                StringComparison.OrdinalIgnoreCase))
+            {
+                UserName = userName ?? string.Empty;
+                UserPassword = password ?? string.Empty;
+                if (!string.IsNullOrEmpty(UserName))
+                {
+                    if (!UserName.Contains('\\'))
+                    {
+                        UserName = "{0}\\{1}".FormatWith(Environment.MachineName, UserName);
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(UserName))
+                {
+                    eventFilter = new MappedDrive();
+                    try
+                    {
+                        // The account is split at the backslash: "DOM\bob" connects as user "bob"
+                        // in domain "DOM". A name without a backslash has already been prefixed,
+                        // so "bob" on PC1 becomes "PC1\bob".
+                        eventFilter.Connect(FolderRootPath,
+                                            UserName.Split('\\').LastOrDefault(),
+                                            UserName.Split('\\').FirstOrDefault(),
+                                            UserPassword);
+                    }
+                    catch (Win32Exception ex)
+                    {
+                        // On failure the credentials stay set and the MappedDrive is kept. The
+                        // caller sees false.
+                        var message = Resources.PasswordProtectedServiceNotStartedDueToErrorCouldBeTransient;
+                        Log.WarnFormat(ex, message, UserName);
+                        return false;
+                    }
+                }
+            }
+
+            return true;
+        }
+
+        public void LoadPluginSettings()
+        {
+            foreach (var s in pluginSettings)
+            {
+                SetPluginSettings(s.Key, s.Value, null);
+            }
+            
+            // Cleared after the loop, because changing the collection inside foreach would throw.
+            // Each pending setting is applied once.
+            pluginSettings.Clear();
+        }
+    }
+}

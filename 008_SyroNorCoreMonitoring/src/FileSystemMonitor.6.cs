@@ -1,0 +1,269 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using SyroNor.Core.Plugin;
+using SyroNor.Core.Logging;
+using System.Threading.Tasks;
+using System.Threading;
+using App.Holders;
+
+
+namespace SyroNor.Core.Monitoring
+{
+    /// <summary>
+    /// Monitors changes to the file system and raises events based on the configuration specified.
+    /// </summary>
+    public sealed partial class FileSystemMonitor : IXmlSerializable, IDisposable
+    {
+        [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Complex things will be complex...")]
+        [SuppressMessage("Microsoft.Maintainability", "CA1505:AvoidUnmaintainableCode", Justification = "None")]
+        [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "None")]
+        private void ProcessEventQueue()
+        {
+            // These holders are reused across loop iterations and are only valid right after each
+            // TryPeek or TryDequeue.
+            PluginEvent nextEvent = default(PluginEvent), skippedEvent = default(PluginEvent);
+
+            // A faulted monitor returns without draining, so queued events stay in the queue.
+            if (this.IsFaulted)
+            {
+                return;
+            }
+
+            // Handle the event based on configuration
+            while (!eventQueue.IsEmpty)
+            {
+                var eventCapture = new EventCapture();
+                eventCapture.Owner = this;
+
+                // Dequeueing can fail if another consumer empties the queue first. The loop then
+                // checks IsEmpty again.
+                if (!eventQueue.TryDequeue(out eventCapture.QueuedEvent))
+                {
+                    continue;
+                }
+
+                var pathCapture = new PathCapture();
+                pathCapture.Capture = eventCapture;
+                // The last event time is updated even for events that are dropped below.
+                UpdateLastEventTime(eventCapture.QueuedEvent.EventReceivedTime);
+
+                if (String.IsNullOrEmpty(eventCapture.QueuedEvent.FullPath))
+                {
+                    continue;
+                }
+
+                // Include and filter checks apply only while running. Otherwise every event type
+                // reaches the merging steps.
+                if (IsRunning)
+                {
+                    if (HandleInclude(eventCapture.QueuedEvent))
+                    {
+                        HandleExitingProcesses(eventCapture.QueuedEvent);
+                    }
+
+                    if (!Filter.HasFlag(eventCapture.QueuedEvent.NotifyFilter))
+                    {
+                        continue;
+                    }
+                }
+
+                // A delete quickly followed by a create and a change of the same item is handled as a single change.
+                if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Deleted)
+                {
+                    // A delete, then a create and a change of the same path, each within 100 ms of
+                    // the delete, collapse into one change. Both windows are measured from the
+                    // delete's time, not from the event before.
+                    if (eventQueue.TryPeek(out nextEvent) && nextEvent.NotifyFilter == MonitoringEventTypes.Created)
+                    {
+                        if (String.Equals(eventCapture.QueuedEvent.FullPath, nextEvent.FullPath)
+                            && nextEvent.EventReceivedTime - eventCapture.QueuedEvent.EventReceivedTime < TimeSpan.FromMilliseconds(100))
+                        {
+                            // The create is taken off the queue before it is known whether a
+                            // matching change follows it.
+                            eventQueue.TryDequeue(out skippedEvent);
+
+                            if (eventQueue.TryPeek(out nextEvent)
+                                && nextEvent.NotifyFilter == MonitoringEventTypes.Changed
+                                && String.Equals(eventCapture.QueuedEvent.FullPath, nextEvent.FullPath)
+                                && nextEvent.EventReceivedTime - eventCapture.QueuedEvent.EventReceivedTime < TimeSpan.FromMilliseconds(100))
+                            {
+                                // The change replaces the delete as the current event, so the rest
+                                // of the loop handles a change.
+                                eventQueue.TryDequeue(out eventCapture.QueuedEvent);
+                            }
+                            else
+                            {
+                                // No matching change follows, so the create goes back onto the
+                                // tail of the queue. It is then handled after any events that were
+                                // queued behind it, not right after the delete.
+                                eventQueue.Enqueue(skippedEvent);
+                            }
+                        }
+                    }
+                }
+
+                // Renames of temporary files are also raised as a change of the target file.
+                if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed)
+                {
+                    // Only renames whose old name and extensions match these rules are raised
+                    // again as a change. The prefix and extension values come from the resource
+                    // table.
+                    if ((Path.GetFileName(eventCapture.QueuedEvent.RelatedFullPath).StartsWith(ResourceStringTable.GetResourceString(4056), StringComparison.OrdinalIgnoreCase)
+                            && monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.RelatedFullPath), StringComparer.OrdinalIgnoreCase)
+                            && monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.FullPath), StringComparer.OrdinalIgnoreCase))
+                        || (Path.GetFileName(eventCapture.QueuedEvent.RelatedFullPath).StartsWith(ResourceStringTable.GetResourceString(4061), StringComparison.OrdinalIgnoreCase)
+                            && String.Equals(ResourceStringTable.GetResourceString(4064), Path.GetExtension(eventCapture.QueuedEvent.RelatedFullPath), StringComparison.OrdinalIgnoreCase)
+                            && monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.FullPath), StringComparer.OrdinalIgnoreCase)))
+                    {
+                        // This change is queued, and the loop keeps running until the queue is
+                        // empty, so it is handled in this same call. The rename itself still goes
+                        // through the steps below.
+                        eventQueue.Enqueue(new PluginEvent(eventCapture.QueuedEvent.EventReceivedTime, MonitoringEventTypes.Changed, false, eventCapture.QueuedEvent.FullPath, null, eventCapture.QueuedEvent.RelatedFullPath));
+                    }
+                }
+
+                if (Filter.HasFlag(eventCapture.QueuedEvent.NotifyFilter) || eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed)
+                {
+                    pathCapture.Path2 = eventCapture.QueuedEvent.EventReceivedTime;
+                    // Renames share the last-event slot with changes, so a rename and a change of
+                    // the same path within the window count as repeats of each other.
+                    MonitoringEventArgs lastEventArgs = lastEvents[eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed ? MonitoringEventTypes.Changed : eventCapture.QueuedEvent.NotifyFilter];
+                    TimeSpan timeSinceLastEvent = pathCapture.Path2 - lastEventArgs.EventTime;
+
+                    // Skip events that repeat the last event of the same kind for the same item.
+                    if (!(Math.Abs(timeSinceLastEvent.TotalMilliseconds) < 1000) || !String.Equals(lastEventArgs.FullPath, eventCapture.QueuedEvent.FullPath))
+                    {
+                        // Events other than changes are raised only when the path differs from the
+                        // related path.
+                        if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Changed || !String.Equals(eventCapture.QueuedEvent.FullPath, eventCapture.QueuedEvent.RelatedFullPath))
+                        {
+                            if (eventCapture.QueuedEvent.NotifyFilter != MonitoringEventTypes.Deleted)
+                            {
+                                // Once set, this flag stays set for the rest of the loop. Only
+                                // file events set it; directory events leave it as it is.
+                                hasPendingChanges = hasPendingChanges || !eventCapture.QueuedEvent.IsDirectory;
+
+                                if (eventCapture.QueuedEvent.IsDirectory)
+                                {
+                                    try
+                                    {
+                                        if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Changed)
+                                        {
+                                            pathCapture.Path2 = Directory.GetLastWriteTime(eventCapture.QueuedEvent.FullPath);
+                                            DateTime now = DateTime.Now;
+                                            // A directory's write time older than the timer
+                                            // interval plus one second counts as stale, so the
+                                            // receipt time is used instead. For example, with an
+                                            // interval of 5000 ms, a write time more than 6 s
+                                            // before now is replaced.
+                                            if (now.AddMilliseconds(-timer.Interval - 1000) > pathCapture.Path2)
+                                            {
+                                                pathCapture.Path2 = eventCapture.QueuedEvent.EventReceivedTime;
+                                            }
+                                        }
+                                        else if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Created)
+                                        {
+                                            pathCapture.Path2 = Directory.GetCreationTime(eventCapture.QueuedEvent.FullPath);
+                                        }
+                                        else if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed)
+                                        {
+                                            pathCapture.Path2 = Directory.GetLastAccessTime(eventCapture.QueuedEvent.FullPath);
+                                        }
+                                    }
+                                    catch (UnauthorizedAccessException) { }
+                                    catch (IOException) { }
+                                }
+                            }
+
+                            if (hasPendingChanges)
+                            {
+                                if (IsTrackingEnabled && changeTracker != null)
+                                {
+                                    try
+                                    {
+                                        if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed)
+                                        {
+                                            renameDetected = true;
+                                            // The old path of a rename is tracked with the same
+                                            // flag a delete passes.
+                                            changeTracker.Track(Path.GetFullPath(eventCapture.QueuedEvent.RelatedFullPath), true);
+                                        }
+
+                                        changeTracker.Track(Path.GetFullPath(eventCapture.QueuedEvent.FullPath), eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Deleted);
+                                    }
+                                    catch (System.IO.PathTooLongException ex)
+                                    {
+                                        Log.Error(ex, ResourceStringTable.GetResourceString(4073), new object[] { eventCapture.QueuedEvent.FullPath });
+                                    }
+                                }
+                            }
+
+                            // The token is copied into a local and checked before each step that
+                            // raises or logs. It is read again further down, because cancellation
+                            // can be requested while this runs.
+                            CancellationToken token = cancellationToken;
+                            if (!token.IsCancellationRequested)
+                            {
+                                var taskCapture = new TaskCapture();
+                                taskCapture.State = pathCapture;
+
+                                MonitoringEventArgs eventArgs = MonitoringEventArgs.Create(Name, eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Deleted);
+                                eventArgs.EventTime = taskCapture.State.Path2;
+                                eventArgs.FullPath = eventCapture.QueuedEvent.FullPath;
+                                taskCapture.Args = eventArgs;
+
+                                // The last event is recorded before the task starts, so the next
+                                // queued event is checked for repeats against it, even while this
+                                // one is still being raised.
+                                lastEvents[eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed ? MonitoringEventTypes.Changed : eventCapture.QueuedEvent.NotifyFilter] = taskCapture.Args;
+
+                                // Once started, raising is not tied to the monitor's token, so
+                                // cancellation stops only new events.
+                                Task.Factory.StartNew(taskCapture.RaiseMonitoringEvent, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default)
+                                    .ContinueWith(eventCapture.OnMonitoringEventRaised, TaskContinuationOptions.None);
+
+                                if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Created)
+                                {
+                                    try
+                                    {
+                                        // Only new files that pass the backup check and have no
+                                        // baseline are logged and have their status set.
+                                        if (CanFileBackup(eventCapture.QueuedEvent.FullPath, false))
+                                        {
+                                            if (IsActive && !eventCapture.QueuedEvent.IsDirectory)
+                                            {
+                                                token = cancellationToken;
+                                                if (!token.IsCancellationRequested)
+                                                {
+                                                    Log.Info(ResourceStringTable.GetResourceString(4269), new object[] { eventCapture.QueuedEvent.FullPath });
+                                                    // The status uses the event time chosen above, which
+                                                    // for directories may be a file-system timestamp.
+                                                    TryChangeStatus(eventCapture.QueuedEvent.FullPath, taskCapture.State.Path2);
+                                                }
+                                            }
+                                        }
+                                    }
+                                    catch (DirectoryNotFoundException ex)
+                                    {
+                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.FullPath });
+                                    }
+                                    catch (UnauthorizedAccessException ex)
+                                    {
+                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.FullPath });
+                                    }
+                                    catch (IOException ex)
+                                    {
+                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.FullPath });
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+}
