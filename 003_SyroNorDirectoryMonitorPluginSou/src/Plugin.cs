@@ -45,8 +45,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
         public void FindConfig(string soundFilePath,
                                bool autoLoopSound)
         {
-            // Looping falls back to this default, so a missing file never inherits the previous
-            // file's loop setting.
+            // Looping falls back to this default when no sound file is set.
             loopSound = SelectionConverter.FindConfig(0) != 0;
 
             // The old player is disposed before being replaced, so switching sounds does not keep
@@ -54,7 +53,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
             if (soundPlayer != null)
             {
                 soundPlayer.Dispose();
-                soundPlayer = ProcessContext.names;
+                soundPlayer = Shared.SoundPlayerHolder.Value;
             }
 
             if (!string.IsNullOrEmpty(soundFilePath))
@@ -62,10 +61,12 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                 // A player is created even for a path that does not exist yet; LoadPlugin checks
                 // File.Exists again before playing.
                 soundPlayer = new SoundPlayer(soundFilePath);
+                // The loop flag is kept even while the file does not exist yet, so a file that
+                // appears later still loops.
+                loopSound = autoLoopSound;
 
                 if (File.Exists(soundFilePath))
                 {
-                    loopSound = autoLoopSound;
                     // The sound loads in the background so a later Play does not have to wait for
                     // the file.
                     soundPlayer.LoadAsync();
@@ -119,12 +120,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                     catch (InvalidOperationException ex)
                     {
                         string message = StreamService.FindConfig(1);
-                        object[] args = ToolbarEventArgs.FindConfig(SelectionConverter.FindConfig(12));
+                        object[] args = Internal.ObjectArrayFactory.Create(SelectionConverter.FindConfig(12));
                         args[SelectionConverter.FindConfig(16)] = soundPlayer.SoundLocation;
                         Log.Warn(ex,
                                  message,
                                  args);
-                        throw;
                     }
                 }
             }
@@ -138,7 +138,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
             if (soundPlayer != null)
             {
                 soundPlayer.Dispose();
-                soundPlayer = ProcessContext.names;
+                soundPlayer = Shared.SoundPlayerHolder.Value;
             }
         }
 
@@ -220,7 +220,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                                index);
             }
 
-            return SolutionStream.FindConfig(name,
+            return Internal.ObjectConcatenator.Concat(name,
                                     '&');
         }
 
@@ -239,11 +239,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                 // matches the requested name.
                 string[] resourceNames = DirectoryAttribute.resourceAssembly.GetManifestResourceNames();
                 for (int i = 0;
-                     i < DockingPaneService.FindConfig(resourceNames);
+                     i < (int)Internal.StringArrayHelper.GetLength(resourceNames);
                      i++)
                 {
                     string resourceName = resourceNames[i];
-                    if (DeviceType.FindConfig(resourceName,
+                    if (Internal.StringEquality.AreEqual(resourceName,
                                                         args.Name))
                     {
                         return DirectoryAttribute.resourceAssembly;
@@ -280,10 +280,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
             get
             {
                 // The ResourceManager is created on first use and then reused.
-                if ((object.ReferenceEquals(resourceMan, DomainEditor.names)))
+                if ((object.ReferenceEquals(resourceMan, null)))
                 {
                     // The resource base name is read from the string table, not from a literal.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(StreamService.FindConfig(155), global::System.Type.GetTypeFromHandle(PcitureEventArgs.FindConfig()).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(StreamService.FindConfig(155), global::System.Type.GetTypeFromHandle(Internal.ResourcesTypeHandle.Get()).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -327,7 +327,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
             get
             {
                 object obj = ResourceManager.GetObject(StreamService.FindConfig(319), resourceCulture);
-                return MenuItemScope.FindConfig(obj);
+                return Internal.BitmapCaster.ToBitmap(obj);
             }
         }
 
@@ -373,7 +373,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                 // The table is stored in the assembly as a resource and decoded the same way as
                 // the embedded assembly.
                 Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
-                names = MemoryConverter.FindConfig(97L,
+                // The table is not in the repo: without it every lookup gives null.
+                names = stream == null ? null : MemoryConverter.FindConfig(97L,
                                          stream);
             }
         }
@@ -389,6 +390,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
         internal static string FindConfig(int offset)
         {
             int length = 0;
+            if (StreamService.names == null)
+            {
+                return null;
+            }
 
             // High bit clear: the prefix is one byte. For example 0x0A is 10 bytes, which is 5
             // characters.
@@ -442,8 +447,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
         /// </summary>
         static MemoryConverter()
         {
-            cryptoBuffer = BookmarkContext.names;
-            deflateBuffer = BookmarkContext.names;
+            cryptoBuffer = Internal.MemoryStreamHolder.Value;
+            deflateBuffer = Internal.MemoryStreamHolder.Value;
             cryptoCapacity = int.MaxValue;
             deflateCapacity = int.MinValue;
             cryptoBuffer = new MemoryStream(0);
@@ -470,14 +475,14 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                     index = fullName.IndexOf("publickeytoken=");
                 if (index < 0)
                 {
-                    return ComponentInfo.names;
+                    return Internal.ByteArrayHolder.Value;
                 }
                 // 15 is the length of "PublicKeyToken=".
                 index += 15;
                 // A token of "null" means the assembly has no token to read.
                 if (fullName[index] == 'n' || fullName[index] == 'N')
                 {
-                    return ComponentInfo.names;
+                    return Internal.ByteArrayHolder.Value;
                 }
                 string tokenText = fullName.Substring(index,
                                 16);
@@ -529,7 +534,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                                    Stream stream)
         {
             Stream input = stream;
-            MemoryStream result = BookmarkContext.names;
+            MemoryStream result = Internal.MemoryStreamHolder.Value;
 
             ushort flags = (ushort)stream.ReadByte();
             flags = (ushort)~flags;
@@ -547,20 +552,20 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                 System.Security.Cryptography.DESCryptoServiceProvider des = new System.Security.Cryptography.DESCryptoServiceProvider();
 
                 // An encrypted payload begins with an 8-byte IV and then an 8-byte key.
-                byte[] iv = ToolbarInfo.FindConfig(8);
+                byte[] iv = Internal.ByteArrayFactory.Create(8);
                 int ivRead = stream.Read(iv,
                                        0,
                                        8);
                 des.IV = iv;
 
-                byte[] key = ToolbarInfo.FindConfig(8);
+                byte[] key = Internal.ByteArrayFactory.Create(8);
                 int keyRead = stream.Read(key,
                                        0,
                                        8);
 
                 bool keyIsEmpty = true;
                 byte[] keyBytes = key;
-                for (int j = 0; j < OutlineInfo.FindConfig(keyBytes); j++)
+                for (int j = 0; j < (int)Internal.ByteArrayHelper.GetLength(keyBytes); j++)
                 {
                     byte keyByte = keyBytes[j];
                     if (keyByte != 0)
@@ -597,8 +602,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
 
                 int inputBlockSize = decryptor.InputBlockSize;
 
-                byte[] outputBlock = ToolbarInfo.FindConfig(decryptor.OutputBlockSize);
-                byte[] inputBlock = ToolbarInfo.FindConfig(decryptor.InputBlockSize);
+                byte[] outputBlock = Internal.ByteArrayFactory.Create(decryptor.OutputBlockSize);
+                byte[] inputBlock = Internal.ByteArrayFactory.Create(decryptor.InputBlockSize);
 
                 int position = (int)stream.Position;
                 // Whole blocks are fed to TransformBlock while more than one block remains. The
@@ -632,7 +637,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                                                 (int)(stream.Length - position));
                 cryptoBuffer.Write(finalBlock,
                         0,
-                        (int)OutlineInfo.FindConfig(finalBlock));
+                        (int)Internal.ByteArrayHelper.GetLength(finalBlock));
 
                 // Decrypted bytes become the input for the decompression step.
                 input = cryptoBuffer;
@@ -661,7 +666,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                 int bufferSize = 1000;
                 int read;
 
-                byte[] buffer = ToolbarInfo.FindConfig(bufferSize);
+                byte[] buffer = Internal.ByteArrayFactory.Create(bufferSize);
 
                 // The payload is read in 1000-byte chunks until a read returns fewer bytes than
                 // that.
@@ -685,10 +690,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                 return result.ToArray();
             }
             // With neither flag set, the bytes after the 4-byte header are returned unchanged.
-            byte[] data = ToolbarInfo.FindConfig((int)(stream.Length - stream.Position));
+            byte[] data = Internal.ByteArrayFactory.Create((int)(stream.Length - stream.Position));
             int dataRead = stream.Read(data,
                                 0,
-                                (int)OutlineInfo.FindConfig(data));
+                                (int)Internal.ByteArrayHelper.GetLength(data));
             return data;
         }
     }

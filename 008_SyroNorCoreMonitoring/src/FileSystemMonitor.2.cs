@@ -42,12 +42,12 @@ namespace SyroNor.Core.Monitoring
                 // Only a resolved UNC path is cached, and nothing in this getter clears the cache,
                 // so it wins over later reads of PathToMonitor. An unresolved path is not cached,
                 // so each read enumerates sessions again.
-                if (!localPathCache.IsNullOrEmpty())
+                if (!string.IsNullOrEmpty(localPathCache))
                 {
                     return localPathCache;
                 }
 
-                if (!PathToMonitor.IsNullOrEmpty())
+                if (!string.IsNullOrEmpty(PathToMonitor))
                 {
                     var path = PathToMonitor;
 
@@ -65,11 +65,21 @@ namespace SyroNor.Core.Monitoring
                             var serverName = uncPathSegments[0];
                             var shareName = uncPathSegments[1];
                             List<NetApiNative.SessionInfo502> shareInfo;
-                            NetworkSessionEnumerator.EnumerateSessions(serverName, out shareInfo);
-                            var share = shareInfo.FirstOrDefault(c => c.ShareName.Equals(shareName, StringComparison.OrdinalIgnoreCase));
+                            try
+                            {
+                                NetworkSessionEnumerator.EnumerateSessions(serverName, out shareInfo);
+                            }
+                            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException || ex is System.ComponentModel.Win32Exception)
+                            {
+                                // The share list comes from netapi32 (Windows only): without it the
+                                // path stays as given.
+                                shareInfo = new List<NetApiNative.SessionInfo502>();
+                            }
+
+                            var share = shareInfo.FirstOrDefault(c => string.Equals(c.ClientName, shareName, StringComparison.OrdinalIgnoreCase));
                             // If there is no usable ClientType, resolution stops and the original
                             // path is returned below.
-                            if (!share.ClientType.IsNullOrEmpty())
+                            if (!string.IsNullOrEmpty(share.ClientType))
                             {
                                 // The segments after the share are joined onto the share's
                                 // ClientType. For the example above this gives
@@ -137,6 +147,11 @@ namespace SyroNor.Core.Monitoring
         [DisplayName("User Detection")]
         public bool IncludeEventUser
         {
+            get
+            {
+                return eventLogDetector != null;
+            }
+
             set
             {
                 if (value)
@@ -152,11 +167,10 @@ namespace SyroNor.Core.Monitoring
                 {
                     if (eventLogDetector != null)
                     {
-                        // The file is removed from the detector before the detector is disposed
-                        // and the field is cleared. Disabling when no detector is set changes
-                        // nothing.
+                        // The folder is removed from the detector and the field is cleared; the
+                        // detector is shared by every monitor, so it stays alive. Disabling when no
+                        // detector is set changes nothing.
                         eventLogDetector.RemoveFile(Name, PathToMonitor, true);
-                        Disposable.SafeDispose(eventLogDetector);
                         eventLogDetector = null;
                         SetEventLogDetection(false);
                     }
@@ -238,7 +252,7 @@ namespace SyroNor.Core.Monitoring
                     {
                         // A timer for a monitor that is not started, or has no watchers, is
                         // configured here but left stopped.
-                        if (Started && HasWatchers())
+                        if (IsRunning && HasWatchers())
                         {
                             idleTimer.Start();
                         }
@@ -275,7 +289,7 @@ namespace SyroNor.Core.Monitoring
                 // remove event handlers
                 fileWatcher2.Changed -= OnFileChanged;
                 fileWatcher2.Deleted -= OnFileDeleted;
-                fileWatcher2.Error -= OnFileError;
+                fileWatcher2.Failed -= OnFileError;
                 fileWatcher2.Renamed -= OnFileRenamed;
                 fileWatcher.Created -= OnFileCreated;
 
@@ -288,7 +302,7 @@ namespace SyroNor.Core.Monitoring
                 {
                     fileWatcher2.Changed += OnFileChanged;
                     fileWatcher2.Deleted += OnFileDeleted;
-                    fileWatcher2.Error += OnFileError;
+                    fileWatcher2.Failed += OnFileError;
                     fileWatcher2.Renamed += OnFileRenamed;
                 }
 
@@ -396,13 +410,13 @@ namespace SyroNor.Core.Monitoring
                 {
                     if (value)
                     {
-                        // The filter is replaced rather than combined, so switching between true
-                        // and false swaps the whole set of flags.
-                        fileWatcher2.NotifyFilter = NotifyFilters.Attributes | NotifyFilters.LastAccess | NotifyFilters.LastWrite | NotifyFilters.Security | NotifyFilters.Size;
+                        // The name flags stay in both branches, so deletes and renames are still
+                        // reported; true adds the property flags, false keeps write and size.
+                        fileWatcher2.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.Attributes | NotifyFilters.LastAccess | NotifyFilters.LastWrite | NotifyFilters.Security | NotifyFilters.Size;
                     }
                     else
                     {
-                        fileWatcher2.NotifyFilter = NotifyFilters.CreationTime | NotifyFilters.DirectoryName | NotifyFilters.FileName;
+                        fileWatcher2.NotifyFilter = NotifyFilters.CreationTime | NotifyFilters.DirectoryName | NotifyFilters.FileName | NotifyFilters.LastWrite | NotifyFilters.Size;
                     }
                 }
             }

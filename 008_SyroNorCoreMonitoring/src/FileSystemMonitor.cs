@@ -33,7 +33,6 @@ namespace SyroNor.Core.Monitoring
 	/// <see cref="Path"/> is used because it provides long path handling.
 	/// </remarks>
 	[Serializable]
-	[XmlSerializerAssembly("SyroNor.Core.Monitoring.XmlSerializers")]
 	[SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling",
 		Justification = "Ignoring for now because it would require some significant changes, need to address this at some stage.")]
 	public sealed partial class FileSystemMonitor : IXmlSerializable, IDisposable
@@ -111,14 +110,14 @@ namespace SyroNor.Core.Monitoring
 			excludePatterns = new HashSet<string>();
 
 			// Each key is added with a null placeholder, which fixes the set of event types; Add
-			// throws on a duplicate, so a type listed twice fails construction.
+			// throws on a duplicate, so a type listed twice fails construction. The keys are the
+			// types ProcessEventQueue looks up (a rename is kept under Changed).
 			var events = new Dictionary<MonitoringEventTypes, MonitoringEventArgs>();
-			events.Add(MonitoringEventTypes.AclsChanged, null);
-			events.Add(MonitoringEventTypes.AttributesChanged, null);
-			events.Add(MonitoringEventTypes.AttributesReadonly, null);
-			events.Add(MonitoringEventTypes.AttributesSystem, null);
-			events.Add(MonitoringEventTypes.ExtensionShortened, null);
-			events.Add(MonitoringEventTypes.OwnershipElevation, null);
+			events.Add(MonitoringEventTypes.Created, null);
+			events.Add(MonitoringEventTypes.Changed, null);
+			events.Add(MonitoringEventTypes.Deleted, null);
+			events.Add(MonitoringEventTypes.Error, null);
+			events.Add(MonitoringEventTypes.Inactivity, null);
 			eventArgsByType = events;
 
 			cancellationSource = new CancellationTokenSource();
@@ -157,7 +156,7 @@ namespace SyroNor.Core.Monitoring
 			try
 			{
 				fileWatcher = new FileSystemWatcher();
-				fileWatcher.NotifyFilter = NotifyFilters.Security | NotifyFilters.Attributes | NotifyFilters.LastWrite;
+				fileWatcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.Security | NotifyFilters.Attributes | NotifyFilters.LastWrite;
 				fileWatcher.Error += OnBufferError;
 				fileWatcher.InternalBufferSize = MonitoringResources.DefaultInternalBufferSize;
 			}
@@ -182,11 +181,10 @@ namespace SyroNor.Core.Monitoring
 		{
 			// Empty strings are rejected as well as null.
 			if (string.IsNullOrEmpty(directoryPath)) throw new ArgumentNullException("directoryPath");
-			// Trailing separators are stripped so the next line returns the last folder name, e.g.
-			// @"\\server\share\data\" becomes @"\\server\share\data" and yields "data" rather than
-			// an empty string.
+			// Trailing separators are stripped, e.g. @"\\server\share\data\" becomes
+			// @"\\server\share\data".
 			PathToMonitor = directoryPath.TrimEnd(Path.DirectorySeparatorChar);
-			UserDefinedPath = Path.GetFileName(PathToMonitor);
+			UserDefinedPath = PathToMonitor;
 			// Depends on UserDefinedPath, so it must run after that is set.
 			LocalPath = ResolveLocalPath(UserDefinedPath);
 		}

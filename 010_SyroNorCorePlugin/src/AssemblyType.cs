@@ -13,20 +13,20 @@ namespace SyroNor.Core.Plugin
     /// in the resources of this assembly.
     /// </summary>
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    internal sealed class AssemblyType : DescriptionAttribute
+    internal sealed class LocalizedDescriptionAttribute : DescriptionAttribute
     {
         readonly string description = string.Empty;
         /// <summary>
         /// Both this attribute and ActivityContext read the same "SyroNor.Core.Plugin.File"
         /// resource set, so a key renamed there affects both.
         /// </summary>
-        static readonly ResourceManager Manager = new ResourceManager("SyroNor.Core.Plugin.File", typeof(AssemblyType).Assembly);
+        static readonly ResourceManager Manager = new ResourceManager("SyroNor.Core.Plugin.File", typeof(LocalizedDescriptionAttribute).Assembly);
 
         /// <summary>
         /// Constructor that takes the resource id as a string 
         /// </summary>
         /// <param name="fontList">resource id to search for</param>
-        public AssemblyType(string fontList)
+        public LocalizedDescriptionAttribute(string fontList)
         {
             //get the actual description string
             description = Manager.GetString(fontList, CultureInfo.CurrentCulture);

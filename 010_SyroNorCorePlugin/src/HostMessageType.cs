@@ -29,6 +29,14 @@ namespace SyroNor.Core.Plugin
         /// <summary>
         /// Send security warning message.
         /// </summary>
-        Shield
+        Shield,
+        /// <summary>
+        /// The plugins' name for an informational message.
+        /// </summary>
+        Information = Info,
+        /// <summary>
+        /// The plugins' name for an error message.
+        /// </summary>
+        SystemError = Error
     }
 }

@@ -167,17 +167,14 @@ namespace SyroNor.DirectoryMonitor.Common
 
 						using (SQLiteCommand cmd = new SQLiteCommand("PRAGMA table_info(MonitoringEvents);", connection))
 						{
-							// Calling ExecuteNonQuery on a SELECT statement is allowed. This will just get the columns/table info
-							Int32 rowsAffected = cmd.ExecuteNonQuery();
-
-							cmd.CommandText = "SELECT * FROM MonitoringEvents";
+							// The PRAGMA gives one row per column of MonitoringEvents, and none when
+							// the table does not exist yet (a new database).
 							using (SQLiteDataReader reader = cmd.ExecuteReader())
 							{
 								while (reader.Read())
 								{
-									// The result depends only on how many rows MonitoringEvents
-									// returns, each adding ColumnCountRecordsValid to NoAction. An
-									// empty table leaves NoAction, so no upgrade branch runs.
+									// Each column adds ColumnCountRecordsValid to NoAction, so a new
+									// database stays at ColumnCountInvalidVersionInvalid and gets its tables.
 									upgradeAction += DatabaseUpgradeHelper.ColumnCountRecordsValid;
 								}
 							}
@@ -394,9 +391,8 @@ namespace SyroNor.DirectoryMonitor.Common
 			if (uniqueTotal > MaxEvents)
 			{
 				Int32 removeCount = (uniqueTotal - MaxEvents) + (MaxEvents / 10);
-				// Example: 1200 entries gives removeCount = 200 + 100 = 300. Because i steps by
-				// 10, the loop runs 30 times and removes at most 30 entries per call.
-				for (int i = 0; i < removeCount; i += 10)
+				// Example: 1200 entries gives removeCount = 200 + 100 = 300, leaving 900.
+				for (int i = 0; i < removeCount; i++)
 				{
 					var events = this.uniqueEvents.Select(p => p.Value);
 					// ConcurrentDictionary has no ordering, so this removes whichever value the
@@ -416,7 +412,7 @@ namespace SyroNor.DirectoryMonitor.Common
 			if (total > MaxEvents)
 			{
 				Int32 removeCount = (total - MaxEvents) + (MaxEvents / 10);
-				for (int i = 0; i < removeCount; i += 10)
+				for (int i = 0; i < removeCount; i++)
 				{
 					var events = this.monitoringEvents.Select(p => p.Value);
 					MonitoringEventArgs earliestEvent = events.FirstOrDefault();
@@ -525,15 +521,11 @@ namespace SyroNor.DirectoryMonitor.Common
 							// other threads while this loop runs.
 							foreach (MonitoringEventArgs existingEvent in events.Where(p => p.IsSyntheticEvent).ToList())
 							{
-								if (((existingEvent.EventTime - candidate.EventTime).TotalSeconds < 1.0))
+								if (String.Equals(existingEvent.FullPath, candidate.FullPath, StringComparison.Ordinal) && ((candidate.EventTime - existingEvent.EventTime).TotalSeconds < 1.0))
 								{
 									// Only log debug events if it's rapid events
 									if (!skipLogging)
 									{
-										// DirectoryPath only decides whether to log. The duplicate
-										// test itself compares times only, so an event in any
-										// other folder within the window also counts as a
-										// duplicate.
 										if (existingEvent.DirectoryPath.Equals(candidate.DirectoryPath))
 										{
 											Log.Debug("Ignoring a duplicate synthetic event against File {0} at {1} vs {2}.", candidate.FullPath, existingEvent.EventTime.ToLongTimeString(), candidate.EventTime.ToLongTimeString());
@@ -548,7 +540,7 @@ namespace SyroNor.DirectoryMonitor.Common
 						{
 							foreach (MonitoringEventArgs existingEvent in events.Where(p => !p.IsSyntheticEvent).ToList())
 							{
-								if ((candidate.EventTime - existingEvent.EventTime).TotalSeconds < 1.0)
+								if (String.Equals(existingEvent.FullPath, candidate.FullPath, StringComparison.Ordinal) && (candidate.EventTime - existingEvent.EventTime).TotalSeconds < 1.0)
 								{
 									// Only log debug events if it's rapid events
 									if (!skipLogging)
@@ -568,7 +560,7 @@ namespace SyroNor.DirectoryMonitor.Common
 					{
 						foreach (MonitoringEventArgs existingEvent in events.Where(p => p.EventType == MonitoringEventTypes.DirectoryCreated).ToList())
 						{
-							if ((candidate.EventTime-existingEvent.EventTime).TotalSeconds < 2.0)
+							if (String.Equals(existingEvent.FullPath, candidate.FullPath, StringComparison.Ordinal) && (candidate.EventTime-existingEvent.EventTime).TotalSeconds < 2.0)
 							{
 								if (!skipLogging)
 								{
@@ -586,7 +578,7 @@ namespace SyroNor.DirectoryMonitor.Common
 					{
 						foreach (MonitoringEventArgs existingEvent in events.Where(p => p.EventType == MonitoringEventTypes.DirectoryChanged).ToList())
 						{
-							if ((candidate.EventTime - existingEvent.EventTime).TotalSeconds < 1.0)
+							if (String.Equals(existingEvent.FullPath, candidate.FullPath, StringComparison.Ordinal) && (candidate.EventTime - existingEvent.EventTime).TotalSeconds < 1.0)
 							{
 								// Only log debug events if it's rapid events
 								if (!skipLogging)

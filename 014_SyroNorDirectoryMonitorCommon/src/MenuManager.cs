@@ -88,10 +88,12 @@ namespace SyroNor.DirectoryMonitor.Common
             return (new Uri[idDisposed]);
         }
     }
+#if false // Left out: System.Data.SqlServerCe is served by no registry here.
     internal sealed class PcitureLayout
     {
         internal static System.Data.SqlServerCe.SqlCeConnection idDisposed;
     }
+#endif
     internal sealed class PluginConverter
     {
         internal static System.Char[] ExtractActivator(int idDisposed)
@@ -215,6 +217,7 @@ namespace SyroNor.DirectoryMonitor.Common
             return (new System.Reflection.Emit.OpCode[idDisposed]);
         }
     }
+#if false // Left out: the proxy settings form SyroNor.DirectoryMonitor.Common.UI.ProxyForm is not in the repo.
     internal sealed class Symbol
     {
         internal static System.RuntimeTypeHandle ExtractActivator()
@@ -222,6 +225,7 @@ namespace SyroNor.DirectoryMonitor.Common
             return typeof(global::SyroNor.DirectoryMonitor.Common.UI.ProxyForm).TypeHandle;
         }
     }
+#endif
     internal sealed class TemplateLayout
     {
         internal static System.Func<FileSystemMonitor, bool> idDisposed;

@@ -163,6 +163,12 @@ namespace SyroNor.DirectoryMonitor.Common
 
             // Exported so parts built by the container can import this same PathHelper.
             container.ComposeExportedValue(pathHelper);
+
+            // Imports the system plugins into systemPlugins, as Add does for each monitor's plugins.
+            if (!disableMefWhenMultipleInstancesPresent)
+            {
+                var dummy = AttributedModelServices.SatisfyImportsOnce(container, this);
+            }
         }
 
         #endregion Constructors and Destructors

@@ -39,8 +39,8 @@ namespace SyroNor.DirectoryMonitor.Common
 
             // This is a relative path, so it resolves against the process working directory, not
             // the executable folder. Every per-instance path below moves with the working
-            // directory.
-            this.settingsFolderRoot = "Settings";
+            // directory. Each instance keeps its settings in its own folder, e.g. Settings/Default.
+            this.settingsFolderRoot = Path.Combine("Settings", settingsInstance);
 
             // The called method is marked Conditional("PORTABLE"), so this call is compiled out
             // unless PORTABLE is defined where this file is compiled. The portable folders are
@@ -351,6 +351,12 @@ namespace SyroNor.DirectoryMonitor.Common
                     Log.Warn(ioex, "You may not have full control permission on {0}",
                         dirPath);
                 }
+                catch (PlatformNotSupportedException pnex)
+                {
+                    // Folder ACLs are Windows-only; elsewhere the folder is used as created.
+                    Log.Warn(pnex, "Folder permissions are not supported here, {0} keeps its default permissions",
+                        dirPath);
+                }
             }
             // ReSharper restore HeuristicUnreachableCode
             // ReSharper restore UnusedCatchClause
@@ -413,5 +419,26 @@ namespace SyroNor.DirectoryMonitor.Common
         }
 
         #endregion
+    }
+
+    internal static class DirectorySecurityExtensions
+    {
+        /// <summary>Puts the explicit access rules of <paramref name="security"/> into canonical
+        /// order (deny before allow) when they are not.</summary>
+        /// <returns><c>true</c> if the rules were canonical already; <c>false</c> if they had to be
+        /// reordered.</returns>
+        internal static bool CanonicalizeDacl(this DirectorySecurity security)
+        {
+            if (security.AreAccessRulesCanonical)
+            {
+                return true;
+            }
+
+            var rules = security.GetAccessRules(true, false, typeof(SecurityIdentifier)).Cast<FileSystemAccessRule>().ToList();
+            rules.ForEach(rule => security.RemoveAccessRuleSpecific(rule));
+            rules.OrderBy(rule => rule.AccessControlType == AccessControlType.Deny ? 0 : 1).ToList()
+                .ForEach(rule => security.AddAccessRule(rule));
+            return false;
+        }
     }
 }

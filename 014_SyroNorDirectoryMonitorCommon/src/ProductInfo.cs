@@ -9,6 +9,7 @@ namespace SyroNor.DirectoryMonitor.Common
     using App.Messages;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
+    using SyroNor.Utility;
 
     /// <summary>
     /// Product information.

@@ -135,6 +135,16 @@ namespace SyroNor.DirectoryMonitor.Common
             {
                 Log.Warn(ex, ResourceStrings.GetString(10509));
             }
+            catch (ArgumentNullException ex)
+            {
+                // The query text comes from the hidden string table, which is not in the build.
+                Log.Warn(ex, ResourceStrings.GetString(10509));
+            }
+            catch (NotImplementedException ex)
+            {
+                // WMI is Windows-only; Mono has no implementation.
+                Log.Warn(ex, ResourceStrings.GetString(10509));
+            }
 
             return string.Empty;
         }
@@ -163,6 +173,16 @@ namespace SyroNor.DirectoryMonitor.Common
             }
             catch (ManagementException ex)
             {
+                Log.Warn(ex, ResourceStrings.GetString(10685));
+            }
+            catch (ArgumentNullException ex)
+            {
+                // The object path comes from the hidden string table, which is not in the build.
+                Log.Warn(ex, ResourceStrings.GetString(10685));
+            }
+            catch (NotImplementedException ex)
+            {
+                // WMI is Windows-only; Mono has no implementation.
                 Log.Warn(ex, ResourceStrings.GetString(10685));
             }
         }

@@ -1,5 +1,5 @@
 using SyroNor.Core.Plugin;
-using SyroNor.DirectoryMonitor.Plugin.ExecuteApplications.Properties;
+using SyroNor.DirectoryMonitor.Plugin.ExecuteApplications;
 namespace ProxyHelpers {
 /// <summary>
 /// One static slot shared by all callers; a later assignment replaces the earlier event data.

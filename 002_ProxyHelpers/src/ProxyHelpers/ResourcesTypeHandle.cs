@@ -1,4 +1,4 @@
-using SyroNor.DirectoryMonitor.Plugin.ExecuteApplications.Properties;
+using Resources = SyroNor.DirectoryMonitor.Plugin.ExecuteApplications.OptionsCollection; // the Resources class is OptionsCollection
 namespace ProxyHelpers {
 /// <summary>
 /// Returns a handle, not a Type; callers resolve it with Type.GetTypeFromHandle when needed.

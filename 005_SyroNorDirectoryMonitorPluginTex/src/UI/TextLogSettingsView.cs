@@ -60,7 +60,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 			this.viewSettings = settings;
 			this.textBoxLogPath.Text = Environment.ExpandEnvironmentVariables(settings.GetSetting<string>(Common.SettingLogFilePath, string.Empty) ?? string.Empty);
 			this.textBoxFormat.Text = settings.GetSetting<string>(Common.SettingOutputTextFormat, Common.DefaultOutputFormat);
-			this.textBoxHeader.Text = settings.GetSetting<string>(Common.SettingHeader, string.Empty).Trim();
+			this.textBoxHeader.Text = (settings.GetSetting<string>(Common.SettingHeader, string.Empty) ?? string.Empty).Trim();
 			this.checkBoxEnable.Checked = string.IsNullOrEmpty(this.textBoxLogPath.Text) == false;
 			// Setting Checked to its current value raises no event, so the handler is called
 			// directly to bring the enabled state of the other controls in line.
@@ -163,9 +163,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 				{
 					try
 					{
-						// The file is left holding just the trimmed header, or nothing when the
-						// header is blank.
-						File.WriteAllText(path, this.textBoxHeader.Text.Trim());
+						// The file is left holding just the trimmed header line, or nothing when the
+						// header is blank; the next event starts a line of its own.
+						File.WriteAllText(path, this.textBoxHeader.Text.Trim().Length > 0 ? this.textBoxHeader.Text.Trim() + Environment.NewLine : string.Empty);
 					}
 					catch (IOException ex)
 					{
@@ -342,9 +342,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 					this.tableLayoutPanelLogDetails.Visible = true;
 					var info = new FileInfo(path);
 					this.labelNameValue.Text = Path.GetFileName(path);
-					// The whole file is read to count lines, and a header line counts as one of
-					// them.
-					this.labelEventsValue.Text = File.ReadAllLines(info.FullName).Count().ToString(CultureInfo.CurrentCulture);
+					// The whole file is read to count lines; the header line at the top is no event.
+					this.labelEventsValue.Text = File.ReadAllLines(info.FullName).Skip(this.textBoxHeader.Text.Trim().Length > 0 ? 1 : 0).Count().ToString(CultureInfo.CurrentCulture);
 					this.labelLastWriteValue.Text = info.LastWriteTime.ToString(CultureInfo.CurrentCulture);
 					// Integer division rounds down: 1023 bytes shows 0 KB and 2560 bytes shows 2
 					// KB.

@@ -13,7 +13,9 @@ namespace Sentinels
 				byte[] nameBytes = System.Convert.FromBase64String(resourceName);
 				resourceName = System.Text.Encoding.UTF8.GetString(nameBytes, 0, nameBytes.Length);
 				System.IO.Stream manifestResourceStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
-				ResourceBytes = ResourceDecompressor.Decompress(97L, manifestResourceStream);
+				// The number table and its decompressor are not part of this build: the table stays
+				// absent and every read gives 0.
+				// ResourceBytes = ResourceDecompressor.Decompress(97L, manifestResourceStream);
 			}
 		}
 		public EmbeddedDataReader()
@@ -21,23 +23,28 @@ namespace Sentinels
 		}
 		internal static int ReadInt32(int offset)
 		{
+			if (ResourceBytes == null) return 0;
 			return System.BitConverter.ToInt32(ResourceBytes, offset);
 		}
 		internal static long ReadInt64(int offset)
 		{
+			if (ResourceBytes == null) return 0;
 			return System.BitConverter.ToInt64(ResourceBytes, offset);
 		}
 		internal static float ReadSingle(int offset)
 		{
+			if (ResourceBytes == null) return 0;
 			return System.BitConverter.ToSingle(ResourceBytes, offset);
 		}
 		internal static double ReadDouble(int offset)
 		{
+			if (ResourceBytes == null) return 0;
 			return System.BitConverter.ToDouble(ResourceBytes, offset);
 		}
 		internal static void CopyBytesInto(System.Array destination, int offset)
 		{
 			int length = 0;
+			if (ResourceBytes == null) return;
 			if ((ResourceBytes[offset] & 0x80) == 0)
 			{
 				length = (int)ResourceBytes[offset];

@@ -55,7 +55,7 @@ namespace DebugDetection
    string name = assembly.FullName;
    int commaIndex = name.IndexOf(',');
    if (commaIndex >= 0) name = name.Substring(0, commaIndex);
-   return ObjectConcatenator.ConcatObjects(name, (object)'&');
+   return PluginHelpers.ObjectConcatenator.Concat(name, (object)'&');
   }
   
   private static System.Reflection.Assembly OnResourceResolve(object sender, System.ResolveEventArgs args)
@@ -65,8 +65,8 @@ namespace DebugDetection
    if ((object)embeddedAssembly != null)
    {
     string[] resourceNames = embeddedAssembly.GetManifestResourceNames();
-    for (int index = 0; index < StringArrayLength.GetLength(resourceNames); ++index)
-     if (StringEqualityHelper.AreStringsEqual(name = resourceNames[index], args.Name)) return embeddedAssembly;
+    for (int index = 0; (nuint)index < PluginHelpers.StringArrayLength.Get(resourceNames); ++index)
+     if (PluginHelpers.StringEquality.AreEqual(name = resourceNames[index], args.Name)) return embeddedAssembly;
     return null;
    }
    return embeddedAssembly;

@@ -4,6 +4,7 @@ using System.ServiceModel;
 using System.ServiceModel.Description;
 using App.Messages;
 using SyroNor.Core.Logging;
+using SyroNor.Utility;
 
 namespace SyroNor.DirectoryMonitor.Common.Communication
 {
@@ -19,7 +20,7 @@ namespace SyroNor.DirectoryMonitor.Common.Communication
 
             _host = new ServiceHost(service, baseAddress);
 
-            ServiceEndpoint point = _host.AddServiceEndpoint(typeof(IMonitoringControl),
+            ServiceEndpoint point = _host.AddServiceEndpoint(typeof(IMonitoringControlService),
                                                             new NetNamedPipeBinding(NetNamedPipeSecurityMode.None)
                                                                 {
                                                                     ReceiveTimeout = TimeSpan.MaxValue

@@ -31,9 +31,7 @@ namespace SyroNor.Utility
                 try
                 {
                     File.Open(path, FileMode.Open).Close();
-                    if (new FileInfo(path).Length > 0 || waitTime >= timeInSeconds) return true;
-                    waitTime += 1;
-                    System.Threading.Thread.Sleep(1000);
+                    return true;
                 }
                 catch (UnauthorizedAccessException)
                 {
@@ -44,15 +42,13 @@ namespace SyroNor.Utility
                     }
                     else return false;
                 }
-                catch (IOException e)
+                catch (IOException)
                 {
+                    // Any sharing or lock error counts, whatever the wording of the message
+                    // (localised Windows, Mono).
                     waitTime += 1;
                     if (waitTime >= timeInSeconds)
-                    {
-                        if (e.Message.Contains("because it is being used") ||
-                            e.Message.Contains("because it is locked"))
-                            return false;
-                    }
+                        return false;
 
                     System.Threading.Thread.Sleep(1000);
                 }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 using SyroNor.Core.Logging;
 using Sentinels;
+using Licensing;
 
 namespace SyroNor.Utility
 {
@@ -104,13 +105,8 @@ namespace SyroNor.Utility
         /// <returns>The email stored with the license, or an empty string. Never returns null.</returns>
         public static string GetLicenseEmail(string licenseFilePath)
         {
-            if (string.IsNullOrEmpty(licenseFilePath)|| !File.Exists(licenseFilePath))
-                return string.Empty;
-
-            string data = File.ReadAllText(licenseFilePath);
-            XDocument xDoc = XDocument.Parse(Encoding.Unicode.GetString(Convert.FromBase64String(data)));
-            return (xDoc.Element("licensing").Elements(GetKeyElement(Strings.SyroNorUtility)).
-                SingleOrDefault().Element("email") ?? new XElement("email", string.Empty)).Value;
+            XElement email, key;
+            return ReadLicenseEntry(licenseFilePath, Strings.SyroNorUtility, out email, out key) ? email.Value : string.Empty;
         }
 
         /// <summary>
@@ -118,7 +114,7 @@ namespace SyroNor.Utility
         /// </summary>
         /// <param name="licenseFilePath"></param>
         /// <returns>The OEM data in a KeyValuePair, or an empty KeyValue pair. Never returns null.</returns>
-        public static IEnumerable<KeyValuePair<string, string>> GetLicenseOemData(
+        public static IEnumerable<KeyValuePair<string, string>> EnumerateSettings(
             string licenseFilePath)
         {
             return new[] { new KeyValuePair<string, string>(string.Empty, string.Empty) };
@@ -132,26 +128,9 @@ namespace SyroNor.Utility
         /// not a trial, not valid, or if the license is already invalid.</returns>
         public static TimeSpan GetRemainingTime(string licenseFilePath)
         {
-            if (File.Exists(licenseFilePath))
+            XElement email, key;
+            if (ReadLicenseEntry(licenseFilePath, Strings.SyroNorUtility, out email, out key))
             {
-                string data = File.ReadAllText(licenseFilePath);
-                XDocument xDoc = null;
-                try
-                {
-                    xDoc = XDocument.Parse(Encoding.Unicode.GetString(Convert.FromBase64String(data)));
-                }
-                catch (FormatException formatEx)
-                {
-                    _lastException = formatEx;
-                    return TimeSpan.MinValue;
-                }
-
-                XElement email = xDoc.Element("licensing").Elements(
-                    GetKeyElement(Strings.SyroNorUtility)).SingleOrDefault().Element("email");
-                XElement key = xDoc.Element("licensing").Elements(
-                    GetKeyElement(Strings.SyroNorUtility)).SingleOrDefault().Element("code");
-
-                if (email != null && key != null)
                 {
                     LicenseRequestBase req = CreateLicenseRequest();
                     if (IsValid(req, email.Value, key.Value, true))
@@ -188,7 +167,7 @@ namespace SyroNor.Utility
         /// <returns>
         /// True if valid, false otherwise.
         /// </returns>
-        public static bool VerifyLicenseFile(string licenseFilePath, int feature)
+        public static bool CheckLicense(string licenseFilePath, int feature)
         {
             return VerifyLicenseFile(licenseFilePath, feature, out _isTrial);
         }
@@ -237,15 +216,9 @@ namespace SyroNor.Utility
             isTrial = false;
             _isTrial = false;
 
-            if (File.Exists(licenseFilePath))
+            XElement email, key;
+            if (ReadLicenseEntry(licenseFilePath, keyElement, out email, out key))
             {
-                string data = File.ReadAllText(licenseFilePath);
-                XDocument xDoc = XDocument.Parse(Encoding.Unicode.GetString(Convert.FromBase64String(data)));
-
-                XElement email = xDoc.Element("licensing").Elements(GetKeyElement(keyElement)).SingleOrDefault().Element("email");
-                XElement key = xDoc.Element("licensing").Elements(GetKeyElement(keyElement)).SingleOrDefault().Element("code");
-
-                if (email != null && key != null)
                 {
                     bool valid = IsValid(email.Value, key.Value, feature, false);
                     isTrial = _isTrial;
@@ -289,7 +262,7 @@ namespace SyroNor.Utility
         /// <returns>
         /// 	True if valid, false if not.
         /// </returns>
-        public static bool IsValid(string email, string key, bool reactivate)
+        public static bool ValidateLicense(string email, string key, bool reactivate)
         {
             LicenseRequestBase req = CreateLicenseRequest();
             return IsValid(req, email, key, reactivate);
@@ -304,15 +277,9 @@ namespace SyroNor.Utility
         /// </exception>
         public static void Deactivate(string licenseFilePath, bool allowTransfer)
         {
-            if (File.Exists(licenseFilePath))
+            XElement email, key;
+            if (ReadLicenseEntry(licenseFilePath, Strings.SyroNorUtility, out email, out key))
             {
-                string data = File.ReadAllText(licenseFilePath);
-                XDocument xDoc = XDocument.Parse(Encoding.Unicode.GetString(Convert.FromBase64String(data)));
-
-                XElement email = xDoc.Element("licensing").Elements(GetKeyElement(Strings.SyroNorUtility)).SingleOrDefault().Element("email");
-                XElement key = xDoc.Element("licensing").Elements(GetKeyElement(Strings.SyroNorUtility)).SingleOrDefault().Element("code");
-
-                if (email != null && key != null)
                 {
                     LicenseRequestBase req = CreateLicenseRequest();
                     req.Deactivate(email.Value, key.Value, allowTransfer);
@@ -386,9 +353,17 @@ namespace SyroNor.Utility
                             }
                             else
                             {
+                                // A body that holds no licence the service vouches for is no licence list.
+                                var licenses = req.GetEnterpriseLicenses(dataResult);
+                                if (licenses.Count == 0)
+                                {
+                                    _lastException = new WebException("The licence service's answer holds no valid licence.");
+                                    return false;
+                                }
+
                                 storage = new RegistryLicenseStorage(
                                     _enterpriseRegistryHive);
-                                req.GetEnterpriseLicenses(dataResult).ForEach(lic =>
+                                licenses.ForEach(lic =>
                                 {
                                     lic.StoreState(storage);
                                 });
@@ -428,8 +403,15 @@ namespace SyroNor.Utility
                             {
                                 string dataResult = new StreamReader(
                                     enterpriseActivationResponse.GetResponseStream()).ReadToEnd();
+                                var licenses = req.GetEnterpriseLicenses(dataResult);
+                                if (licenses.Count == 0)
+                                {
+                                    _lastException = new WebException("The licence service's answer holds no valid licence.");
+                                    return false;
+                                }
+
                                 storage = new RegistryLicenseStorage(_enterpriseRegistryHive);
-                                req.GetEnterpriseLicenses(dataResult).ForEach(
+                                licenses.ForEach(
                                     lic =>
                                     {
                                         lic.StoreState(storage);

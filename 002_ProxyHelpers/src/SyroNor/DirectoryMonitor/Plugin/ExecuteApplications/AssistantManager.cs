@@ -5,7 +5,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
     using System.Runtime.InteropServices;
     using System.Text;
 
-    internal sealed class AssistantManager
+    internal sealed partial class AssistantManager
     {
         #region Internal Methods
 
@@ -99,7 +99,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
                             var token = Assembly.GetExecutingAssembly().GetName().GetPublicKeyToken();
                             // Indexes token with the length of key, so a key longer than the token
                             // throws IndexOutOfRangeException, which is also caught.
-                            for (var i = DialogSet.FindConfig(1128); i < EditorManager.FindConfig(key); i += DialogSet.FindConfig(1132))
+                            for (var i = DialogSet.FindConfig(1128); i < (int)ProxyHelpers.ByteArrayLength.Get(key); i += DialogSet.FindConfig(1132))
                             {
                                 if (key[i] != token[i])
                                 {
@@ -136,12 +136,12 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
                 // present, the first error.
                 if (!verified)
                 {
-                    var msg = ConditionEditor.FindConfig("Strong name validation for the assembly '",
+                    var msg = ProxyHelpers.ThreeStringConcat.Join("Strong name validation for the assembly '",
                         Assembly.GetExecutingAssembly().GetName().Name, "'  failed. Assembly not strong-named or is tampered. ");
 
                     if (exception != null)
                     {
-                        msg = Action.FindConfig(msg, exception.Message);
+                        msg = ProxyHelpers.TwoStringConcat.Join(msg, exception.Message);
                     }
 
                     throw new Exception(msg);
@@ -168,7 +168,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
 
                     if (ret == 0)
                     {
-                        if (ResourceFactory.FindConfig(handle, IntPtr.Zero))
+                        if (handle != IntPtr.Zero)
                         {
                             metaHost = Marshal.GetObjectForIUnknown(handle) as ICLRMetaHost;
                             // The managed wrapper holds its own reference, so the raw pointer from
@@ -178,12 +178,12 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
                             var clr = Environment.Version.ToString();
                             // Builds a version string prefixed with "v" from the running
                             // Environment.Version, cut at a character taken from the table.
-                            clr = Action.FindConfig("v", clr.Substring(DialogSet.FindConfig(1140), clr.LastIndexOf((char)DialogSet.FindConfig(1144))));
+                            clr = ProxyHelpers.TwoStringConcat.Join("v", clr.Substring(DialogSet.FindConfig(1140), clr.LastIndexOf((char)DialogSet.FindConfig(1144))));
                             handle = IntPtr.Zero;
                             ret = metaHost.GetRuntime(clr, ref runtimeInfoInterfaceId, out handle);
                             if (ret == 0)
                             {
-                                if (ResourceFactory.FindConfig(handle, IntPtr.Zero))
+                                if (handle != IntPtr.Zero)
                                 {
                                     runtimeInfo = Marshal.GetObjectForIUnknown(handle) as ICLRRuntimeInfo;
                                     Marshal.Release(handle);
@@ -194,7 +194,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
 
                                     if (ret == 0)
                                     {
-                                        if (ResourceFactory.FindConfig(handle, IntPtr.Zero))
+                                        if (handle != IntPtr.Zero)
                                         {
                                             strongName = Marshal.GetObjectForIUnknown(handle) as ICLRStrongName;
                                             Marshal.Release(handle);

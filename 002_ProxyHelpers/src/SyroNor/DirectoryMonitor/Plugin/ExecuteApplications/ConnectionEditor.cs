@@ -29,6 +29,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications {
         /// </summary>
         internal static string FindConfig(int offset) {
             int h = 0;
+            // The table resource is not part of this build: with no data every read gives null.
+            if ((ConnectionEditor.data == null)) {
+                return null;
+            }
             if (((ConnectionEditor.data[offset] & 128) == 0)) {
                 h = ConnectionEditor.data[offset];
                 offset = (offset + 1);

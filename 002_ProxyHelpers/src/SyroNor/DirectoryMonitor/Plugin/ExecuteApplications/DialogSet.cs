@@ -35,14 +35,20 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
         /// <summary>
         /// Reads four little-endian bytes at the offset; the offset plus 4 must fit within data.
         /// </summary>
-        internal static int FindConfig(int offset) { return BitConverter.ToInt32(DialogSet.data, offset); }
-        internal static long ba(int offset) { return BitConverter.ToInt64(DialogSet.data, offset); }
-        internal static float bb(int offset) { return BitConverter.ToSingle(DialogSet.data, offset); }
-        internal static double bc(int offset) { return BitConverter.ToDouble(DialogSet.data, offset); }
+        // The table resource is not part of this build: with no data every read gives the default.
+        internal static int FindConfig(int offset) { return DialogSet.data == null ? 0 : BitConverter.ToInt32(DialogSet.data, offset); }
+        internal static long ba(int offset) { return DialogSet.data == null ? 0 : BitConverter.ToInt64(DialogSet.data, offset); }
+        internal static float bb(int offset) { return DialogSet.data == null ? 0 : BitConverter.ToSingle(DialogSet.data, offset); }
+        internal static double bc(int offset) { return DialogSet.data == null ? 0 : BitConverter.ToDouble(DialogSet.data, offset); }
 
         internal static void FindConfig(System.Array destination, int offset)
         {
             var h = 0;
+            if (DialogSet.data == null)
+            {
+                return;
+            }
+
             // Length prefix: top bit 0 means one byte (0 to 127), 10 means two bytes (14 bits), 11
             // means four bytes (30 bits). For example 0x81 0x2C gives 0x012C, which is 300.
             if ((DialogSet.data[offset] & 128) == 0)

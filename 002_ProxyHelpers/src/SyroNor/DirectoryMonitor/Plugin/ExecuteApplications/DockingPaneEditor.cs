@@ -98,7 +98,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
                 @string = @string.Substring(0, index);
             }
 
-            return ServerInfo.FindConfig(@string, '&');
+            return ProxyHelpers.ObjectConcat.Join(@string, '&');
         }
 
         /// <summary>
@@ -114,10 +114,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
             if (DockingPaneEditor.pluginAssembly != null)
             {
                 var resourceNames = DockingPaneEditor.pluginAssembly.GetManifestResourceNames();
-                for (var i = 0; i < VectorCollection.FindConfig(resourceNames); i++)
+                for (var i = 0; i < (int)ProxyHelpers.StringArrayLength.Get(resourceNames); i++)
                 {
                     var name = resourceNames[i];
-                    if (FunctionResolver.FindConfig(name, args.Name))
+                    if (ProxyHelpers.StringEquality.AreEqual(name, args.Name))
                     {
                         return DockingPaneEditor.pluginAssembly;
                     }

@@ -42,7 +42,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
             {
                 if (object.ReferenceEquals(resourceMan, StoreSerializer.names))
                 {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(ConnectionEditor.FindConfig(1254), global::System.Type.GetTypeFromHandle(ToolbarLayout.FindConfig()).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(ConnectionEditor.FindConfig(1254), global::System.Type.GetTypeFromHandle(ProxyHelpers.ResourcesTypeHandle.Get()).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -74,7 +74,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
             get
             {
                 object obj = ResourceManager.GetObject(ConnectionEditor.FindConfig(1406), resourceCulture);
-                return SelectionManager.FindConfig(obj);
+                return ProxyHelpers.BitmapConverter.ToBitmap(obj);
             }
         }
 
@@ -86,7 +86,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
             get
             {
                 object obj = ResourceManager.GetObject(ConnectionEditor.FindConfig(1415), resourceCulture);
-                return SelectionManager.FindConfig(obj);
+                return ProxyHelpers.BitmapConverter.ToBitmap(obj);
             }
         }
 

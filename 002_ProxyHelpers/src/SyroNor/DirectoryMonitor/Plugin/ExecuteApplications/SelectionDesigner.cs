@@ -27,10 +27,20 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
             var executableFile = new StringBuilder(260);
 
             // Passing null as the directory makes the shell use its default directory.
-            var result = FindExecutable(fileName, null, executableFile);
-            // FindExecutable signals success with a value above a threshold and failure with a
-            // small error code, so only values above the threshold count as found.
-            if (result.ToInt64() > DialogSet.FindConfig(276))
+            IntPtr result;
+            try
+            {
+                result = FindExecutable(fileName, null, executableFile);
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                // shell32 is Windows-only: elsewhere no associated program is found.
+                return string.Empty;
+            }
+
+            // FindExecutable signals success with a value above 32 and failure with an error code
+            // of 32 or less.
+            if (result.ToInt64() > 32)
             {
                 return executableFile.ToString();
             }

@@ -20,7 +20,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
     using System.Timers;
 
     [Export(typeof(IMonitoringPlugin))]
-    public sealed class PrintPluginExport : IMonitoringPlugin
+    [PartCreationPolicy(CreationPolicy.NonShared)]
+    public sealed class PrintPluginExport : IMonitoringPlugin, IDisposable
     {
         private readonly object fileLock;
         private readonly ConcurrentQueue<string> printFileQueue;
@@ -127,6 +128,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
                 bool valid = LicenseChecker.VerifyLicenseFile(SyroNor.DirectoryMonitor.Common.PathHelper.UnlockKeysFile, this.PluginName, this.FeatureId);
 
                 this.enabled = pluginSettings.GetSetting("Enabled", false) && valid;
+                if (!valid && pluginSettings.GetSetting("Enabled", false))
+                {
+                    Log.Warn("{0} is not licensed: printing stays off for WatchDirectory {1}.", this.PluginName, this.id);
+                }
                 this.printerName = pluginSettings.GetSetting("PrinterName", string.Empty);
 
                 if (this.printFileQueue.IsEmpty)
@@ -151,7 +156,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
 
                                 Log.Info("Events loaded.  {0} events in the queue.", this.printFileQueue.Count);
                             }
-                            else
+                            else if (valid)
                             {
                                 System.IO.File.Delete(filePath);
                             }
@@ -176,7 +181,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
                     }
                 }
 
-                this.ConfigureFailureDirectory();
+                // Without a licence the saved queue and the files waiting for a retry are kept.
+                if (valid)
+                {
+                    this.ConfigureFailureDirectory();
+                }
             }
         }
 
@@ -289,7 +298,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
             ProcessStartInfo info = new ProcessStartInfo(file)
                                         {
                                             CreateNoWindow = false,
-                                            UseShellExecute = false,
+                                            UseShellExecute = true,
                                             WindowStyle = ProcessWindowStyle.Hidden
                                         };
 
@@ -382,15 +391,15 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
             // Load Print Commands          
             string command = GetPrintCommandFromRegistry(file, printer);
 
-            if (command.IndexOf("{%1}", StringComparison.Ordinal) == -1)
+            if (command.IndexOf("%1", StringComparison.Ordinal) == -1)
             {
                 if (foundPrint || foundPrintTo)
                 {
-                    Log.Error("No printing method found for file '{0}' on file type '{1}'.  Expected print command {2} to include '{{%1}}'.", file, System.IO.Path.GetExtension(file).ToUpperInvariant(), string.IsNullOrEmpty(command) ? "(not defined)" : command);
+                    Log.Error("No printing method found for file '{0}' on file type '{1}'.  Expected print command {2} to include '%1'.", file, System.IO.Path.GetExtension(file).ToUpperInvariant(), string.IsNullOrEmpty(command) ? "(not defined)" : command);
                 }
                 else
                 {
-                    Log.Error("No printing method found for file '{0}' on file type '{1}'.  Expected print command {2} to include '{{%1}}'.", file, System.IO.Path.GetExtension(file).ToUpperInvariant(), string.IsNullOrEmpty(command) ? "(not defined)" : command);
+                    Log.Error("No printing method found for file '{0}' on file type '{1}'.  Expected print command {2} to include '%1'.", file, System.IO.Path.GetExtension(file).ToUpperInvariant(), string.IsNullOrEmpty(command) ? "(not defined)" : command);
                 }
 
                 if (throwExceptions)
@@ -400,15 +409,15 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
             }
 
             // Set Filename
-            command = command.Replace("{%1}", string.Concat("\"", file, "\""));
+            command = command.Replace("\"%1\"", "%1").Replace("%1", string.Concat("\"", file, "\""));
 
-            command = command.Replace("%*", "\"");
+            command = command.Replace("%*", string.Empty);
 
-            if (command.IndexOf("{%2}", StringComparison.Ordinal) == -1)
+            if (command.IndexOf("%2", StringComparison.Ordinal) == -1)
             {
                 if (!string.IsNullOrWhiteSpace(printer))
                 {
-                    Log.Error("No printing (printer name) method found for file '{0}' on file type '{1}'.  Expected print command '{2}' without '{{%2}}'", file, System.IO.Path.GetExtension(file).ToUpperInvariant(), command);
+                    Log.Error("No printing (printer name) method found for file '{0}' on file type '{1}'.  Expected print command '{2}' to include '%2'", file, System.IO.Path.GetExtension(file).ToUpperInvariant(), command);
 
                     if (throwExceptions)
                     {
@@ -418,8 +427,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
             }
             else
             {
-                command = command.Replace("{%2}", string.Concat("\"", printer, "\""));
-                command = command.Replace("%*", "\"");
+                command = command.Replace("\"%2\"", "%2").Replace("%2", string.Concat("\"", printer, "\""));
+                command = command.Replace("%*", string.Empty);
             }
 
             // Remove other options
@@ -456,7 +465,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
 
                 if (!string.IsNullOrWhiteSpace(printer))
                 {
-                    if (command.IndexOf("{%2}", StringComparison.Ordinal) > -1)
+                    if (command.IndexOf("%2", StringComparison.Ordinal) > -1)
                     {
                         if (Environment.OSVersion.Version.Build >= 6000)
                         {

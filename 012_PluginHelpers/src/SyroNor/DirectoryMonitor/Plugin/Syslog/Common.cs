@@ -1,6 +1,7 @@
 using System.Globalization;
 using SyroNor.Core.Plugin;
 using DebugDetection;
+using PluginHelpers;
 
 namespace SyroNor.DirectoryMonitor.Plugin.Syslog
 {
@@ -19,13 +20,13 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
 		
 		internal static string SettingSecure = "Secure";
 		
-		internal static string SettingHeader = "SyslogHeader";
+		internal static string SettingHeader = "Header";
 		
-		internal static string SettingFacility = "SyslogFacility";
+		internal static string SettingFacility = "Facility";
 		
-		internal static string SettingLevel = "SyslogLevel";
+		internal static string SettingLevel = "Level";
 		
-		internal static string SettingMessageFormat = "SyslogMessageFormat";
+		internal static string SettingMessageFormat = "MessageFormat";
 		
 		/// <summary>
 		/// Five name="value" pairs need ten arguments; a shorter array throws while the class
@@ -38,16 +39,21 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
 		internal static readonly SyslogServerSettings ServerSettings = new SyslogServerSettings();
 		
 		/// <summary>
-		/// Only the macro slots are set here; any slot left null formats as empty text.
+		/// Each name slot is followed by its macro slot.
 		/// </summary>
 		private static object[] CreateMessageFormatArguments()
 		{
-			object[] arguments = ObjectArrayFactory.Create(IntConstants.GetValue(0));
-			arguments[IntConstants.GetValue(4)] = Macros.MacroEvent;
-			arguments[IntConstants.GetValue(8)] = Macros.MacroDate;
-			arguments[IntConstants.GetValue(12)] = Macros.MacroTime;
-			arguments[IntConstants.GetValue(16)] = Macros.MacroFullFile;
-			arguments[IntConstants.GetValue(20)] = Macros.MacroUser;
+			object[] arguments = ObjectArrayFactory.Create(10);
+			arguments[0] = "Event";
+			arguments[1] = Macros.MacroEvent;
+			arguments[2] = "Date";
+			arguments[3] = Macros.MacroDate;
+			arguments[4] = "Time";
+			arguments[5] = Macros.MacroTime;
+			arguments[6] = "File";
+			arguments[7] = Macros.MacroFullFile;
+			arguments[8] = "User";
+			arguments[9] = Macros.MacroUser;
 			return arguments;
 		}
 	}

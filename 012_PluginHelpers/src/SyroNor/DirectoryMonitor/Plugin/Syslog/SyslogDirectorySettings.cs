@@ -17,11 +17,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
 			Level = (SyslogLevel)IntConstants.GetValue(28);
 		}
 		
-		public static SyslogFacility DefaultFacility;
+		public static SyslogFacility DefaultFacility = SyslogFacility.User;
 		
 		public SyslogFacility Facility { get; set; }
 		
-		public static SyslogLevel DefaultLevel;
+		public static SyslogLevel DefaultLevel = SyslogLevel.Notice;
 		
 		public SyslogLevel Level { get; set; }
 		

@@ -21,23 +21,23 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
 			Header = (SyslogHeaderFormat)IntConstants.GetValue(44);
 		}
 		
-		public static string DefaultServer;
+		public static string DefaultServer = "127.0.0.1";
 		
 		public string Server { get; set; }
 		
-		public static int DefaultUdpPort;
-		public static int DefaultTcpPort;
-		public static int DefaultSecureTcpPort;
+		public static int DefaultUdpPort = 514;
+		public static int DefaultTcpPort = 601;
+		public static int DefaultSecureTcpPort = 6514;
 		
 		public int Port { get; set; }
 		
-		public static ProtocolType DefaultProtocol;
+		public static ProtocolType DefaultProtocol = ProtocolType.Udp;
 		
 		public ProtocolType Protocol { get; set; }
 		
 		public bool Secure { get; set; }
 		
-		public static SyslogHeaderFormat DefaultHeader;
+		public static SyslogHeaderFormat DefaultHeader = SyslogHeaderFormat.Rfc3164;
 		
 		public SyslogHeaderFormat Header { get; set; }
 	}

@@ -1,0 +1,171 @@
+namespace SyroNor.DirectoryMonitor.Plugin.TextLog
+{
+	using System;
+	using System.Collections.Generic;
+	using System.ComponentModel.Composition;
+	using System.IO;
+	using SyroNor.Core.Logging;
+	using SyroNor.Core.Plugin;
+	using SyroNor.Core.Plugin.Contracts;
+	using SyroNor.Core.Plugin.Contracts.Views;
+	using SyroNor.DirectoryMonitor.Plugin.TextLog.Properties;
+	using SyroNor.DirectoryMonitor.Plugin.TextLog.UI;
+	using SyroNor.Utility;
+
+	/// <summary>
+	/// Writes each event of a watched folder as one line to a log file (IMonitoringPlugin, one
+	/// instance per monitor), and gives the host the settings view, the options view and the log
+	/// window (IMonitoringPluginUI).
+	/// </summary>
+	[Export(typeof(IMonitoringPlugin))]
+	[Export(typeof(IMonitoringPluginUI))]
+	[PartCreationPolicy(CreationPolicy.NonShared)]
+	public sealed class TextLogPlugin : IMonitoringPlugin, IMonitoringPluginUI
+	{
+		/// <summary>
+		/// Monitors of several folders may log to the same file, so writes are serialized.
+		/// </summary>
+		private static readonly object FileLock = new object();
+
+		private readonly IDictionary<string, object> settings = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		private IMonitoringPluginHost host;
+		private string logFilePath = string.Empty;
+		private string outputFormat = Common.DefaultOutputFormat;
+		private string header = string.Empty;
+		private TimestampType timestamp = TimestampType.DailyRoll;
+		private bool paused;
+
+		public string DisplayName
+		{
+			get { return Resources.PLUGIN_NAME; }
+		}
+
+		/// <summary>
+		/// An empty log path means logging is off, as the settings view stores it.
+		/// </summary>
+		public bool Enabled
+		{
+			get { return !string.IsNullOrWhiteSpace(this.logFilePath); }
+		}
+
+		public string PluginName
+		{
+			get { return "TextLog.Plugin"; }
+		}
+
+		public int FeatureId
+		{
+			get { return Common.FeatureId; }
+		}
+
+		public int Priority
+		{
+			get { return 2; }
+		}
+
+		public void LoadSettings(Guid directoryId, IDictionary<string, object> pluginSettings, IDictionary<string, object> pluginOptions)
+		{
+			this.settings.Clear();
+			if (pluginSettings != null)
+			{
+				foreach (var setting in pluginSettings)
+				{
+					this.settings[setting.Key] = setting.Value;
+				}
+			}
+
+			this.logFilePath = Environment.ExpandEnvironmentVariables(this.settings.GetSetting<string>(Common.SettingLogFilePath, string.Empty) ?? string.Empty);
+			this.outputFormat = this.settings.GetSetting<string>(Common.SettingOutputTextFormat, Common.DefaultOutputFormat);
+			this.header = (this.settings.GetSetting<string>(Common.SettingHeader, string.Empty) ?? string.Empty).Trim();
+			this.timestamp = this.settings.GetSetting<TimestampType>(Common.SettingTimeStamp, TimestampType.DailyRoll);
+			if (string.IsNullOrWhiteSpace(this.outputFormat))
+			{
+				this.outputFormat = Common.DefaultOutputFormat;
+			}
+		}
+
+		public IDictionary<string, object> GetSettings()
+		{
+			return this.settings;
+		}
+
+		public void HandleEvent(MonitoringEventArgs eventDetail)
+		{
+			if (eventDetail == null || this.paused || !this.Enabled)
+			{
+				return;
+			}
+
+			var path = Common.GetLogFileName(this.logFilePath, this.timestamp);
+			if (string.IsNullOrWhiteSpace(path))
+			{
+				return;
+			}
+
+			var line = Macros.Expand(this.outputFormat, eventDetail);
+			lock (FileLock)
+			{
+				try
+				{
+					if (!File.Exists(path))
+					{
+						var directory = Path.GetDirectoryName(path);
+						if (!string.IsNullOrWhiteSpace(directory))
+						{
+							Directory.CreateDirectory(directory);
+						}
+
+						// A new file (a new roll period too) starts with the header line.
+						if (this.header.Length > 0)
+						{
+							line = string.Concat(this.header, Environment.NewLine, line);
+						}
+					}
+
+					File.AppendAllText(path, line + Environment.NewLine);
+				}
+				catch (UnauthorizedAccessException ex)
+				{
+					Log.Warn(ex, Resources.EXT_COULD_NOT_WRITE_TO_FILE_FORBIDDEN, path);
+				}
+				catch (IOException ex)
+				{
+					Log.Warn(ex, Resources.EXT_COULD_NOT_WRITE_TO_FILE, path);
+				}
+			}
+		}
+
+		public void PauseProcessing()
+		{
+			this.paused = true;
+		}
+
+		public void ResumeProcessing()
+		{
+			this.paused = false;
+		}
+
+		public bool Initialize(IMonitoringPluginHost host)
+		{
+			this.host = host;
+			return true;
+		}
+
+		public IView GetView(IDictionary<string, object> settings)
+		{
+			var view = new TextLogView();
+			view.LoadSettings(settings ?? new Dictionary<string, object>());
+			return view;
+		}
+
+		public ISettingsView GetSettingsView(IDictionary<string, object> settings, string directoryPath)
+		{
+			return new TextLogSettingsView(this.host, settings ?? new Dictionary<string, object>());
+		}
+
+		public IOptionsView GetOptionsView(IDictionary<string, object> settings)
+		{
+			return new TextLogOptionsView(settings ?? new Dictionary<string, object>());
+		}
+	}
+}

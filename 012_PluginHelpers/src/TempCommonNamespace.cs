@@ -1,0 +1,1 @@
+namespace SyroNor.DirectoryMonitor.Common { } // TEMP until 014 compiles
