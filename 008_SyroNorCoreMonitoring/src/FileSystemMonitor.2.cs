@@ -240,6 +240,11 @@ namespace SyroNor.Core.Monitoring
 
                 if (idleTimer != null)
                 {
+                    if (value > TimeSpan.Zero)
+                    {
+                        idleTimer.Interval = value.TotalMilliseconds;
+                    }
+
                     // The timer is stopped and its handler is removed and then re-added. This
                     // leaves exactly one OnPollTick subscription whether the timer is new or
                     // reused.

@@ -13,6 +13,7 @@ namespace SyroNor.Core.Monitoring
     using System.Diagnostics.CodeAnalysis;
     using System.Globalization;
     using System.IO;
+    using System.Linq;
     using System.Xml;
     using System.Xml.Schema;
     using System.Xml.Serialization;
@@ -41,106 +42,91 @@ namespace SyroNor.Core.Monitoring
                 return;
             }
 
-            writer.WriteAttributeString("MonitorId", this.MonitorId.ToString());
-            writer.WriteAttributeString("Description", this.Description);
-            writer.WriteAttributeString("Path", this.Path);
-            writer.WriteAttributeString("DateFormat", this.DateFormat ?? string.Empty);
-            writer.WriteAttributeString("MonitoringEnabled", this.MonitoringEnabled.ToString(CultureInfo.InvariantCulture));
-
-            if (!string.IsNullOrWhiteSpace(this.MinimumDirectoryAge))
+            writer.WriteAttributeString(XmlNames.Id, this.Id.ToString());
+            if (this.Description != null)
             {
-                writer.WriteAttributeString("MinimumDirectoryAge", this.MinimumDirectoryAge);
+                writer.WriteAttributeString(XmlNames.Description, this.Description);
             }
 
-            writer.WriteStartElement("Changes");
-            writer.WriteAttributeString("IncludeSubDirectories", this.IncludeSubDirectories.ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnSizeChanged", this.OnSizeChanged.ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnLastAccessTimeChanged", this.OnLastAccessTimeChanged.ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnLastWriteTimeChanged", this.OnLastWriteTimeChanged.ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnCreationTimeChanged", this.OnCreationTimeChanged.ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnAttributesChanged", this.OnAttributesChanged.ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("SizeChangeThreshold", this.SizeChangeThreshold.ToString(CultureInfo.InvariantCulture));
-            writer.WriteEndElement();
-
-            writer.WriteStartElement("Events");
-            writer.WriteAttributeString("OnFileCreated", this.EventTypes.HasFlag(MonitoringEventTypes.FileCreated).ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnDirectoryCreated", this.EventTypes.HasFlag(MonitoringEventTypes.DirectoryCreated).ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnFileDeleted", this.EventTypes.HasFlag(MonitoringEventTypes.FileDeleted).ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnDirectoryDeleted", this.EventTypes.HasFlag(MonitoringEventTypes.DirectoryDeleted).ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("OnRenamed", this.EventTypes.HasFlag(MonitoringEventTypes.Renamed).ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("ProcessEventsTimeSpan", this.ProcessEventsTimeSpan.TotalSeconds.ToString(CultureInfo.InvariantCulture));
-            writer.WriteAttributeString("EnableLogging", this.EnableLogging.ToString(CultureInfo.InvariantCulture));
-            writer.WriteEndElement();
-
-            writer.WriteStartElement("TimeoutFilters");
-
-            foreach (var filter in this.CreationTimeoutFilter)
+            writer.WriteAttributeString(XmlNames.Path, this.PathToMonitor ?? string.Empty);
+            writer.WriteAttributeString(XmlNames.UserName, this.UserName ?? string.Empty);
+            writer.WriteAttributeString(XmlNames.Password, this.Password ?? string.Empty);
+            writer.WriteAttributeString(XmlNames.EventTypes, this.eventTypes.ToString());
+            writer.WriteAttributeString(XmlNames.TriggerInactivityForAllEvents, this.TriggerInactivityForAllEvents.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(XmlNames.InactivityTime, this.inactivityTime.ToString("c", CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(XmlNames.IncludeSubdirectories, this.IncludeSubdirectories.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(XmlNames.IncludeProperties, this.IncludeProperties.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(XmlNames.IncludeFiles, this.IncludeFiles.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(XmlNames.IncludeDirectories, this.IncludeDirectories.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(XmlNames.UseSnapshots, this.UseSnapshots.ToString(CultureInfo.InvariantCulture));
+            if (this.SnapshotFile != null)
             {
-                writer.WriteStartElement("CreationTimeoutFilter");
-                writer.WriteAttributeString("Value", filter);
+                writer.WriteAttributeString(XmlNames.SnapshotFile, this.SnapshotFile);
+            }
+
+            writer.WriteAttributeString(XmlNames.SnapshotInterval, this.SnapshotInterval.ToString("R", CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(XmlNames.IncludeEventUser, this.IncludeEventUser.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(XmlNames.Disabled, this.Disabled.ToString(CultureInfo.InvariantCulture));
+
+            foreach (var pattern in this.IncludePatterns)
+            {
+                writer.WriteStartElement(XmlNames.Include);
+                writer.WriteAttributeString(XmlNames.Pattern, pattern);
                 writer.WriteEndElement();
             }
 
-            foreach (var filter in this.ChangeTimeoutFilter)
+            foreach (var pattern in this.ExcludePatterns)
             {
-                writer.WriteStartElement("ChangeTimeoutFilter");
-                writer.WriteAttributeString("Value", filter);
+                writer.WriteStartElement(XmlNames.Exclude);
+                writer.WriteAttributeString(XmlNames.Pattern, pattern);
                 writer.WriteEndElement();
             }
 
-            writer.WriteEndElement();
-
-            writer.WriteStartElement("Filters");
-
-            if (!string.IsNullOrEmpty(this.EqualsFilter))
+            var written = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var monitorPlugin in this.monitorPlugins ?? Enumerable.Empty<IMonitoringPlugin>())
             {
-                writer.WriteAttributeString("EqualsFilter", this.EqualsFilter);
-            }
-
-            if (!string.IsNullOrEmpty(this.NotEqualsFilter))
-            {
-                writer.WriteAttributeString("NotEqualsFilter", this.NotEqualsFilter);
-            }
-
-            writer.WriteEndElement();
-
-            if (this.monitorPlugins == null)
-            {
-                return;
-            }
-
-            foreach (var monitorPlugin in this.monitorPlugins)
-            {
-                writer.WriteStartElement(monitorPlugin.Name, string.Empty);
-
                 IDictionary<string, object> settings = null;
                 if (this.pluginSettings.Count > 0
-                    && this.pluginSettings.ContainsKey(monitorPlugin.Name))
+                    && this.pluginSettings.ContainsKey(monitorPlugin.PluginName))
                 {
-                    settings = this.pluginSettings[monitorPlugin.Name];
+                    settings = this.pluginSettings[monitorPlugin.PluginName];
                 }
                 else
                 {
-                    settings = monitorPlugin.Settings;
+                    settings = monitorPlugin.GetSettings();
                 }
 
-                if (settings != null)
-                {
-                    foreach (var setting in settings)
-                    {
-                        writer.WriteAttributeString(setting.Key, setting.Value.ToSerializedString());
-                    }
-
-                    if (settings.Count == 0)
-                    {
-                        var message = this.Description + " ({0}) will not be monitored because a value has not been supplied for at least one required setting.";
-
-                        EventLog.Warning(message, monitorPlugin.Name);
-                    }
-                }
-
-                writer.WriteEndElement();
+                WritePluginSettings(writer, monitorPlugin.PluginName, settings);
+                written.Add(monitorPlugin.PluginName);
             }
+
+            // Sections read from the file whose plugin is not composed here are kept as they are.
+            foreach (var section in this.pluginSettings.Where(p => !written.Contains(p.Key)))
+            {
+                WritePluginSettings(writer, section.Key, section.Value);
+            }
+        }
+
+        private void WritePluginSettings(XmlWriter writer, string pluginName, IDictionary<string, object> settings)
+        {
+            writer.WriteStartElement(XmlConvert.EncodeLocalName(pluginName), string.Empty);
+
+            if (settings != null)
+            {
+                foreach (var setting in settings)
+                {
+                    writer.WriteAttributeString(XmlConvert.EncodeLocalName(setting.Key), setting.Value.ToSerializedString());
+                }
+
+                if (settings.Count == 0)
+                {
+                    var message = this.Description + " ({0}) will not be monitored because a value has not been supplied for at least one required setting.";
+
+                    Log.Warn(message, pluginName);
+                }
+            }
+
+            writer.WriteEndElement();
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ using App.Holders;
 using SyroNor.Core.Logging;
 using SyroNor.Core.Plugin;
 using SyroNor.Core.Plugin.Contracts;
-using SyroNor.Core.Utility;
+using SyroNor.Utility;
 
 namespace SyroNor.Core.Monitoring
 {
@@ -25,29 +25,22 @@ namespace SyroNor.Core.Monitoring
         {
             if (cancellationSource != null)
             {
-                Tasks.CancelAndDispose(cancellationSource);
+                cancellationSource.Cancel();
                 cancellationSource = null;
             }
 
             if (eventLogDetector != null)
             {
-                if (completeRemoval)
-                {
-                    // On complete removal the detector is handed to the store rather than disposed
-                    // here.
-                    MonitorStore.Remove(this, true);
-                }
-                else
-                {
-                    eventLogDetector.Dispose();
-                    eventLogDetector = null;
-                }
+                // The detector is shared by every monitor, so this monitor's folder is removed from
+                // it and the detector itself stays alive (EventLogUserDetection.Shutdown ends it).
+                eventLogDetector.RemoveFile(Name, PathToMonitor, completeRemoval);
+                eventLogDetector = null;
             }
 
             // This must run before isInitialized is set, since StopMonitoring returns false once
             // that flag is true. It also reads flushTimer without a null check, so the timers are
             // disposed only after it.
-            StopMonitoring(IsDisabled);
+            StopMonitoring(Disabled);
             // From here on, Stop, Pause and Resume all return false without touching any state.
             isInitialized = true;
 
@@ -91,7 +84,7 @@ namespace SyroNor.Core.Monitoring
 
             if (fileWatcher != null)
             {
-                fileWatcher.Deleted -= OnFileDeleted;
+                fileWatcher.Created -= OnFileCreated;
                 fileWatcher.Error -= OnBufferError;
                 fileWatcher.Dispose();
                 fileWatcher = null;
@@ -123,9 +116,9 @@ namespace SyroNor.Core.Monitoring
         {
             return string.Concat(new object[]
             {
-                IsMonitoring ? Resources.Yes : Resources.No,
+                IsRunning ? Resources.Yes : Resources.No,
                 Resources.FileSystemMonitorToStringPath,
-                FolderRootPath,
+                PathToMonitor,
                 Resources.FileSystemMonitorToStringOptions,
                 PollDueToInactiveness ? Resources.FileSystemMonitorToStringDueToInactiveness : string.Empty,
                 EnablePollingDuringLockDetection ? Resources.FileSystemMonitorToStringPollDuringLockDetection : string.Empty,
@@ -148,17 +141,27 @@ namespace SyroNor.Core.Monitoring
             if (disable)
             {
                 // Disabling clears the paused flag, so the monitor is disabled, not paused.
-                IsPaused = false;
+                Paused = false;
             }
 
-            IsDisabled = disable;
-            IsMonitoring = false;
+            Disabled = disable;
+            IsRunning = false;
+
+            if (fileWatcher2 != null)
+            {
+                fileWatcher2.EnableRaisingEvents = false;
+            }
+
+            if (fileWatcher != null)
+            {
+                fileWatcher.EnableRaisingEvents = false;
+            }
 
             flushTimer.Stop();
 
             if (eventLogDetector != null)
             {
-                eventLogDetector.Detach(StopService, FolderRootPath, true);
+                eventLogDetector.RemoveFile(Name, PathToMonitor, true);
             }
 
             if (snapshotTimer != null)
@@ -187,30 +190,30 @@ namespace SyroNor.Core.Monitoring
                         }
                         catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                         {
-                            Log.WarnFormat(ex, Resources.UnableToSetLastAccessTimeForGoodCitizenshipWithUncPath);
+                            Log.Warn(ex, Resources.UnableToSetLastAccessTimeForGoodCitizenshipWithUncPath);
                         }
                     }
                 }
             }
 
-            Log.DebugFormat(Resources.StoppedFileSystemMonitoring, FolderRootPath, MonitorName);
-            return IsMonitoring == false;
+            Log.DebugFormat(Resources.StoppedFileSystemMonitoring, PathToMonitor, Name);
+            return IsRunning == false;
         }
 
         public bool PauseMonitoring()
         {
             // Pausing is refused after disposal, or when already paused or disabled.
-            if (isInitialized || (IsPaused || IsDisabled))
+            if (isInitialized || (Paused || Disabled))
             {
                 return false;
             }
 
-            IsPaused = true;
+            Paused = true;
             if (monitorPlugins != null)
             {
                 foreach (var monitorPlugin in monitorPlugins)
                 {
-                    monitorPlugin.Stop();
+                    monitorPlugin.PauseProcessing();
                 }
             }
 
@@ -227,18 +230,18 @@ namespace SyroNor.Core.Monitoring
         {
             // Resuming works from either the paused or the disabled state. Both flags are cleared
             // before ChangeState, whose result is returned.
-            if (isInitialized || (IsPaused == false && IsDisabled == false))
+            if (isInitialized || (Paused == false && Disabled == false))
             {
                 return false;
             }
 
-            IsDisabled = false;
-            IsPaused = false;
+            Disabled = false;
+            Paused = false;
             if (monitorPlugins != null)
             {
                 foreach (var monitorPlugin in monitorPlugins)
                 {
-                    monitorPlugin.Start();
+                    monitorPlugin.ResumeProcessing();
                 }
             }
 
@@ -255,20 +258,20 @@ namespace SyroNor.Core.Monitoring
             // Credentials and any existing connection are dropped first. A non-UNC path or an
             // empty user name therefore ends with no credentials and still returns true.
             UserName = string.Empty;
-            UserPassword = string.Empty;
+            Password = string.Empty;
             if (eventFilter != null)
             {
                 eventFilter.Dispose();
                 eventFilter = null;
             }
 
-            var path = FolderRootPath;
+            var path = PathToMonitor;
             // A UNC path begins with two separators, as in "\\server\share".
             if (path.StartsWith(Path.DirectorySeparatorChar.ToString() + Path.DirectorySeparatorChar,
                                 StringComparison.OrdinalIgnoreCase))
             {
                 UserName = userName ?? string.Empty;
-                UserPassword = password ?? string.Empty;
+                Password = password ?? string.Empty;
                 if (!string.IsNullOrEmpty(UserName))
                 {
                     if (!UserName.Contains('\\'))
@@ -285,17 +288,17 @@ namespace SyroNor.Core.Monitoring
                         // The account is split at the backslash: "DOM\bob" connects as user "bob"
                         // in domain "DOM". A name without a backslash has already been prefixed,
                         // so "bob" on PC1 becomes "PC1\bob".
-                        eventFilter.Connect(FolderRootPath,
+                        eventFilter.Connect(PathToMonitor,
                                             UserName.Split('\\').LastOrDefault(),
                                             UserName.Split('\\').FirstOrDefault(),
-                                            UserPassword);
+                                            Password);
                     }
                     catch (Win32Exception ex)
                     {
                         // On failure the credentials stay set and the MappedDrive is kept. The
                         // caller sees false.
                         var message = Resources.PasswordProtectedServiceNotStartedDueToErrorCouldBeTransient;
-                        Log.WarnFormat(ex, message, UserName);
+                        Log.Warn(ex, message, UserName);
                         return false;
                     }
                 }
@@ -308,7 +311,7 @@ namespace SyroNor.Core.Monitoring
         {
             foreach (var s in pluginSettings)
             {
-                SetPluginSettings(s.Key, s.Value, null);
+                LoadPluginSettings(s.Key, s.Value, null);
             }
             
             // Cleared after the loop, because changing the collection inside foreach would throw.

@@ -24,7 +24,7 @@ namespace SyroNor.Core.Monitoring
         {
             // These holders are reused across loop iterations and are only valid right after each
             // TryPeek or TryDequeue.
-            PluginEvent nextEvent = default(PluginEvent), skippedEvent = default(PluginEvent);
+            FileChangeEvent nextEvent = default(FileChangeEvent), skippedEvent = default(FileChangeEvent);
 
             // A faulted monitor returns without draining, so queued events stay in the queue.
             if (this.IsFaulted)
@@ -48,9 +48,9 @@ namespace SyroNor.Core.Monitoring
                 var pathCapture = new PathCapture();
                 pathCapture.Capture = eventCapture;
                 // The last event time is updated even for events that are dropped below.
-                UpdateLastEventTime(eventCapture.QueuedEvent.EventReceivedTime);
+                UpdateLastEventTime(eventCapture.QueuedEvent);
 
-                if (String.IsNullOrEmpty(eventCapture.QueuedEvent.FullPath))
+                if (String.IsNullOrEmpty(eventCapture.QueuedEvent.OriginatingFullPath))
                 {
                     continue;
                 }
@@ -59,36 +59,37 @@ namespace SyroNor.Core.Monitoring
                 // reaches the merging steps.
                 if (IsRunning)
                 {
-                    if (HandleInclude(eventCapture.QueuedEvent))
+                    // Paths outside the include patterns, or inside an exclude pattern, are dropped.
+                    if (!HandleInclude(eventCapture.QueuedEvent))
                     {
-                        HandleExitingProcesses(eventCapture.QueuedEvent);
+                        continue;
                     }
 
-                    if (!Filter.HasFlag(eventCapture.QueuedEvent.NotifyFilter))
+                    if (!EventTypes.HasFlag(eventCapture.QueuedEvent.EventType))
                     {
                         continue;
                     }
                 }
 
                 // A delete quickly followed by a create and a change of the same item is handled as a single change.
-                if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Deleted)
+                if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Deleted)
                 {
                     // A delete, then a create and a change of the same path, each within 100 ms of
                     // the delete, collapse into one change. Both windows are measured from the
                     // delete's time, not from the event before.
-                    if (eventQueue.TryPeek(out nextEvent) && nextEvent.NotifyFilter == MonitoringEventTypes.Created)
+                    if (eventQueue.TryPeek(out nextEvent) && nextEvent.EventType == MonitoringEventTypes.Created)
                     {
-                        if (String.Equals(eventCapture.QueuedEvent.FullPath, nextEvent.FullPath)
-                            && nextEvent.EventReceivedTime - eventCapture.QueuedEvent.EventReceivedTime < TimeSpan.FromMilliseconds(100))
+                        if (String.Equals(eventCapture.QueuedEvent.OriginatingFullPath, nextEvent.OriginatingFullPath)
+                            && nextEvent.EventTime - eventCapture.QueuedEvent.EventTime < TimeSpan.FromMilliseconds(100))
                         {
                             // The create is taken off the queue before it is known whether a
                             // matching change follows it.
                             eventQueue.TryDequeue(out skippedEvent);
 
                             if (eventQueue.TryPeek(out nextEvent)
-                                && nextEvent.NotifyFilter == MonitoringEventTypes.Changed
-                                && String.Equals(eventCapture.QueuedEvent.FullPath, nextEvent.FullPath)
-                                && nextEvent.EventReceivedTime - eventCapture.QueuedEvent.EventReceivedTime < TimeSpan.FromMilliseconds(100))
+                                && nextEvent.EventType == MonitoringEventTypes.Changed
+                                && String.Equals(eventCapture.QueuedEvent.OriginatingFullPath, nextEvent.OriginatingFullPath)
+                                && nextEvent.EventTime - eventCapture.QueuedEvent.EventTime < TimeSpan.FromMilliseconds(100))
                             {
                                 // The change replaces the delete as the current event, so the rest
                                 // of the loop handles a change.
@@ -106,41 +107,43 @@ namespace SyroNor.Core.Monitoring
                 }
 
                 // Renames of temporary files are also raised as a change of the target file.
-                if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed)
+                if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed)
                 {
                     // Only renames whose old name and extensions match these rules are raised
                     // again as a change. The prefix and extension values come from the resource
                     // table.
-                    if ((Path.GetFileName(eventCapture.QueuedEvent.RelatedFullPath).StartsWith(ResourceStringTable.GetResourceString(4056), StringComparison.OrdinalIgnoreCase)
-                            && monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.RelatedFullPath), StringComparer.OrdinalIgnoreCase)
-                            && monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.FullPath), StringComparer.OrdinalIgnoreCase))
-                        || (Path.GetFileName(eventCapture.QueuedEvent.RelatedFullPath).StartsWith(ResourceStringTable.GetResourceString(4061), StringComparison.OrdinalIgnoreCase)
-                            && String.Equals(ResourceStringTable.GetResourceString(4064), Path.GetExtension(eventCapture.QueuedEvent.RelatedFullPath), StringComparison.OrdinalIgnoreCase)
-                            && monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.FullPath), StringComparer.OrdinalIgnoreCase)))
+                    // The extension checks come first, so the hidden prefix strings (absent here) are
+                    // only read for a monitored extension.
+                    if ((monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.OldFullPath), StringComparer.OrdinalIgnoreCase)
+                            && monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.OriginatingFullPath), StringComparer.OrdinalIgnoreCase)
+                            && Path.GetFileName(eventCapture.QueuedEvent.OldFullPath).StartsWith(ResourceStringTable.GetResourceString(4056), StringComparison.OrdinalIgnoreCase))
+                        || (monitoredExtensions.Contains(Path.GetExtension(eventCapture.QueuedEvent.OriginatingFullPath), StringComparer.OrdinalIgnoreCase)
+                            && String.Equals(ResourceStringTable.GetResourceString(4064), Path.GetExtension(eventCapture.QueuedEvent.OldFullPath), StringComparison.OrdinalIgnoreCase)
+                            && Path.GetFileName(eventCapture.QueuedEvent.OldFullPath).StartsWith(ResourceStringTable.GetResourceString(4061), StringComparison.OrdinalIgnoreCase)))
                     {
                         // This change is queued, and the loop keeps running until the queue is
                         // empty, so it is handled in this same call. The rename itself still goes
                         // through the steps below.
-                        eventQueue.Enqueue(new PluginEvent(eventCapture.QueuedEvent.EventReceivedTime, MonitoringEventTypes.Changed, false, eventCapture.QueuedEvent.FullPath, null, eventCapture.QueuedEvent.RelatedFullPath));
+                        eventQueue.Enqueue(new FileChangeEvent(eventCapture.QueuedEvent.EventTime, MonitoringEventTypes.Changed, false, eventCapture.QueuedEvent.OriginatingFullPath, null, eventCapture.QueuedEvent.OldFullPath));
                     }
                 }
 
-                if (Filter.HasFlag(eventCapture.QueuedEvent.NotifyFilter) || eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed)
+                if (EventTypes.HasFlag(eventCapture.QueuedEvent.EventType) || eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed)
                 {
-                    pathCapture.Path2 = eventCapture.QueuedEvent.EventReceivedTime;
+                    pathCapture.Path2 = eventCapture.QueuedEvent.EventTime;
                     // Renames share the last-event slot with changes, so a rename and a change of
                     // the same path within the window count as repeats of each other.
-                    MonitoringEventArgs lastEventArgs = lastEvents[eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed ? MonitoringEventTypes.Changed : eventCapture.QueuedEvent.NotifyFilter];
+                    MonitoringEventArgs lastEventArgs = eventArgsByType[eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed ? MonitoringEventTypes.Changed : eventCapture.QueuedEvent.EventType];
                     TimeSpan timeSinceLastEvent = pathCapture.Path2 - lastEventArgs.EventTime;
 
                     // Skip events that repeat the last event of the same kind for the same item.
-                    if (!(Math.Abs(timeSinceLastEvent.TotalMilliseconds) < 1000) || !String.Equals(lastEventArgs.FullPath, eventCapture.QueuedEvent.FullPath))
+                    if (!(Math.Abs(timeSinceLastEvent.TotalMilliseconds) < 1000) || !String.Equals(lastEventArgs.FullPath, eventCapture.QueuedEvent.OriginatingFullPath))
                     {
                         // Events other than changes are raised only when the path differs from the
                         // related path.
-                        if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Changed || !String.Equals(eventCapture.QueuedEvent.FullPath, eventCapture.QueuedEvent.RelatedFullPath))
+                        if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Changed || !String.Equals(eventCapture.QueuedEvent.OriginatingFullPath, eventCapture.QueuedEvent.OldFullPath))
                         {
-                            if (eventCapture.QueuedEvent.NotifyFilter != MonitoringEventTypes.Deleted)
+                            if (eventCapture.QueuedEvent.EventType != MonitoringEventTypes.Deleted)
                             {
                                 // Once set, this flag stays set for the rest of the loop. Only
                                 // file events set it; directory events leave it as it is.
@@ -150,27 +153,27 @@ namespace SyroNor.Core.Monitoring
                                 {
                                     try
                                     {
-                                        if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Changed)
+                                        if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Changed)
                                         {
-                                            pathCapture.Path2 = Directory.GetLastWriteTime(eventCapture.QueuedEvent.FullPath);
+                                            pathCapture.Path2 = Directory.GetLastWriteTime(eventCapture.QueuedEvent.OriginatingFullPath);
                                             DateTime now = DateTime.Now;
                                             // A directory's write time older than the timer
                                             // interval plus one second counts as stale, so the
                                             // receipt time is used instead. For example, with an
                                             // interval of 5000 ms, a write time more than 6 s
                                             // before now is replaced.
-                                            if (now.AddMilliseconds(-timer.Interval - 1000) > pathCapture.Path2)
+                                            if (now.AddMilliseconds(-flushTimer.Interval - 1000) > pathCapture.Path2)
                                             {
-                                                pathCapture.Path2 = eventCapture.QueuedEvent.EventReceivedTime;
+                                                pathCapture.Path2 = eventCapture.QueuedEvent.EventTime;
                                             }
                                         }
-                                        else if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Created)
+                                        else if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Created)
                                         {
-                                            pathCapture.Path2 = Directory.GetCreationTime(eventCapture.QueuedEvent.FullPath);
+                                            pathCapture.Path2 = Directory.GetCreationTime(eventCapture.QueuedEvent.OriginatingFullPath);
                                         }
-                                        else if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed)
+                                        else if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed)
                                         {
-                                            pathCapture.Path2 = Directory.GetLastAccessTime(eventCapture.QueuedEvent.FullPath);
+                                            pathCapture.Path2 = Directory.GetLastAccessTime(eventCapture.QueuedEvent.OriginatingFullPath);
                                         }
                                     }
                                     catch (UnauthorizedAccessException) { }
@@ -180,23 +183,23 @@ namespace SyroNor.Core.Monitoring
 
                             if (hasPendingChanges)
                             {
-                                if (IsTrackingEnabled && changeTracker != null)
+                                if (UseSnapshots && fileScanner != null)
                                 {
                                     try
                                     {
-                                        if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed)
+                                        if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed)
                                         {
                                             renameDetected = true;
                                             // The old path of a rename is tracked with the same
                                             // flag a delete passes.
-                                            changeTracker.Track(Path.GetFullPath(eventCapture.QueuedEvent.RelatedFullPath), true);
+                                            fileScanner.RecordFile(new Alphaleonis.Win32.Filesystem.FileInfo(Path.GetFullPath(eventCapture.QueuedEvent.OldFullPath)), true);
                                         }
 
-                                        changeTracker.Track(Path.GetFullPath(eventCapture.QueuedEvent.FullPath), eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Deleted);
+                                        fileScanner.RecordFile(new Alphaleonis.Win32.Filesystem.FileInfo(Path.GetFullPath(eventCapture.QueuedEvent.OriginatingFullPath)), eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Deleted);
                                     }
                                     catch (System.IO.PathTooLongException ex)
                                     {
-                                        Log.Error(ex, ResourceStringTable.GetResourceString(4073), new object[] { eventCapture.QueuedEvent.FullPath });
+                                        Log.Error(ex, ResourceStringTable.GetResourceString(4073), new object[] { eventCapture.QueuedEvent.OriginatingFullPath });
                                     }
                                 }
                             }
@@ -210,53 +213,53 @@ namespace SyroNor.Core.Monitoring
                                 var taskCapture = new TaskCapture();
                                 taskCapture.State = pathCapture;
 
-                                MonitoringEventArgs eventArgs = MonitoringEventArgs.Create(Name, eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Deleted);
+                                MonitoringEventArgs eventArgs = MonitoringEventArgs.Create(PathToMonitor, eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Deleted);
                                 eventArgs.EventTime = taskCapture.State.Path2;
-                                eventArgs.FullPath = eventCapture.QueuedEvent.FullPath;
+                                eventArgs.FullPath = eventCapture.QueuedEvent.OriginatingFullPath;
                                 taskCapture.Args = eventArgs;
 
                                 // The last event is recorded before the task starts, so the next
                                 // queued event is checked for repeats against it, even while this
                                 // one is still being raised.
-                                lastEvents[eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Renamed ? MonitoringEventTypes.Changed : eventCapture.QueuedEvent.NotifyFilter] = taskCapture.Args;
+                                eventArgsByType[eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed ? MonitoringEventTypes.Changed : eventCapture.QueuedEvent.EventType] = taskCapture.Args;
 
                                 // Once started, raising is not tied to the monitor's token, so
                                 // cancellation stops only new events.
                                 Task.Factory.StartNew(taskCapture.RaiseMonitoringEvent, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default)
                                     .ContinueWith(eventCapture.OnMonitoringEventRaised, TaskContinuationOptions.None);
 
-                                if (eventCapture.QueuedEvent.NotifyFilter == MonitoringEventTypes.Created)
+                                if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Created)
                                 {
                                     try
                                     {
                                         // Only new files that pass the backup check and have no
                                         // baseline are logged and have their status set.
-                                        if (CanFileBackup(eventCapture.QueuedEvent.FullPath, false))
+                                        if (CanFileBackup(eventCapture.QueuedEvent.OriginatingFullPath, false))
                                         {
-                                            if (IsActive && !eventCapture.QueuedEvent.IsDirectory)
+                                            if (IsRunning && !eventCapture.QueuedEvent.IsDirectory)
                                             {
                                                 token = cancellationToken;
                                                 if (!token.IsCancellationRequested)
                                                 {
-                                                    Log.Info(ResourceStringTable.GetResourceString(4269), new object[] { eventCapture.QueuedEvent.FullPath });
+                                                    Log.Info(ResourceStringTable.GetResourceString(4269), new object[] { eventCapture.QueuedEvent.OriginatingFullPath });
                                                     // The status uses the event time chosen above, which
                                                     // for directories may be a file-system timestamp.
-                                                    TryChangeStatus(eventCapture.QueuedEvent.FullPath, taskCapture.State.Path2);
+                                                    TryChangeStatus(eventCapture.QueuedEvent.OriginatingFullPath, taskCapture.State.Path2);
                                                 }
                                             }
                                         }
                                     }
                                     catch (DirectoryNotFoundException ex)
                                     {
-                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.FullPath });
+                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.OriginatingFullPath });
                                     }
                                     catch (UnauthorizedAccessException ex)
                                     {
-                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.FullPath });
+                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.OriginatingFullPath });
                                     }
                                     catch (IOException ex)
                                     {
-                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.FullPath });
+                                        Log.Error(ex, ResourceStringTable.GetResourceString(4447), new object[] { eventCapture.QueuedEvent.OriginatingFullPath });
                                     }
                                 }
                             }

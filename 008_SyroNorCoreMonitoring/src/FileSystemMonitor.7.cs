@@ -44,10 +44,9 @@ namespace SyroNor.Core.Monitoring
                   {
                      const string Format = "The file system monitor's internal buffer increased from {0} bytes to {1} bytes.";
                      object[] args = new object[2];
-                     args[1] = fileSystemWatcher.InternalBufferSize;
+                     args[0] = fileSystemWatcher.InternalBufferSize;
+                     args[1] = fileSystemWatcher.InternalBufferSize * 4;
                      Log.Info(Format, args);
-                     // The size is read for the log before it is multiplied, so the logged value
-                     // is the size before the increase.
                      fileSystemWatcher.InternalBufferSize *= 4;
                   }
                   catch (Exception exception)
@@ -59,7 +58,7 @@ namespace SyroNor.Core.Monitoring
                {
                   // Once the buffer is at least 1280 bytes, a further overflow stops the monitor
                   // instead of growing the buffer again.
-                  Stop(true);
+                  StopMonitoring(true);
                }
             }
          }
@@ -73,7 +72,7 @@ namespace SyroNor.Core.Monitoring
                Exception exception = e.GetException();
                const string Message = "A monitoring error occurred.";
                object[] args = new object[1];
-               args[0] = Path;
+               args[0] = PathToMonitor;
                Log.Error(exception, Message, args);
 
                errorLogged = true;
@@ -83,10 +82,10 @@ namespace SyroNor.Core.Monitoring
             isSuspended = false;
 
             // Stop runs only while the watched path still exists as a folder or a file.
-            if (Directory.Exists(Path) ||
-               File.Exists(Path))
+            if (Directory.Exists(PathToMonitor) ||
+               File.Exists(PathToMonitor))
             {
-               Stop(true);
+               StopMonitoring(true);
             }
          }
       }
@@ -98,10 +97,9 @@ namespace SyroNor.Core.Monitoring
       /// <param name="e">The <see cref="ElapsedEventArgs" /> instance containing the event data.</param>
       private void OnPollTick(object sender, ElapsedEventArgs e)
       {
-         // The poll event carries this monitor's ToString() text as its path.
-         eventQueue.Enqueue(new FileChangeEvent(MonitoringEventTypes.Poll, true, ToString(), string.Empty));
-         FileChangeEvent monitoringEventArgs = default(FileChangeEvent);
-         HandleMonitoringEventArgs(monitoringEventArgs);
+         // The inactivity event carries the watched folder as its path; the next real event starts
+         // the timer again (UpdateLastEventTime).
+         eventQueue.Enqueue(new FileChangeEvent(MonitoringEventTypes.Inactivity, true, PathToMonitor, string.Empty));
       }
 
       /// <summary>
@@ -142,7 +140,7 @@ namespace SyroNor.Core.Monitoring
       /// <param name="e">The <see cref="RenamedEventArgs" /> instance containing the event data.</param>
       private void OnFileRenamed(object sender, RenamedEventArgs e)
       {
-         eventQueue.Enqueue(new FileChangeEvent(MonitoringEventTypes.Renamed, sender == null, e.FullPath, e.OldName));
+         eventQueue.Enqueue(new FileChangeEvent(DateTime.Now, MonitoringEventTypes.Renamed, sender == null, e.FullPath, string.Empty, e.OldFullPath));
       }
 
       /// <summary>
@@ -254,7 +252,7 @@ namespace SyroNor.Core.Monitoring
                         {
                            try
                            {
-                              fileScanner.RecordFile(new FileInfo(childFolderPath), true);
+                              fileScanner.RecordFile(new Alphaleonis.Win32.Filesystem.FileInfo(childFolderPath), true);
                            }
                            catch (PathTooLongException exception)
                            {
@@ -297,20 +295,12 @@ namespace SyroNor.Core.Monitoring
          if (plugins != null)
          {
             // Plugins run concurrently in no fixed order, so the action must not depend on another
-            // plugin having run first.
-            Parallel.ForEach(plugins, (plugin, loopState) =>
-            {
-               try
-               {
-                  // A throwing plugin is logged as a warning and does not stop the others.
-                  action(plugin);
-               }
-               catch (Exception exception)
-               {
-                  // Ignore if error occurs.
-                  Log.Warn(exception, "An error occurred for plugin {0}.", new KeyValuePair<string, object>(plugin.ToString(), plugin));
-               }
-            });
+            // plugin having run first. A throwing plugin is logged and raises PluginError; it does
+            // not stop the others.
+            var state = new PluginInvocationState<P>();
+            state.Monitor = this;
+            state.Handler = action;
+            Parallel.ForEach(plugins, state.InvokeHandler);
          }
       }
 
@@ -329,6 +319,12 @@ namespace SyroNor.Core.Monitoring
          // The event is recorded before the subscribers run, so it stays in ProcessedEvents even
          // if a handler throws.
          ProcessedEvents.Add(e);
+
+         // Every plugin imported for this monitor gets the event.
+         var forwarder = new MonitoringEventForwarder();
+         forwarder.Monitor = this;
+         forwarder.Args = e;
+         forwarder.RegisterPlugins();
 
          bool isStateChangeRequested = false;
          if (MonitoringEventHandler != null)
@@ -357,7 +353,7 @@ namespace SyroNor.Core.Monitoring
       /// <param name="e">The <see cref="ElapsedEventArgs" /> instance containing the event data.</param>
       private void OnFlushTimerElapsed(object sender, ElapsedEventArgs e)
       {
-         Change(isSuspended);
+         Change(!isSuspended);
       }
 
       /// <summary>

@@ -18,6 +18,9 @@ namespace SyroNor.Core.Monitoring
 
     public sealed partial class FileSystemMonitor : IXmlSerializable, IDisposable
     {
+#if OBFUSCATED_REPORT_CHANGE
+        // The obfuscated copy of TaskCapture.RaiseMonitoringEvent (FileSystemMonitor.9.cs): its
+        // helpers and the constant and string tables it reads are missing, so it stays out.
         private sealed partial class TaskCapture
         {
             /// <summary>
@@ -201,6 +204,8 @@ namespace SyroNor.Core.Monitoring
             }
         }
 
+#endif
+
         private sealed class PluginInvocationState<TPlugin> where TPlugin : IPlugin
         {
             public FileSystemMonitor Monitor;
@@ -215,16 +220,16 @@ namespace SyroNor.Core.Monitoring
             {
                 // The token is copied to a local because it is passed by reference below.
                 CancellationToken token = this.Monitor.cancellationToken;
-                if (!SharedStateHolder72.Invoke(ref token))
+                if (!token.IsCancellationRequested)
                 {
                     try
                     {
                         // Null plugins are skipped. Two loop-state checks also skip the handler.
                         if (plugin != null)
                         {
-                            if (!InstanceHolder13.Call(loopState))
+                            if (!loopState.IsStopped)
                             {
-                                if (!Provider122.Call(loopState))
+                                if (!loopState.ShouldExitCurrentIteration)
                                 {
                                     this.Handler.Invoke(plugin);
                                 }
@@ -234,20 +239,19 @@ namespace SyroNor.Core.Monitoring
                     catch (Exception ex)
                     {
                         string message = ResourceStringTable.GetResourceString(17778);
-                        object[] values = ObjectArrayFactory.CreateObjectArray(IntConstants.GetInt(4664));
-                        values[IntConstants.GetInt(4668)] = plugin != null ? plugin.PluginName : ResourceStringTable.GetResourceString(17863);
-                        SharedStateHolder98.Invoke(ex, message, values);
+                        object[] values = new object[1];
+                        values[0] = plugin != null ? plugin.PluginName : ResourceStringTable.GetResourceString(17863);
+                        SyroNor.Core.Logging.Log.Error(ex, message, values);
                         if (this.Monitor.PluginErrorHandler != null)
                         {
-                            Holder073.Call(this.Monitor.PluginErrorHandler, plugin, InstanceHolder032.Invoke(ex));
+                            this.Monitor.PluginErrorHandler(plugin, new PluginErrorEventArgs(ex));
                         }
                     }
                 }
                 else
                 {
-                    // When cancelled, no handler runs for this plugin and the loop state is passed
-                    // to InstanceHolder02.
-                    InstanceHolder02.Call(loopState);
+                    // When cancelled, no handler runs for this plugin and the loop is stopped.
+                    loopState.Stop();
                 }
             }
         }
@@ -278,7 +282,7 @@ namespace SyroNor.Core.Monitoring
 
             internal void RegisterMonitorPlugin(IMonitoringPlugin plugin)
             {
-                InstanceHolder41.Call(plugin, this.Args);
+                plugin.HandleEvent(this.Args);
             }
         }
     }

@@ -169,7 +169,7 @@ namespace SyroNor.Core.Monitoring.Helpers
             }
             catch (Exception e)
             {
-                Log.WarnFormat(e, "Attempting to generate a friendlier name for this machine [ {0} ] as it appears to still use NetBios naming conventions.", machineName);
+                Log.Warn(e, "Attempting to generate a friendlier name for this machine [ {0} ] as it appears to still use NetBios naming conventions.", machineName);
             }
 
             return machineName;

@@ -33,8 +33,7 @@ namespace App.Holders
                          originatingFullPath, 
                          fullPath)
         {
-            // Replaces the UtcNow stamp from the chained constructor; the given time is kept
-            // without conversion to UTC.
+            // Replaces the stamp from the chained constructor; the given time is kept as it is.
             EventTime = eventTime;
             // Must follow the chained constructor, which resets OldFullPath to empty.
             OldFullPath = oldFullPath ?? string.Empty;
@@ -42,7 +41,8 @@ namespace App.Holders
 
         /// <summary>
         /// ": this()" zero-initialises the struct so the auto-property setters below may run before
-        /// every backing field is assigned. EventTime defaults to current UTC time.
+        /// every backing field is assigned. EventTime defaults to the current local time, the time
+        /// the queue compares with file times and hands to plugins.
         /// </summary>
         public FileChangeEvent(MonitoringEventTypes eventType, 
                                bool isSynthetic, 
@@ -50,7 +50,7 @@ namespace App.Holders
                                string fullPath)
           : this()
         {
-            EventTime = DateTime.UtcNow;
+            EventTime = DateTime.Now;
             EventType = eventType;
             IsSynthetic = isSynthetic;
             OriginatingFullPath = originatingFullPath ?? string.Empty;
@@ -64,6 +64,14 @@ namespace App.Holders
         public string FullPath { get; private set; }
         public string OldFullPath { get; private set; }
         public bool IsSynthetic { get; private set; }
+
+        /// <summary>
+        /// True when the event's path is a folder that exists now.
+        /// </summary>
+        public bool IsDirectory
+        {
+            get { return !string.IsNullOrEmpty(OriginatingFullPath) && System.IO.Directory.Exists(OriginatingFullPath); }
+        }
 
         public override string ToString()
         {

@@ -110,7 +110,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
             {
                 if (this.enabled)
                 {
-                    if (!this.cancelToken.IsCancellationRequested && eventDetail.EventType != WatcherChangeTypes.Deleted)
+                    if (!this.cancelToken.IsCancellationRequested && eventDetail.EventType != MonitoringEventTypes.Deleted)
                     {
                         this.printFileQueue.Enqueue(eventDetail.FullPath);
                         this.SaveEventsToQueueFile();

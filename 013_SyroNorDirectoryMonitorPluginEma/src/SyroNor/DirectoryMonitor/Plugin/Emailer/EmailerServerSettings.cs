@@ -1,0 +1,145 @@
+namespace SyroNor.DirectoryMonitor.Plugin.Emailer
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Net;
+    using System.Net.Mail;
+    using SyroNor.Utility;
+
+    /// <summary>
+    /// The SMTP server the e-mails go through, kept in the plugin options.
+    /// </summary>
+    [Serializable]
+    public class EmailerServerSettings
+    {
+        /// <summary>
+        /// How long a send may take, in milliseconds.
+        /// </summary>
+        internal const int TimeoutMilliseconds = 20000;
+
+        public EmailerServerSettings()
+        {
+            Port = 25;
+        }
+
+        public string Server { get; set; }
+
+        public int Port { get; set; }
+
+        public bool EnableSsl { get; set; }
+
+        public bool UseCredentials { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
+
+        public string FromAddress { get; set; }
+
+        public string FromName { get; set; }
+
+        /// <summary>
+        /// Whether a server is set at all.
+        /// </summary>
+        public bool IsConfigured
+        {
+            get { return !String.IsNullOrEmpty(Server); }
+        }
+
+        internal static EmailerServerSettings FromOptions(IDictionary<string, object> options)
+        {
+            var defaults = new EmailerServerSettings();
+            options = options ?? new Dictionary<string, object>();
+            return new EmailerServerSettings
+            {
+                Server = options.GetSetting(DeviceResolver.generatorSet, defaults.Server),
+                Port = options.GetSetting(DeviceResolver.activeUri, defaults.Port),
+                EnableSsl = options.GetSetting(DeviceResolver.currentName, false),
+                UseCredentials = options.GetSetting(DeviceResolver.pathDisposed, false),
+                UserName = options.GetSetting(DeviceResolver.reasonList, String.Empty),
+                Password = options.GetSetting(DeviceResolver.propStoreCount, String.Empty),
+                FromAddress = options.GetSetting(DeviceResolver.containerLength, String.Empty),
+                FromName = options.GetSetting(DeviceResolver.windowToken, String.Empty)
+            };
+        }
+
+        internal IDictionary<string, object> ToOptions()
+        {
+            return new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+            {
+                { DeviceResolver.generatorSet, Server ?? String.Empty },
+                { DeviceResolver.activeUri, Port },
+                { DeviceResolver.currentName, EnableSsl },
+                { DeviceResolver.pathDisposed, UseCredentials },
+                { DeviceResolver.reasonList, UserName ?? String.Empty },
+                { DeviceResolver.propStoreCount, Password ?? String.Empty },
+                { DeviceResolver.containerLength, FromAddress ?? String.Empty },
+                { DeviceResolver.windowToken, FromName ?? String.Empty }
+            };
+        }
+
+        /// <summary>
+        /// Copies the values into the shared instance.
+        /// </summary>
+        internal void CopyTo(EmailerServerSettings target)
+        {
+            target.Server = Server;
+            target.Port = Port;
+            target.EnableSsl = EnableSsl;
+            target.UseCredentials = UseCredentials;
+            target.UserName = UserName;
+            target.Password = Password;
+            target.FromAddress = FromAddress;
+            target.FromName = FromName;
+        }
+
+        /// <summary>
+        /// Sends the message through this server. Without a From address the user name is used.
+        /// </summary>
+        internal void Send(MailMessage message)
+        {
+            string from = String.IsNullOrEmpty(FromAddress) ? UserName : FromAddress;
+            message.From = String.IsNullOrEmpty(FromName) ? new MailAddress(from) : new MailAddress(from, FromName);
+            using (var client = new SmtpClient(Server, Port))
+            {
+                client.EnableSsl = EnableSsl;
+                client.Timeout = TimeoutMilliseconds;
+                client.DeliveryMethod = SmtpDeliveryMethod.Network;
+                if (UseCredentials)
+                {
+                    client.Credentials = new NetworkCredential(UserName, Password);
+                }
+
+                client.Send(message);
+            }
+        }
+
+        /// <summary>
+        /// Splits a list of addresses at commas and semicolons.
+        /// </summary>
+        internal static string[] SplitAddresses(string addresses)
+        {
+            return (addresses ?? String.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        /// <summary>
+        /// The 1-based index of the first address that is no e-mail address, or 0 when all are.
+        /// </summary>
+        internal static int FindInvalidAddress(string[] addresses)
+        {
+            for (int index = 0; index < addresses.Length; index++)
+            {
+                try
+                {
+                    new MailAddress(addresses[index].Trim());
+                }
+                catch (FormatException)
+                {
+                    return index + 1;
+                }
+            }
+
+            return 0;
+        }
+    }
+}
