@@ -2,6 +2,7 @@ namespace SyroNor.DirectoryMonitor
 {
     using System;
     using System.Collections.Generic;
+    using System.ComponentModel.Composition;
     using System.ComponentModel.Composition.Hosting;
     using System.IO;
     using System.Linq;

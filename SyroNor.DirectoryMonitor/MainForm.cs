@@ -34,7 +34,7 @@ namespace SyroNor.DirectoryMonitor
         /// </summary>
         private readonly CancellationTokenSource closingTokenSource = new CancellationTokenSource();
 
-        private readonly ListBox folderList = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+        private readonly ListBox folderList = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, DisplayMember = "PathToMonitor" };
         private readonly TabControl viewTabs = new TabControl { Dock = DockStyle.Fill };
         private readonly ToolStripStatusLabel statusLabel = new ToolStripStatusLabel();
 

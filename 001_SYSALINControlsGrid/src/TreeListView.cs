@@ -2830,18 +2830,19 @@ namespace SYSALIN.Controls.Grid
         }
 
         /// <summary>
-        /// Rebuilds grouping from scratch for the given columns; null removes all grouping. Throws
-        /// ArgumentException in tree mode or while row headers are shown. The old group collection
+        /// Rebuilds grouping from scratch for the given columns; null removes all grouping. Grouping
+        /// by columns throws ArgumentException in tree mode or while row headers are shown; removing
+        /// it (null) works in both. The old group collection
         /// is kept only to copy expansion state into the new groups.
         /// </summary>
         public void GroupByColumns(IList<TreeListColumn> columns)
         {
-            if (this.TreeMode)
+            if (this.TreeMode && columns != null)
             {
                 throw (new ArgumentException("grouping in treemode not possible"));
             }
 
-            if (this.ShowRowHeaders)
+            if (this.ShowRowHeaders && columns != null)
             {
                 throw (new ArgumentException("row-headers when grouping not possible"));
             }
@@ -3834,10 +3835,10 @@ namespace SYSALIN.Controls.Grid
 
             // Example: rows 1000 high, a control 400 high, headers 23, no group box and a
             // horizontal bar 18 high give 641.
-            this.VerticalScrollBar.Value = this.rowsHeight - this.Height
+            this.VerticalScrollBar.SetValueClamped(this.rowsHeight - this.Height
                                             + this.renderContext.ColumnHeaders.Height
                                             + this.renderContext.GroupBox.Height
-                                            + ((this.HorizontalScrollBar.Visible) ? this.HorizontalScrollBar.Height : 0);
+                                            + ((this.HorizontalScrollBar.Visible) ? this.HorizontalScrollBar.Height : 0));
         }
 
         public void SelectAll()
@@ -5044,7 +5045,7 @@ namespace SYSALIN.Controls.Grid
                                               into rowGroup
                                               select new TreeListGroup(this)
                                               {
-                                                  Key = rowGroup.Key.ToString(),
+                                                  Key = Convert.ToString(rowGroup.Key),
                                                   Value = (this.ShowRowCountInGroupHeaders) ?
                                                                 (rowGroup.Count() > 0) ?
                                                                   string.Format("{0} ({1})", rowGroup.Key, rowGroup.Count())

@@ -47,24 +47,37 @@ internal sealed class Resources2 {
     }
     
     /// <summary>
+    ///   The table behind these keys is not part of the assembly; a missing table or key reads
+    ///   as null instead of throwing.
+    /// </summary>
+    private static string GetString(string name) {
+        try {
+            return GetResourceManager().GetString(name, resourceCulture);
+        }
+        catch (global::System.Resources.MissingManifestResourceException) {
+            return null;
+        }
+    }
+    
+    /// <summary>
     ///   Looks up a localized resource of type System.String.
     /// </summary>
     internal static string GetMessageOne() {
-        return GetResourceManager().GetString("WindowsExplorer", resourceCulture);
+        return GetString("WindowsExplorer");
     }
     
     /// <summary>
     ///   Looks up a localized resource of type System.String.
     /// </summary>
     internal static string GetMessageTwo() {
-        return GetResourceManager().GetString("WindowsForms", resourceCulture);
+        return GetString("WindowsForms");
     }
     
     /// <summary>
     ///   Looks up a localized resource of type System.String.
     /// </summary>
     internal static string GetMessageThree() {
-        return GetResourceManager().GetString("WindowsFormsLibrary", resourceCulture);
+        return GetString("WindowsFormsLibrary");
     }
     
     /// <summary>
@@ -76,7 +89,7 @@ internal sealed class Resources2 {
     ///product module.
     /// </summary>
     internal static string GetMessageFour() {
-        return GetResourceManager().GetString("WindowsFormsProductDescription", resourceCulture);
+        return GetString("WindowsFormsProductDescription");
     }
 }
 

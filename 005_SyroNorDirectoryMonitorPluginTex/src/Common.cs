@@ -48,9 +48,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog
 		internal const int FeatureId = 2;
 
 		/// <summary>
-		/// One line per event: date, time, event, file and user, separated by tabs.
+		/// One line per event: date, time, event, file and user, separated by spaces.
 		/// </summary>
-		internal static readonly string DefaultOutputFormat = string.Join("\t", Macros.MacroDate, Macros.MacroTime, Macros.MacroEvent, Macros.MacroFullFile, Macros.MacroUser);
+		internal static readonly string DefaultOutputFormat = string.Join(" ", Macros.MacroDate, Macros.MacroTime, Macros.MacroEvent, Macros.MacroFullFile, Macros.MacroUser);
 
 		/// <summary>
 		/// The file written now for the given path and roll period.

@@ -14,8 +14,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog
 
 	/// <summary>
 	/// Writes each event of a watched folder as one line to a log file (IMonitoringPlugin, one
-	/// instance per monitor), and gives the host the settings view, the options view and the log
-	/// window (IMonitoringPluginUI).
+	/// instance per monitor), and gives the host its settings view (IMonitoringPluginUI).
 	/// </summary>
 	[Export(typeof(IMonitoringPlugin))]
 	[Export(typeof(IMonitoringPluginUI))]
@@ -151,6 +150,54 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog
 			return true;
 		}
 
+		/// <summary>
+		/// The log window is TextLogWindowPlugin's: it goes by the options view's name.
+		/// </summary>
+		public IView GetView(IDictionary<string, object> settings)
+		{
+			return null;
+		}
+
+		public ISettingsView GetSettingsView(IDictionary<string, object> settings, string directoryPath)
+		{
+			return new TextLogSettingsView(this.host, settings ?? new Dictionary<string, object>());
+		}
+
+		public IOptionsView GetOptionsView(IDictionary<string, object> settings)
+		{
+			return null;
+		}
+	}
+
+	/// <summary>
+	/// The log window and its options view. They go by another name than the log file writer
+	/// (the options view's "SyroNor.DirectoryMonitor.Plugin.TextLog"), and the host keeps a
+	/// plugin's options under its name, so they are given by a plugin of that name.
+	/// </summary>
+	[Export(typeof(IMonitoringPluginUI))]
+	[PartCreationPolicy(CreationPolicy.NonShared)]
+	public sealed class TextLogWindowPlugin : IMonitoringPluginUI
+	{
+		public string PluginName
+		{
+			get { return "SyroNor.DirectoryMonitor.Plugin.TextLog"; }
+		}
+
+		public int FeatureId
+		{
+			get { return (int)ProductFeatures.TextLogOptionsPlugin; }
+		}
+
+		public int Priority
+		{
+			get { return 2; }
+		}
+
+		public bool Initialize(IMonitoringPluginHost host)
+		{
+			return true;
+		}
+
 		public IView GetView(IDictionary<string, object> settings)
 		{
 			var view = new TextLogView();
@@ -160,7 +207,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog
 
 		public ISettingsView GetSettingsView(IDictionary<string, object> settings, string directoryPath)
 		{
-			return new TextLogSettingsView(this.host, settings ?? new Dictionary<string, object>());
+			return null;
 		}
 
 		public IOptionsView GetOptionsView(IDictionary<string, object> settings)

@@ -79,7 +79,7 @@ namespace SyroNor.Core.Monitoring
             if (extraTime.TotalSeconds < IntConstants.GetDouble(2032))
             {
               KeyValuePair<string, string> accountOrDeviceToProcess = CalculateAccountOrDevice(candidate.AccountOrDevice);
-              return new UserInformation(candidate.Id, accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, candidate.TimeCreated);
+              return new UserInformation(accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, null, candidate.ProcessName);
             }
 
             EventRecord previous;
@@ -97,7 +97,7 @@ namespace SyroNor.Core.Monitoring
                   (eventTime - previous.Time).TotalSeconds,
                   eventTime.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 KeyValuePair<string, string> accountOrDeviceToProcess = CalculateAccountOrDevice(previous.AccountOrDevice);
-                return new UserInformation(previous.Id, accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, previous.TimeCreated);
+                return new UserInformation(accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, null, previous.ProcessName);
               }
 
               if (candidate.Time > previous.Time)
@@ -105,7 +105,7 @@ namespace SyroNor.Core.Monitoring
                 if (candidate.Id != previous.Id)
                 {
                   KeyValuePair<string, string> accountOrDeviceToProcess = CalculateAccountOrDevice(candidate.AccountOrDevice);
-                  return new UserInformation(candidate.Id, accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, candidate.TimeCreated);
+                  return new UserInformation(accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, null, candidate.ProcessName);
                 }
               }
 
@@ -141,7 +141,7 @@ namespace SyroNor.Core.Monitoring
               if (candidate != null)
               {
                 KeyValuePair<string, string> accountOrDeviceToProcess = CalculateAccountOrDevice(candidate.AccountOrDevice);
-                return new UserInformation(candidate.Id, accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, candidate.TimeCreated);
+                return new UserInformation(accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, null, candidate.ProcessName);
               }
             }
 
@@ -157,7 +157,7 @@ namespace SyroNor.Core.Monitoring
               if (candidate != null)
               {
                 KeyValuePair<string, string> accountOrDeviceToProcess = CalculateAccountOrDevice(candidate.AccountOrDevice);
-                return new UserInformation(candidate.Id, accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, candidate.TimeCreated);
+                return new UserInformation(accountOrDeviceToProcess.Key, accountOrDeviceToProcess.Value, null, candidate.ProcessName);
               }
 
               search.CurrentName = Path.GetDirectoryName(search.CurrentName);

@@ -25,6 +25,7 @@ namespace SyroNor.Core.Monitoring
             // These holders are reused across loop iterations and are only valid right after each
             // TryPeek or TryDequeue.
             FileChangeEvent nextEvent = default(FileChangeEvent), skippedEvent = default(FileChangeEvent);
+            bool hasPendingChanges = false, renameDetected = false;
 
             // A faulted monitor returns without draining, so queued events stay in the queue.
             if (this.IsFaulted)

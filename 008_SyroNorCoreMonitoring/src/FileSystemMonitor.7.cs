@@ -353,6 +353,8 @@ namespace SyroNor.Core.Monitoring
       /// <param name="e">The <see cref="ElapsedEventArgs" /> instance containing the event data.</param>
       private void OnFlushTimerElapsed(object sender, ElapsedEventArgs e)
       {
+         // This is the snapshot timer: while not suspended, a tick compares the folder with its
+         // snapshot.
          Change(!isSuspended);
       }
 

@@ -170,6 +170,11 @@ namespace SyroNor.Core.Monitoring
 
 			snapshotTimer.Elapsed += OnFlushTimerElapsed;
 			flushTimer.Elapsed += OnFlushElapsed;
+
+			// A new monitor (MonitorManager.Add) reports the four file events in the whole tree
+			// until its settings say otherwise (ReadXml).
+			EventTypes = MonitoringEventTypes.Created | MonitoringEventTypes.Changed | MonitoringEventTypes.Deleted | MonitoringEventTypes.Renamed;
+			IncludeSubdirectories = true;
 		}
 
 		/// <summary>

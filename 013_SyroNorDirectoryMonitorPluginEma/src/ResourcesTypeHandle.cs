@@ -1,5 +1,5 @@
 using System;
-using SyroNor.DirectoryMonitor.Plugin.Emailer.Properties;
+using Resources = SyroNor.DirectoryMonitor.Plugin.Emailer.AssemblyOptions; // the Resources class is AssemblyOptions
 
 namespace SyroNor.DirectoryMonitor.Plugin.Emailer.Helpers {
     internal sealed class ResourcesTypeHandle {

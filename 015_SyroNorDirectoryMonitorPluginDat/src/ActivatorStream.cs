@@ -50,7 +50,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 			}
 
 			locations.Password = Password;
-			locations.UserName = UserName;
+			locations.Username = UserName;
 			// Each boolean setting is stored as an Int32 in the number table, and any non-zero
 			// value means true.
 			locations.IntegratedSecurity = LineToken.FindConfig(316) != 0;
@@ -70,7 +70,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 		{
             // The array length and the slot that receives DatabaseName both come from the number
             // table. The slot must fall inside the array, or the assignment throws.
-            object[] arguments = ConfigEditor.FindConfig(LineToken.FindConfig(328));
+            object[] arguments = Internal.ObjectArrayFactory.Create(LineToken.FindConfig(328));
             arguments[LineToken.FindConfig(332)] = DatabaseName;
             // The format string comes from the string table. Its placeholders must match the array
             // length, or string.Format throws a FormatException.

@@ -32,8 +32,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 				string resourceName = Encoding.UTF8.GetString(encodedName, 0, encodedName.Length);
 				
                 // If the resource is missing this stream is null, and the table cannot be loaded.
+                // The table and its decoder (DatabaseContext) are not in this build, so names stays
+                // null and every read below gives the type's default.
                 Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
-                names = DatabaseContext.FindConfig(97, resourceStream);
             }
         }
 
@@ -46,6 +47,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         {
              // The index is a byte offset, not an element number. Four bytes are read in the
              // machine's byte order, so consecutive Int32 entries sit 4 apart (316, 320, 324).
+             if (names == null) return 0;
              return BitConverter.ToInt32(names, index);
         }
 
@@ -56,6 +58,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <returns>the <see cref="T:System.Int64"/> value at the specified byte index.</returns>
         internal static long av(int index)
         {
+            if (names == null) return 0;
             return BitConverter.ToInt64(names, index);
         }
 
@@ -66,6 +69,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <returns>the <see cref="T:System.Single"/> value at the specified byte index.</returns>
         internal static float aw(int index)
         {
+            if (names == null) return 0;
             return BitConverter.ToSingle(names, index);
         }
 
@@ -76,6 +80,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <returns>the <see cref="T:System.Double"/> value at the specified byte index.</returns>
         internal static double ax(int index)
         {
+            if (names == null) return 0;
             return BitConverter.ToDouble(names, index);
         }
 
@@ -87,6 +92,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         internal static void FindConfig(Array destination, int index)
         {
             int length = 0;
+            if (names == null) return;
             // The length prefix is 1, 2 or 4 bytes long. With the top bit clear it is one byte,
             // giving 0 to 127.
             if ((names[index] & 0x80) == 0)

@@ -172,9 +172,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
             {
                 try
                 {
-                    // Listing databases builds its factory with false, while testing and creating
-                    // use true.
-                    var factory = SplitProject ( false );
+                    // Listing databases connects without the configured database (which may not
+                    // exist yet), as testing and creating do.
+                    var factory = SplitProject ( true );
 
                     using ( var connection = factory.OpenDbConnection ( ) )
                     {
@@ -277,7 +277,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
                                     {
                                         eventType = new EventType ( eventDetail.EventType );
 
-                                        connection.Insert ( eventType, true );
+                                        eventType.Id = connection.Insert ( eventType, true );
                                     }
                                 }
 
@@ -327,7 +327,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 
                                     var clientInfo = new TrackingInfo
                                     {
-                                        EventInfoId = eventDetailKey,
+                                        EventId = eventDetailKey,
                                         UserName = IdentityHelper.GetCurrentUserName ( ),
                                         MachineName = Environment.MachineName,
                                         IpAddressPrimary = ( addresses == null ) ? string.Empty : addresses.First ( ),
@@ -351,6 +351,18 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// Forgets the set-up connection factory, so the next insert connects and checks the
+        /// tables again.
+        /// </summary>
+        public void Cleanup ( )
+        {
+            lock ( connectionLock )
+            {
+                factory = null;
+            }
         }
 
         /// <summary>

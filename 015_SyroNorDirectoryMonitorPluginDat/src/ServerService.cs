@@ -28,8 +28,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
                 var encodedName = Convert.FromBase64String("RGV2RW50ZXJwcmlzZS5EaXJlY3RvcnlNb25pdG9yLlBsdWdpbi5EYXRhYmFzZSQ=");
                 string resourceName = Encoding.UTF8.GetString(encodedName, 0, encodedName.Length);
                 
+                // The table and its decoder (DatabaseContext) are not in this build, so names stays
+                // null and every read below gives null.
                 Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
-                names = DatabaseContext.FindConfig(97, resourceStream);
             }
         }
 
@@ -41,6 +42,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         internal static string FindConfig(int index)
         {
             int length = 0;
+            if (names == null) return null;
 
             // The prefix uses the same 1, 2 or 4 byte scheme as LineToken. For example, a single
             // byte 0x0A means 10 bytes follow.

@@ -63,7 +63,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         {
             // The array length and the DatabaseName slot come from the number table, and the
             // format string must have matching placeholders.
-            object[] arguments = ConfigEditor.FindConfig(LineToken.FindConfig(556));
+            object[] arguments = Internal.ObjectArrayFactory.Create(LineToken.FindConfig(556));
             arguments[LineToken.FindConfig(560)] = DatabaseName;
             return string.Format(CultureInfo.InvariantCulture, ServerService.FindConfig(2619), arguments);
         }

@@ -41,7 +41,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
             locations.InitialCatalog = names ? ServerService.FindConfig(2218) : DatabaseName;
 			// A port suffix is appended to the server only when Port is above the stored
 			// threshold. Otherwise the server name is used without a port.
-			locations.DataSource = PageSettings.FindConfig(Server, Port > LineToken.FindConfig(508) ? PageSettings.FindConfig(ServerService.FindConfig(2231), Port.ToString(CultureInfo.InvariantCulture)) : string.Empty);
+			locations.DataSource = Internal.TwoStringConcatenation.Concat(Server, Port > LineToken.FindConfig(508) ? Internal.TwoStringConcatenation.Concat(ServerService.FindConfig(2231), Port.ToString(CultureInfo.InvariantCulture)) : string.Empty);
             locations.MultipleActiveResultSets = LineToken.FindConfig(512) != 0;
             locations.Pooling = LineToken.FindConfig(516) != 0;
 
@@ -73,7 +73,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         {
             // The slot index must lie within the array length held in the number table, or the
             // assignment throws.
-            object[] arguments = ConfigEditor.FindConfig(LineToken.FindConfig(532));
+            object[] arguments = Internal.ObjectArrayFactory.Create(LineToken.FindConfig(532));
             arguments[LineToken.FindConfig(536)] = DatabaseName;
             return string.Format(CultureInfo.InvariantCulture, ServerService.FindConfig(2234), arguments);
         }

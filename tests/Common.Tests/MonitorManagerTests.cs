@@ -64,8 +64,8 @@ namespace SyroNor.Tests
                 manager.CheckAvailability();
                 File.WriteAllText(file, "abc");
 
-                Assert.True(hostSaw.Wait(TimeSpan.FromSeconds(15)));
-                Assert.True(SpinWait.SpinUntil(() => TestPlugin.Received.Any(e => e.FullPath == file && e.EventType.HasFlag(MonitoringEventTypes.Created)), TimeSpan.FromSeconds(15)));
+                Assert.True(hostSaw.Wait(TimeSpan.FromSeconds(15)), "the host's handler got no event");
+                Assert.True(SpinWait.SpinUntil(() => TestPlugin.Received.Any(e => e.FullPath == file && e.EventType.HasFlag(MonitoringEventTypes.Created)), TimeSpan.FromSeconds(15)), "the plugin got no event");
             }
         }
     }

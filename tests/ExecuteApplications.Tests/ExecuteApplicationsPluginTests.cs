@@ -74,7 +74,7 @@ namespace SyroNor.Tests
         public void ScriptRunsCountTimesAfterDelayWithExpandedAndQuotedParameters()
         {
             string script = Script("for a in \"$@\"; do printf '[%s]' \"$a\" >> OUT; done; echo >> OUT");
-            var plugin = Load(script, "<%FullFile%> \"<%File%>\" <%Event%>-x", 2, 800, 0);
+            var plugin = Load(script, "<%FullFile%> \"<%File%>\" <%Event%>-x", 2, 1500, 0);
 
             plugin.HandleEvent(Event("/data/my dir/a b.txt"));
 

@@ -52,7 +52,7 @@ namespace SYSALIN.Controls.Grid.Columns
         public override TreeListCell CreateTreeListCell()
         {
             // create the new cell
-            return new CheckBoxCell();
+            return new CheckBoxCell2();
         }
         #endregion
     }

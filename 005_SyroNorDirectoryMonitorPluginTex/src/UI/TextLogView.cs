@@ -8,6 +8,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 	using System.Windows.Forms;
 	using SyroNor.Core.Plugin;
 	using SyroNor.Core.Plugin.Contracts.Views;
+	using SyroNor.Core.Plugin.UI;
 	using SyroNor.DirectoryMonitor.Plugin.TextLog.Properties;
 	using SyroNor.Utility;
 
@@ -115,7 +116,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 		/// </summary>
 		internal string FormatLine(MonitoringEventArgs eventDetail)
 		{
-			var line = string.Concat(eventDetail.EventTime.ToString(CultureInfo.CurrentCulture), "  ", eventDetail.EventType.ToString());
+			var line = string.Concat(eventDetail.EventTime.ToString(CultureInfo.CurrentCulture), "  ", eventDetail.EventType.GetDescription());
 			if (!this.richText || this.includeFileName)
 			{
 				line = string.Concat(line, "  ", eventDetail.FullPath);
@@ -128,34 +129,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 		{
 			this.textBoxLog.SelectionStart = this.textBoxLog.TextLength;
 			this.textBoxLog.SelectionLength = 0;
-			this.textBoxLog.SelectionColor = this.richText && this.colorCoded ? GetColor(eventDetail.EventType) : this.textBoxLog.ForeColor;
+			this.textBoxLog.SelectionColor = this.richText && this.colorCoded ? EventColors.GetColor(eventDetail.EventType) : this.textBoxLog.ForeColor;
 			this.textBoxLog.AppendText(this.FormatLine(eventDetail) + Environment.NewLine);
 			this.textBoxLog.ScrollToCaret();
-		}
-
-		private static Color GetColor(MonitoringEventTypes eventType)
-		{
-			if ((eventType & MonitoringEventTypes.Deleted) == MonitoringEventTypes.Deleted)
-			{
-				return Color.Firebrick;
-			}
-
-			if ((eventType & MonitoringEventTypes.Created) == MonitoringEventTypes.Created)
-			{
-				return Color.ForestGreen;
-			}
-
-			if ((eventType & MonitoringEventTypes.Renamed) == MonitoringEventTypes.Renamed)
-			{
-				return Color.DarkOrange;
-			}
-
-			if ((eventType & MonitoringEventTypes.Changed) == MonitoringEventTypes.Changed)
-			{
-				return Color.RoyalBlue;
-			}
-
-			return SystemColors.WindowText;
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace SyroNor.Core.Monitoring.NetworkEnumerators
 			NetworkErrorCode networkErrorCode;
 			networkErrorCode = (NetworkErrorCode)NativeMethods.NetFileEnum(serverName, filePath, null, 3, ref bufptr, -1, out entriesread, out totalentries, IntPtr.Zero);
 
-			if (networkErrorCode == NetworkErrorCode.NERR_Success)
+			if (networkErrorCode == NetworkErrorCode.Success)
 			{
 				for (int i = 0; i < entriesread; i++)
 				{

@@ -20,7 +20,7 @@ namespace SyroNor.Core.Monitoring.NetworkEnumerators
 			NetworkErrorCode networkErrorCode;
 			networkErrorCode = (NetworkErrorCode)NativeMethods.NetSessionEnum(serverName, null, clientName, 502, out bufptr, -1, out entriesread, out totalentries, IntPtr.Zero);
 
-			if (networkErrorCode == NetworkErrorCode.NERR_Success)
+			if (networkErrorCode == NetworkErrorCode.Success)
 			{
 				for (int i = 0; i < entriesread; i++)
 				{

@@ -19,7 +19,7 @@ namespace SyroNor.Core.Monitoring.NetworkEnumerators
 			shares = new List<NetShare2>();
 			NetworkErrorCode networkErrorCode = (NetworkErrorCode)NativeMethods.NetShareEnum(serverName, 2, ref bufPtr, -1, out entriesread, out totalentries, IntPtr.Zero);
 
-			if (networkErrorCode == NetworkErrorCode.NERR_Success)
+			if (networkErrorCode == NetworkErrorCode.Success)
 			{
 				for (int i = 0; i < entriesread; i++)
 				{

@@ -38,7 +38,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Growl.UI
         {
             get
             {
-                return "SyroNor Snarl Plugin";
+                return "DirectoryMonitor.Plugin.Growl";
             }
         }
 

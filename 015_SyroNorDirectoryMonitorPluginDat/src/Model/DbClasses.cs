@@ -75,11 +75,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.Model
         public UserInfoExtra()
         {
             // Each string column is marked Required, so this constructor fills all three with
-            // TextHolder.Text. A default-built instance then holds a value in every column.
+            // StringSlot.Value. A default-built instance then holds a value in every column.
             // EventId stays 0 until it is set.
-            Name = TextHolder.Text;
-            MachineName = TextHolder.Text;
-            IpAddress = TextHolder.Text;
+            Name = StringSlot.Value;
+            MachineName = StringSlot.Value;
+            IpAddress = StringSlot.Value;
         }
 
         /// <summary>
@@ -91,9 +91,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.Model
         /// <param name="ipAddress">IP address of the host machine.</param>
         public UserInfoExtra(long eventId, string name, string machineName, string ipAddress)
         {
-            // The lower bound comes from ValueLimits.Get(1700); any eventId below it is rejected
+            // The lower bound comes from LineToken.FindConfig(1700); any eventId below it is rejected
             // before any field is set, so a failed call leaves no partly built object.
-            if (eventId < ValueLimits.Get(1700))
+            if (eventId < LineToken.FindConfig(1700))
             {
                 // The message says "null", but a long cannot be null. This branch is reached only
                 // when the value falls below the bound.

@@ -141,7 +141,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
             var settings = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             settings.Add("Enabled", checkBoxEnable.Checked);
             settings.Add("DatabaseType", comboBoxProvider.SelectedIndex);
-            if (comboBoxProvider.SelectedIndex == 7) // Sqlite
+            if (comboBoxProvider.SelectedIndex == (int)Providers.DatabaseType.Sqlite)
             {
                 settings.Add("FilePath", textBoxFilePath.Text);
                 settings.Add("Server", string.Empty);
@@ -205,19 +205,22 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
 
         private Providers.IDatabaseProvider GetDatabaseProvider()
         {
-            if (comboBoxProvider.SelectedIndex != 7)
+            if (comboBoxProvider.SelectedIndex != (int)Providers.DatabaseType.Sqlite)
             {
-                return Providers.DatabaseProviderFactory.GetProvider(
+                // The factory's last argument is the provider's tracking switch, which no setting
+                // turns on; the SSL choice stays in the settings only (the providers take their SSL
+                // mode from their own table).
+                return ActionOptions.FindConfig(
                     (Providers.DatabaseType)comboBoxProvider.SelectedIndex,
                     comboBoxDatabase.Text, textBoxServer.Text, (int)numericUpDownPort.Value, textBoxUsername.Text,
-                    textBoxPassword.Text, comboBoxSsl.Text);
+                    textBoxPassword.Text, false);
             }
 
             // For the file-based provider the file path goes into the server slot. Port, database
             // and user are left empty.
-            return Providers.DatabaseProviderFactory.GetProvider(
+            return ActionOptions.FindConfig(
                 (Providers.DatabaseType)comboBoxProvider.SelectedIndex,
-                string.Empty, textBoxFilePath.Text, 0, string.Empty, textBoxPassword.Text, comboBoxSsl.Text);
+                string.Empty, textBoxFilePath.Text, 0, string.Empty, textBoxPassword.Text, false);
         }
 
         private bool ValidateSettings()
@@ -243,9 +246,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
                 }
             }
 
-            // For the provider at index 2 the server text must contain a '/', which matches the
-            // host-and-service watermark set in ConfigureForDatabaseType.
-            if (comboBoxProvider.SelectedIndex == 2)
+            // For Oracle the server text must contain a '/', which matches the host-and-service
+            // watermark set in ConfigureForDatabaseType.
+            if (comboBoxProvider.SelectedIndex == (int)Providers.DatabaseType.OracleTcpIp)
             {
                 if (textBoxServer.Text.Contains('/') == false)
                 {
@@ -254,10 +257,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
                 }
             }
 
-            // Providers 3 and 7 need no database name. All others require one.
+            // Oracle and Sqlite need no database name. All others require one.
             if (string.IsNullOrWhiteSpace(comboBoxDatabase.Text))
-                if (comboBoxProvider.SelectedIndex != 3 &&
-                    comboBoxProvider.SelectedIndex != 7 /* Sqlite */)
+                if (comboBoxProvider.SelectedIndex != (int)Providers.DatabaseType.OracleTcpIp &&
+                    comboBoxProvider.SelectedIndex != (int)Providers.DatabaseType.Sqlite)
                 {
                     errorProvider.SetError(comboBoxDatabase, Resources.MSG_DATABASE_REQUIRED);
                     validationSucceeded = false;
@@ -342,7 +345,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
                     return;
                 }
 
-                if (comboBoxProvider.SelectedIndex == 2)
+                if (comboBoxProvider.SelectedIndex == (int)Providers.DatabaseType.OracleTcpIp)
                 {
                     if (textBoxServer.Text.Contains('/') == false)
                     {
@@ -385,8 +388,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
                 if (string.IsNullOrWhiteSpace(comboBoxDatabase.Text) && 
                     !string.IsNullOrWhiteSpace(textBoxServer.Text))
                 {
-                    if (comboBoxProvider.SelectedIndex != 3 &&
-                        comboBoxProvider.SelectedIndex != 7 /* Sqlite */)
+                    if (comboBoxProvider.SelectedIndex != (int)Providers.DatabaseType.OracleTcpIp &&
+                        comboBoxProvider.SelectedIndex != (int)Providers.DatabaseType.Sqlite)
                     {
                         errorProvider.SetError(comboBoxDatabase, Resources.MSG_DATABASE_REQUIRED);
                         e.Cancel = true;
@@ -606,8 +609,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
             {
                 // Defaults are applied only when the user changes the provider. Loading a saved
                 // connection passes false so that stored values survive.
-                numericUpDownPort.Value = Providers.DatabaseProviderFactory.GetDefaultPort(type);
-                textBoxUsername.Text = Providers.DatabaseProviderFactory.GetAdminUserName(type);
+                // The default port comes from the number table; without it the box keeps its
+                // minimum.
+                numericUpDownPort.Value = Math.Max(numericUpDownPort.Minimum, ActionOptions.ay(type));
+                textBoxUsername.Text = ActionOptions.FindConfig(type);
 
                 if (type == Providers.DatabaseType.MySqlNamedPipe || type == Providers.DatabaseType.MySqlTcpIp)
                 {

@@ -34,7 +34,15 @@ namespace App.Holders
     /// </summary>
     internal sealed class DirectoryWatcher : IDisposable
     {
+        /// <summary>
+        /// How soon after a create a delete in the same folder counts as the other half of a rename.
+        /// </summary>
+        private static readonly TimeSpan RenameWindow = TimeSpan.FromMilliseconds(100);
+
         private readonly FileSystemWatcher watcher;
+        private readonly object renameLock = new object();
+        private string lastCreatedPath;
+        private DateTime lastCreatedTime;
         private int retries;
         private long eventCount;
 
@@ -43,7 +51,8 @@ namespace App.Holders
             watcher = new FileSystemWatcher();
             watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite | NotifyFilters.Size;
             watcher.Changed += (s, e) => Raise(Changed, e);
-            watcher.Deleted += (s, e) => Raise(Deleted, e);
+            watcher.Created += OnCreated;
+            watcher.Deleted += OnDeleted;
             watcher.Renamed += OnRenamed;
             watcher.Error += OnError;
         }
@@ -118,6 +127,48 @@ namespace App.Holders
             {
                 handler(this, e);
             }
+        }
+
+        private void OnCreated(object sender, FileSystemEventArgs e)
+        {
+            lock (renameLock)
+            {
+                lastCreatedPath = e.FullPath;
+                lastCreatedTime = DateTime.UtcNow;
+            }
+        }
+
+        /// <summary>
+        /// Mono's System.IO watcher reports a rename as a create of the new name directly followed
+        /// by a delete of the old one. Such a pair (same folder, the old name gone, the new one
+        /// there) is raised as the rename it is; any other delete is raised as a delete.
+        /// </summary>
+        private void OnDeleted(object sender, FileSystemEventArgs e)
+        {
+            string createdPath;
+            lock (renameLock)
+            {
+                createdPath = DateTime.UtcNow - lastCreatedTime <= RenameWindow ? lastCreatedPath : null;
+                lastCreatedPath = null;
+            }
+
+            if (createdPath != null
+                && string.Equals(System.IO.Path.GetDirectoryName(createdPath), System.IO.Path.GetDirectoryName(e.FullPath), StringComparison.Ordinal)
+                && !File.Exists(e.FullPath) && !Directory.Exists(e.FullPath)
+                && (File.Exists(createdPath) || Directory.Exists(createdPath)))
+            {
+                System.Threading.Interlocked.Increment(ref eventCount);
+                var handler = Renamed;
+                if (handler != null)
+                {
+                    var directory = System.IO.Path.GetDirectoryName(createdPath);
+                    handler(this, new RenamedEventArgs(directory, System.IO.Path.GetFileName(createdPath), System.IO.Path.GetFileName(e.FullPath)));
+                }
+
+                return;
+            }
+
+            Raise(Deleted, e);
         }
 
         private void OnRenamed(object sender, System.IO.RenamedEventArgs e)

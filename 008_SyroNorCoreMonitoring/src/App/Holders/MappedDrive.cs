@@ -20,6 +20,7 @@ namespace App.Holders
         private const uint USE_DISKDEV = 0;
         private const uint USE_LOTS_OF_FORCE = 2;
         private const int ERROR_SESSION_CREDENTIAL_CONFLICT = 1219;
+        private const int ERROR_NOT_SUPPORTED = 50;
 
         private bool disposed;
         private DriveConnection driveConnection;
@@ -100,11 +101,21 @@ namespace App.Holders
 
             uint parameterError;
 
-            result = NetApiNative.NetUseAdd(null, USE_INFO_LEVEL_2, ref info, out parameterError);
+            try
+            {
+                result = NetApiNative.NetUseAdd(null, USE_INFO_LEVEL_2, ref info, out parameterError);
 
-            // Read straight after the call so later calls cannot overwrite it. It becomes the
-            // exception code if the fallback also fails.
-            error = Marshal.GetLastWin32Error();
+                // Read straight after the call so later calls cannot overwrite it. It becomes the
+                // exception code if the fallback also fails.
+                error = Marshal.GetLastWin32Error();
+            }
+            catch (DllNotFoundException)
+            {
+                // netapi32 is Windows only: the connection falls back to DriveConnection, which
+                // reports that it is not supported here.
+                result = ERROR_NOT_SUPPORTED;
+                error = ERROR_NOT_SUPPORTED;
+            }
 
             if(result != NO_ERROR)
             {
@@ -139,8 +150,15 @@ namespace App.Holders
 
             if(!String.IsNullOrEmpty(remoteName))
             {
-                result = NetApiNative.NetUseDel(null, remoteName, USE_LOTS_OF_FORCE);
-                error = Marshal.GetLastWin32Error();
+                try
+                {
+                    result = NetApiNative.NetUseDel(null, remoteName, USE_LOTS_OF_FORCE);
+                    error = Marshal.GetLastWin32Error();
+                }
+                catch (DllNotFoundException)
+                {
+                    // Without netapi32 no connection was made, so there is none to remove.
+                }
             }
             if(result != NO_ERROR)
             {

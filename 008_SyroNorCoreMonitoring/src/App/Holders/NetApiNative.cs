@@ -128,6 +128,10 @@ namespace App.Holders
             internal string ClientType;
             [MarshalAs(UnmanagedType.LPWStr)]
             internal string Transport;
+            // NetShareEnum fills the level-502 share structure into this one, which has two more
+            // fields; without them every entry after the first is read at the wrong offset.
+            internal int Reserved;
+            internal IntPtr SecurityDescriptor;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.Net;
     using System.Net.Mail;
     using SyroNor.Utility;
@@ -115,11 +116,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer
         }
 
         /// <summary>
-        /// Splits a list of addresses at commas and semicolons.
+        /// Splits a list of addresses at commas and semicolons; blanks are dropped.
         /// </summary>
         internal static string[] SplitAddresses(string addresses)
         {
-            return (addresses ?? String.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries);
+            return (addresses ?? String.Empty).Split(new[] { ',', ';' }).Select(a => a.Trim()).Where(a => a.Length > 0).ToArray();
         }
 
         /// <summary>
@@ -133,7 +134,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer
                 {
                     new MailAddress(addresses[index].Trim());
                 }
-                catch (FormatException)
+                catch (Exception ex) when (ex is FormatException || ex is ArgumentException)
                 {
                     return index + 1;
                 }

@@ -1,1 +1,0 @@
-namespace SyroNor.DirectoryMonitor.Common { } // TEMP until 014 compiles
