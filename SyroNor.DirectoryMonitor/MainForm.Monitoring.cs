@@ -219,7 +219,7 @@ namespace SyroNor.DirectoryMonitor
             var settingsViews = new List<ISettingsView>();
             foreach (var plugin in uiPlugins)
             {
-                ISettingsView view = plugin.GetSettingsView(GetPluginSettings(monitor, plugin.PluginName), monitor.PathToMonitor);
+                ISettingsView view = FromPlugin(plugin, p => p.GetSettingsView(GetPluginSettings(monitor, p.PluginName), monitor.PathToMonitor));
                 if (view != null)
                 {
                     settingsViews.Add(view);

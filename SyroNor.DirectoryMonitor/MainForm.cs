@@ -294,7 +294,7 @@ namespace SyroNor.DirectoryMonitor
             var optionsViews = new List<IOptionsView>();
             foreach (var plugin in uiPlugins)
             {
-                IOptionsView view = plugin.GetOptionsView(GetOptions(plugin.PluginName));
+                IOptionsView view = FromPlugin(plugin, p => p.GetOptionsView(GetOptions(p.PluginName)));
                 if (view != null)
                 {
                     optionsViews.Add(view);
@@ -310,6 +310,27 @@ namespace SyroNor.DirectoryMonitor
                         SetOptions(view.PluginName, view.GetSettings());
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Gets a view from a plugin; when the plugin fails, the user is told and the others go on.
+        /// </summary>
+        /// <typeparam name="T">The kind of view.</typeparam>
+        /// <param name="plugin">The plugin.</param>
+        /// <param name="getView">Gets the view from the plugin.</param>
+        /// <returns>The view, or null.</returns>
+        private T FromPlugin<T>(IMonitoringPluginUI plugin, Func<IMonitoringPluginUI, T> getView) where T : class
+        {
+            try
+            {
+                return getView(plugin);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "Plugin {0} could not give its view", plugin.PluginName);
+                ShowMessage(false, plugin.PluginName + " could not show its view: " + ex.Message, Text, HostMessageType.Error);
+                return null;
             }
         }
 

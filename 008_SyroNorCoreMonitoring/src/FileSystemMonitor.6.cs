@@ -56,6 +56,14 @@ namespace SyroNor.Core.Monitoring
                     continue;
                 }
 
+                // Mono's watcher reports a rename also as a create of the new name; DirectoryWatcher
+                // raises the rename, so that create is dropped.
+                if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Created && !eventCapture.QueuedEvent.IsSynthetic
+                    && fileWatcher2 != null && fileWatcher2.IsRenameTarget(eventCapture.QueuedEvent.OriginatingFullPath))
+                {
+                    continue;
+                }
+
                 // Include and filter checks apply only while running. Otherwise every event type
                 // reaches the merging steps.
                 if (IsRunning)

@@ -45,7 +45,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 
 		    locations.Password = Password;
 			locations.UserID = UserName;
-			locations.IntegratedSecurity = LineToken.FindConfig(540) != 0;
+			// The driver refuses this setting, even when false, outside Windows; it is only set
+			// when it asks for Windows authentication.
+			if (LineToken.FindConfig(540) != 0)
+				locations.IntegratedSecurity = true;
 			locations.Server = Server;
 			// Convert.ToUInt32 throws OverflowException for a negative Port.
 			locations.Port = Convert.ToUInt32(Port);

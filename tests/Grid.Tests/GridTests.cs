@@ -80,13 +80,24 @@ namespace Grid.Tests
         }
 
         [Fact]
-        public void RefreshGroupingWithoutGroupsWorksWhileRowHeadersAreShown()
+        public void SavedLayoutIsRestoredWhileRowHeadersAreShown()
         {
             TreeListView grid = CreateGrid();
+            grid.Columns[0].Width = 150;
+            grid.Columns[2].Visible = false;
+            grid.Columns[3].SortDirection = SortOrder.Descending;
+            grid.SortColumn = grid.Columns[3];
+            string layout = grid.SaveSettings();
 
-            grid.RefreshGrouping();
+            TreeListView restored = CreateGrid();
+            restored.LoadSettings(layout);
 
-            Assert.False(grid.IsGrouped);
+            Assert.Equal(150, restored.Columns[0].Width);
+            Assert.False(restored.Columns[2].Visible);
+            Assert.Same(restored.Columns[3], restored.SortColumn);
+            Assert.Equal(SortOrder.Descending, restored.Columns[3].SortDirection);
+            Assert.Equal(new[] { "Name", "Type", "Time", "Size" }, restored.Columns.SortedColumns.Select(c => c.Name).ToArray());
+            Assert.False(restored.IsGrouped);
         }
 
         [Fact]

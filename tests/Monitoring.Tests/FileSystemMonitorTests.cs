@@ -96,12 +96,16 @@ namespace Monitoring.Tests
             Assert.Equal("b.txt", rename.FileName);
             Assert.Equal(file, rename.OldFullPath);
             Assert.Equal("a.txt", rename.OldFileName);
+            Assert.DoesNotContain(plugin.Events, e => e.EventType == MonitoringEventTypes.Created && e.FullPath == renamed);
 
             File.Delete(renamed);
             var deleted = WaitFor(plugin, e => e.EventType == MonitoringEventTypes.Deleted && e.FullPath == renamed);
             Assert.NotNull(deleted);
             Assert.Equal("b.txt", deleted.FileName);
 
+            // Subscribers (the host) get the same event, just after the plugins.
+            Func<bool> subscriberGotIt = () => { lock (raised) return raised.Contains(deleted); };
+            for (var i = 0; i < 20 && !subscriberGotIt(); i++) Thread.Sleep(100);
             lock (raised) Assert.Contains(deleted, raised);
             Assert.True(monitor.StopMonitoring(false));
             Assert.False(monitor.Enabled);

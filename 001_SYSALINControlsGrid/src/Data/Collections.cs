@@ -111,9 +111,10 @@ namespace SYSALIN.Controls.Grid.Data
             if (!this.groupRows && this.treeListView != null && this.treeListView.AutoSortWhenRowsAdded)
             {
                 this.treeListView.DoSort();
+                return this.rows.IndexOf(row);
             }
 
-            return this.rows.IndexOf(row);
+            return this.rows.Count - 1;
         }
 
         public bool Remove(TreeListRow row)

@@ -2,6 +2,7 @@
 // System.IO.FileSystemWatcher (inotify under Mono) with the members FileSystemMonitor uses.
 using System;
 using System.IO;
+using System.Linq;
 
 namespace App.Holders
 {
@@ -41,6 +42,7 @@ namespace App.Holders
 
         private readonly FileSystemWatcher watcher;
         private readonly object renameLock = new object();
+        private readonly System.Collections.Generic.Dictionary<string, DateTime> renameTargets = new System.Collections.Generic.Dictionary<string, DateTime>(StringComparer.Ordinal);
         private string lastCreatedPath;
         private DateTime lastCreatedTime;
         private int retries;
@@ -158,6 +160,11 @@ namespace App.Holders
                 && (File.Exists(createdPath) || Directory.Exists(createdPath)))
             {
                 System.Threading.Interlocked.Increment(ref eventCount);
+                lock (renameLock)
+                {
+                    renameTargets[createdPath] = DateTime.UtcNow;
+                }
+
                 var handler = Renamed;
                 if (handler != null)
                 {
@@ -169,6 +176,24 @@ namespace App.Holders
             }
 
             Raise(Deleted, e);
+        }
+
+        /// <summary>
+        /// True (once) when the path is the new name of a rename paired in the last seconds: the
+        /// create the System.IO watcher reported for it was the rename's other half.
+        /// </summary>
+        public bool IsRenameTarget(string path)
+        {
+            lock (renameLock)
+            {
+                DateTime time;
+                foreach (var old in renameTargets.Where(t => DateTime.UtcNow - t.Value > TimeSpan.FromSeconds(5)).Select(t => t.Key).ToList())
+                {
+                    renameTargets.Remove(old);
+                }
+
+                return path != null && renameTargets.TryGetValue(path, out time) && renameTargets.Remove(path);
+            }
         }
 
         private void OnRenamed(object sender, System.IO.RenamedEventArgs e)
