@@ -25,6 +25,8 @@ namespace SYSALIN.Controls.Grid
 
         public CustomTreeListView()
         {
+            // This view's own customise menu replaces the base one, so a header right-click opens one menu.
+            CustomizeMenuEnabled = false;
             CustomizeGridMenu = new ContextMenuStrip();
             CustomizeGridMenu.Opened += OnShowCustomizationMenu;
             // This item must stay first: OnShowCustomizationMenu rewrites the text of Items[0]

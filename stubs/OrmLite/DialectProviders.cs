@@ -88,7 +88,7 @@ namespace ServiceStack.OrmLite
             {
                 ModelDefinition target = ModelDefinition.For(field.References);
                 columns.Add(string.Format(CultureInfo.InvariantCulture, "CONSTRAINT {0} FOREIGN KEY ({1}) REFERENCES {2} ({3})",
-                    Quote(NamingStrategy(string.Concat("FK_", model.Name, "_", target.Name, "_", field.Name))),
+                    Quote(string.Concat("FK_", model.Name, "_", target.Name, "_", field.Name)),
                     GetQuotedColumnName(field.Name), GetQuotedTableName(target), GetQuotedColumnName(target.PrimaryKey.Name)));
             }
 
@@ -116,7 +116,6 @@ namespace ServiceStack.OrmLite
             if (type == typeof(double) || type == typeof(float)) return doubleType;
             if (type == typeof(decimal)) return "DECIMAL(38,6)";
             if (type == typeof(Guid)) return guidType;
-            if (type == typeof(TimeSpan)) return "BIGINT";
             return null;
         }
     }

@@ -89,7 +89,7 @@ namespace ServiceStack.OrmLite
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
             return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
-                   || type == typeof(DateTime) || type == typeof(DateTimeOffset) || type == typeof(TimeSpan) || type == typeof(Guid);
+                   || type == typeof(DateTime) || type == typeof(DateTimeOffset) || type == typeof(Guid);
         }
     }
 }

@@ -215,8 +215,6 @@ namespace ServiceStack.OrmLite
                 return value is string text ? Enum.Parse(target, text, true) : Enum.ToObject(target, value);
             if (target == typeof(Guid))
                 return value is byte[] bytes ? new Guid(bytes) : Guid.Parse(value.ToString());
-            if (target == typeof(TimeSpan))
-                return TimeSpan.FromTicks(Convert.ToInt64(value, CultureInfo.InvariantCulture));
             if (target == typeof(string))
                 return Convert.ToString(value, CultureInfo.InvariantCulture);
             return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
