@@ -59,8 +59,6 @@ namespace ServiceStack.DataAnnotations
     [AttributeUsage(AttributeTargets.Property)]
     public class IndexAttribute : Attribute
     {
-        public IndexAttribute() { }
-        public IndexAttribute(bool unique) { Unique = unique; }
         public bool Unique { get; set; }
     }
 }

@@ -18,8 +18,6 @@ namespace ServiceStack.OrmLite
                    ?? throw new InvalidOperationException("No OrmLite dialect provider is set for this connection.");
         }
 
-        public static IDbTransaction OpenTransaction(this IDbConnection db) => db.BeginTransaction();
-
         public static IDbTransaction OpenTransaction(this IDbConnection db, IsolationLevel isolationLevel) => db.BeginTransaction(isolationLevel);
 
         /// <summary>Runs a statement; returns the number of rows it changed.</summary>

@@ -16,11 +16,6 @@ namespace ServiceStack.OrmLite
 
     public class OrmLiteConnectionFactory : IDbConnectionFactory
     {
-        public OrmLiteConnectionFactory(string connectionString, IOrmLiteDialectProvider dialectProvider)
-            : this(connectionString, dialectProvider, true)
-        {
-        }
-
         /// <param name="setGlobalDialectProvider">When true the dialect also becomes <see cref="OrmLiteConfig.DialectProvider"/>.</param>
         public OrmLiteConnectionFactory(string connectionString, IOrmLiteDialectProvider dialectProvider, bool setGlobalDialectProvider)
         {

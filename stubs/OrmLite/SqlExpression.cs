@@ -36,12 +36,6 @@ namespace ServiceStack.OrmLite
             return this;
         }
 
-        public SqlExpression<T> OrderBy<TKey>(Expression<Func<T, TKey>> keySelector)
-        {
-            orderBy.Add(ColumnOf(keySelector.Body));
-            return this;
-        }
-
         public SqlExpression<T> OrderByDescending<TKey>(Expression<Func<T, TKey>> keySelector)
         {
             orderBy.Add(string.Concat(ColumnOf(keySelector.Body), " DESC"));

@@ -8,6 +8,7 @@ using MySql.Data.MySqlClient;
 using Npgsql;
 using SyroNor.Core.Logging;
 using SyroNor.Core.Plugin;
+using SyroNor.Core.Plugin.Contracts;
 using SyroNor.DirectoryMonitor.Plugin.Database;
 using SyroNor.DirectoryMonitor.Plugin.Database.Providers;
 using SyroNor.DirectoryMonitor.Plugin.Database.UI;
@@ -96,10 +97,12 @@ namespace SyroNor.Tests
         }
 
         [Fact]
-        public void TheSettingsViewStaysLockedWithoutALicence()
+        public void TheSettingsViewStaysLockedWithoutALicenceAndUnlockAsksTheHost()
         {
-            IDictionary<string, object> saved = ShowView(SavedSettings(DatabaseType.PostgreTcpIp, 5432));
+            var host = new RefusingHost();
+            IDictionary<string, object> saved = ShowView(SavedSettings(DatabaseType.PostgreTcpIp, 5432), host);
 
+            Assert.Equal("DatabasePlugin", host.UnlockAskedFor);
             Assert.Equal(false, saved["Enabled"]);
             Assert.Equal((int)DatabaseType.PostgreTcpIp, saved["DatabaseType"]);
             Assert.Equal(5432, saved["Port"]);
@@ -116,22 +119,50 @@ namespace SyroNor.Tests
                 { "Server", "ignored" }
             };
 
-            IDictionary<string, object> saved = ShowView(settings);
+            IDictionary<string, object> saved = ShowView(settings, null);
 
             Assert.Equal("/data/events.db", saved["FilePath"]);
             Assert.Equal(string.Empty, saved["Server"]);
         }
 
-        private static IDictionary<string, object> ShowView(IDictionary<string, object> settings)
+        /// <summary>Shows the view (its Load applies the lock), clicks Unlock when there is a host, and returns what it would save.</summary>
+        private static IDictionary<string, object> ShowView(IDictionary<string, object> settings, IMonitoringPluginHost host)
         {
             using (var form = new Form())
-            using (var view = new DatabaseSettingsView(null, settings))
+            using (var view = new DatabaseSettingsView(host, settings))
             {
                 form.Controls.Add(view);
                 form.Show();
                 Application.DoEvents();
+                if (host != null)
+                {
+                    var unlock = (Button)view.Controls.Find("buttonUnlock", true)[0];
+                    Assert.True(unlock.Visible);
+                    unlock.PerformClick();
+                    Assert.True(unlock.Visible);
+                }
+
                 return view.GetSettings();
             }
+        }
+
+        private sealed class RefusingHost : IMonitoringPluginHost
+        {
+            public string UnlockAskedFor { get; private set; }
+
+            public string UserName { get { return Environment.UserName; } }
+
+            public string UserSettingsPath { get { return Path.GetTempPath(); } }
+
+            public DialogResult ShowMessage(bool modal, string message, string title, HostMessageType messageType) { return DialogResult.OK; }
+
+            public void ShowUnlockDialog(string pluginName, int featureId) { UnlockAskedFor = pluginName; }
+
+            public void ShowUnlockDialog(string pluginName, int featureId, Uri buyNowUrl) { UnlockAskedFor = pluginName; }
+
+            public string ShowMacroEditor(string command, bool requiresQuotesForSpaces, IEnumerable<string> disabledMacros) { return command; }
+
+            public void ClearEvents() { }
         }
 
         private static Dictionary<string, object> SavedSettings(DatabaseType type, int port)

@@ -568,16 +568,16 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
         private void TrimGridLog()
         {
             // Trimming only starts once the row count is above the default restore size, and it
-            // removes rows from index 0, which are the earliest added.
+            // removes the RecordsToTrim rows with the earliest event times, whatever order the
+            // grid's sort has put the rows in.
             if (this.gridEvents.Rows.Count > Settings.Default.DefaultRestoreLogSize && !this.internalCancelToken.IsCancellationRequested)
             {
-                for (int i = 0; i < RecordsToTrim;
-                    i += 2)
+                var oldestRows = this.gridEvents.Rows
+                    .OrderBy(row => row.GetCell(this.gridDateTimeColumnTime).Value as DateTime?)
+                    .Take(RecordsToTrim).ToList();
+                foreach (var row in oldestRows)
                 {
-                    if (this.gridEvents.Rows.Count > 0)
-                    {
-                        this.gridEvents.Rows.RemoveAt(0);
-                    }
+                    this.gridEvents.Rows.Remove(row);
                 }
                 GC.Collect();
             }
@@ -743,25 +743,19 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
             if (this.gridEvents.SelectedElements.Count > 0)
             {
                 // Only the first selected element is used. Directory cells open their folder and
-                // file cells open their file, and only when that path currently exists.
+                // file cells open their file; for a deleted item LaunchExplorer opens the nearest
+                // folder that still exists.
                 var selectedHistoryPath = this.gridEvents.SelectedElements[0] as DirectoryCell;
                 if (selectedHistoryPath != null)
                 {
-                    if (Directory.Exists(selectedHistoryPath.DirectoryPath)
-                        || System.IO.Directory.Exists(selectedHistoryPath.DirectoryPath))
-                    {
-                        LaunchExplorer(selectedHistoryPath.DirectoryPath);
-                    }
+                    LaunchExplorer(selectedHistoryPath.DirectoryPath);
                 }
                 else
                 {
                     var selectedFile = this.gridEvents.SelectedElements[0] as FileCell;
                     if (selectedFile != null)
                     {
-                        if (File.Exists(selectedFile.FilePath) || System.IO.File.Exists(selectedFile.FilePath))
-                        {
-                            LaunchExplorer(selectedFile.FilePath);
-                        }
+                        LaunchExplorer(selectedFile.FilePath);
                     }
                 }
             }
