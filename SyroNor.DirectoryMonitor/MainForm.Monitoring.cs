@@ -70,9 +70,10 @@ namespace SyroNor.DirectoryMonitor
         /// <summary>
         /// Creates the settings folders, the event store and the monitors, and starts the monitors.
         /// </summary>
-        private void StartMonitoring()
+        /// <param name="settingsInstance">The settings instance.</param>
+        private void StartMonitoring(string settingsInstance)
         {
-            paths = new PathHelper("Default");
+            paths = new PathHelper(settingsInstance);
             eventsManager = new EventsManager(paths);
             monitorManager = new MonitorManager(paths, () => BeginInvoke((Action)LoadMonitors), null);
             LoadMonitors();
@@ -107,7 +108,7 @@ namespace SyroNor.DirectoryMonitor
         {
             try
             {
-                List<MonitoringEventArgs> pastEvents = eventsManager.Load().ToList();
+                List<MonitoringEventArgs> pastEvents = eventsManager.Load().OrderBy(e => e.EventTime).ToList();
                 foreach (var view in views.Where(v => v.Enabled))
                 {
                     view.RestoreEvents(pastEvents, closingTokenSource.Token);
@@ -306,8 +307,12 @@ namespace SyroNor.DirectoryMonitor
         /// Checks an e-mail and key with the licence check; a key that passes is kept in the unlock
         /// keys file.
         /// </summary>
+        /// <param name="pluginName">The plugin whose feature is to be unlocked.</param>
+        /// <param name="featureId">The feature.</param>
+        /// <param name="email">The e-mail the key was sold to.</param>
+        /// <param name="key">The key.</param>
         /// <returns>null when the feature is unlocked, else why not.</returns>
-        private static string Unlock(string pluginName, int featureId, string email, string key)
+        public static string Unlock(string pluginName, int featureId, string email, string key)
         {
             if (LicenseChecker.IsValid(email, key, featureId, false))
             {

@@ -44,6 +44,15 @@ namespace SyroNor.DirectoryMonitor
         /// Initializes a new instance of the <see cref="MainForm"/> class.
         /// </summary>
         public MainForm()
+            : this("Default")
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MainForm"/> class.
+        /// </summary>
+        /// <param name="settingsInstance">The settings instance the monitors and events are kept under.</param>
+        public MainForm(string settingsInstance)
         {
             Text = "Directory Monitor";
             ClientSize = new Size(1000, 640);
@@ -70,7 +79,7 @@ namespace SyroNor.DirectoryMonitor
             Controls.Add(status);
             split.SplitterDistance = 260;
 
-            StartMonitoring();
+            StartMonitoring(settingsInstance);
             LoadPlugins(PluginsDirectory);
         }
 
@@ -172,13 +181,7 @@ namespace SyroNor.DirectoryMonitor
         /// <returns>The macros.</returns>
         public static IEnumerable<string> AllMacros()
         {
-            Type macros = typeof(IMonitoringPluginHost).Assembly.GetType("SyroNor.Core.Plugin.Macros");
-            if (macros == null)
-            {
-                return Enumerable.Empty<string>();
-            }
-
-            return macros.GetFields(BindingFlags.Public | BindingFlags.Static)
+            return typeof(Macros).GetFields(BindingFlags.Public | BindingFlags.Static)
                 .Where(f => f.FieldType == typeof(string))
                 .Select(f => (string)f.GetValue(null));
         }
@@ -345,23 +348,36 @@ namespace SyroNor.DirectoryMonitor
         }
 
         /// <summary>
-        /// Raises the FormClosed event and stops the monitors and plugins.
+        /// Raises the FormClosed event; a restore of past events still running stops.
         /// </summary>
         /// <param name="e">The event data.</param>
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             closingTokenSource.Cancel();
             base.OnFormClosed(e);
-            StopMonitoring();
-            foreach (var view in views)
+        }
+
+        /// <summary>
+        /// Stops the monitors and releases the views and plugins.
+        /// </summary>
+        /// <param name="disposing">Whether managed resources are released.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
             {
-                view.Dispose();
+                StopMonitoring();
+                foreach (var view in views)
+                {
+                    view.Dispose();
+                }
+
+                if (pluginContainer != null)
+                {
+                    pluginContainer.Dispose();
+                }
             }
 
-            if (pluginContainer != null)
-            {
-                pluginContainer.Dispose();
-            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace SyroNor.DirectoryMonitor
             MaximizeBox = false;
 
             var tabs = new TabControl { Dock = DockStyle.Fill };
-            Size largest = new Size(480, 320);
+            Size largest = new Size(700, 420);
             foreach (var view in views)
             {
                 var page = new TabPage(view.Key);

@@ -108,7 +108,7 @@ namespace SyroNor.Tests
 
                 var grid = Grid(view);
                 var unlock = view.Controls.OfType<Button>().Single();
-                Assert.Equal(0, grid.Rows.Count);
+                Assert.Empty(grid.Rows);
                 Assert.False(grid.Visible);
                 Assert.True(unlock.Visible);
 

@@ -668,9 +668,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
                     {
                         // Each non-empty selected cell becomes one line. Empty cells are skipped,
                         // so the line count can be lower than the number of cells selected.
-                        if (!string.IsNullOrEmpty(cell.Value.ToString()))
+                        if (!string.IsNullOrEmpty(Convert.ToString(cell.Value)))
                         {
-                            text.AppendLine(cell.Value.ToString());
+                            text.AppendLine(Convert.ToString(cell.Value));
                         }
                     }
                 }

@@ -1,0 +1,55 @@
+namespace SyroNor.DirectoryMonitor.Tests
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+    using SyroNor.Core.Monitoring;
+    using SyroNor.DirectoryMonitor.Common;
+    using SyroNor.Utility;
+    using Xunit;
+
+    public class MainFormTests
+    {
+        [Fact]
+        public void FolderSettingsFromASettingsViewReachThePluginAndLastToTheNextStart()
+        {
+            TestProgram.Start();
+            string instance = Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), "dm-app-tests", instance);
+            Directory.CreateDirectory(folder);
+            Guid id;
+
+            using (var form = new MainForm(instance))
+            {
+                form.AddFolder(folder);
+                FileSystemMonitor monitor = form.MonitorManager.Monitors.Single();
+                id = monitor.Id;
+
+                var view = (TestSettingsView)new TestPlugin().GetSettingsView(new Dictionary<string, object>(), folder);
+                view.Target.Text = "/var/out";
+                form.StoreFolderSettings(monitor, new[] { view });
+
+                Assert.Contains(TestPlugin.LoadedSettings, s => s.Key == id && Equals(s.Value["Target"], "/var/out"));
+            }
+
+            TestPlugin.LoadedSettings.Clear();
+            using (var form = new MainForm(instance))
+            {
+                Assert.Equal(folder, form.MonitorManager.Monitors.Single().PathToMonitor);
+                Assert.Contains(TestPlugin.LoadedSettings, s => s.Key == id && Equals(s.Value["Target"], "/var/out"));
+            }
+        }
+
+        [Fact]
+        public void UnlockIsRefusedAndNothingUnlocks()
+        {
+            TestProgram.Start();
+
+            string refusal = MainForm.Unlock("TestPlugin", 99, "user@example.com", "AAAA-BBBB-CCCC-DDDD");
+
+            Assert.Contains("refused", refusal);
+            Assert.False(LicenseChecker.VerifyLicenseFile(PathHelper.UnlockKeysFile, "TestPlugin", 99));
+        }
+    }
+}
