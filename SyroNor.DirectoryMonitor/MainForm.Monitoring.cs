@@ -75,7 +75,8 @@ namespace SyroNor.DirectoryMonitor
         {
             paths = new PathHelper(settingsInstance);
             eventsManager = new EventsManager(paths);
-            monitorManager = new MonitorManager(paths, () => BeginInvoke((Action)LoadMonitors), null);
+            // A list changed elsewhere is reloaded on the UI thread; before the window exists the load below reads it.
+            monitorManager = new MonitorManager(paths, () => { if (IsHandleCreated) BeginInvoke((Action)LoadMonitors); }, null);
             LoadMonitors();
             availabilityTimer.Tick += (s, e) => monitorManager.CheckAvailability();
             availabilityTimer.Start();

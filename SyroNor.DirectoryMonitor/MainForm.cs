@@ -4,7 +4,6 @@ namespace SyroNor.DirectoryMonitor
     using System.Collections.Generic;
     using System.ComponentModel.Composition.Hosting;
     using System.Drawing;
-    using System.IO;
     using System.Linq;
     using System.Reflection;
     using System.Threading;
@@ -129,7 +128,17 @@ namespace SyroNor.DirectoryMonitor
                     : MessageBox.Show(this, message, title, buttons, icon);
             }
 
-            BeginInvoke((Action)(() => MessageBox.Show(this, message, title, buttons, icon)));
+            // Not modal: shown once the caller has gone on, or once the window exists.
+            Action show = () => MessageBox.Show(this, message, title, buttons, icon);
+            if (IsHandleCreated)
+            {
+                BeginInvoke(show);
+            }
+            else
+            {
+                Load += (s, e) => BeginInvoke(show);
+            }
+
             return DialogResult.None;
         }
 
@@ -195,7 +204,6 @@ namespace SyroNor.DirectoryMonitor
         {
             try
             {
-                Directory.CreateDirectory(pluginsDirectory);
                 pluginContainer = new CompositionContainer(new DirectoryCatalog(pluginsDirectory, "*.dll"));
                 AddPluginExports(pluginContainer);
                 uiPlugins.AddRange(pluginContainer.GetExportedValues<IMonitoringPluginUI>().OrderBy(p => p.Priority));
@@ -271,13 +279,15 @@ namespace SyroNor.DirectoryMonitor
         /// <param name="eventDetail">The event.</param>
         private void ShowEvent(MonitoringEventArgs eventDetail)
         {
+            // Before the window exists the views get the event with the past events, once it opens.
+            if (!IsHandleCreated || IsDisposed)
+            {
+                return;
+            }
+
             if (InvokeRequired)
             {
-                if (IsHandleCreated && !IsDisposed)
-                {
-                    BeginInvoke((Action<MonitoringEventArgs>)ShowEvent, eventDetail);
-                }
-
+                BeginInvoke((Action<MonitoringEventArgs>)ShowEvent, eventDetail);
                 return;
             }
 
