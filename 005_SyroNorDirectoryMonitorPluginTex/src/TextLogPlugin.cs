@@ -106,7 +106,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog
 			{
 				try
 				{
-					if (!File.Exists(path))
+					// A new file (a new roll period too) starts with the header line; so does the empty
+					// file that the settings view creates when the path is set.
+					if (!File.Exists(path) || new FileInfo(path).Length == 0)
 					{
 						var directory = Path.GetDirectoryName(path);
 						if (!string.IsNullOrWhiteSpace(directory))
@@ -114,7 +116,6 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog
 							Directory.CreateDirectory(directory);
 						}
 
-						// A new file (a new roll period too) starts with the header line.
 						if (this.header.Length > 0)
 						{
 							line = string.Concat(this.header, Environment.NewLine, line);

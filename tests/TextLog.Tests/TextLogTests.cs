@@ -32,10 +32,13 @@ namespace SyroNor.Tests
                     { "Header", "  Date Time|File|Path " }
                 }, null);
 
+            // The settings view leaves an empty file when it checks the path; it still gets the header.
+            string written = Common.GetLogFileName(path, TimestampType.HourlyRoll);
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(written, string.Empty);
             plugin.HandleEvent(Event(MonitoringEventTypes.Created, "/data/a.txt"));
             plugin.HandleEvent(Event(MonitoringEventTypes.Deleted, "/data/b.txt"));
 
-            string written = Common.GetLogFileName(path, TimestampType.HourlyRoll);
             Assert.Equal(new[] { "Date Time|File|Path", "2024-05-03 14:07:09|a.txt|/data/a.txt", "2024-05-03 14:07:09|b.txt|/data/b.txt" }, File.ReadAllLines(written));
             Assert.Single(Directory.GetFiles(folder));
             Directory.Delete(folder, true);

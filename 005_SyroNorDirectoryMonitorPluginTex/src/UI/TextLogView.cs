@@ -127,10 +127,18 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 
 		private void AppendLine(MonitoringEventArgs eventDetail)
 		{
-			this.textBoxLog.SelectionStart = this.textBoxLog.TextLength;
-			this.textBoxLog.SelectionLength = 0;
+			if (!this.textBoxLog.IsHandleCreated)
+			{
+				// Mono keeps a colour only in a box that has its window, also on a tab not shown yet.
+				var handle = this.textBoxLog.Handle;
+			}
+
+			var line = this.FormatLine(eventDetail);
+			var start = this.textBoxLog.TextLength;
+			this.textBoxLog.AppendText(line + Environment.NewLine);
+			this.textBoxLog.Select(start, line.Length);
 			this.textBoxLog.SelectionColor = this.richText && this.colorCoded ? EventColors.GetColor(eventDetail.EventType) : this.textBoxLog.ForeColor;
-			this.textBoxLog.AppendText(this.FormatLine(eventDetail) + Environment.NewLine);
+			this.textBoxLog.Select(this.textBoxLog.TextLength, 0);
 			this.textBoxLog.ScrollToCaret();
 		}
 	}
