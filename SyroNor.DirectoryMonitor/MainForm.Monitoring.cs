@@ -122,15 +122,16 @@ namespace SyroNor.DirectoryMonitor
         }
 
         /// <summary>
-        /// Keeps an event in the event store and hands it to the views.
+        /// Keeps an event in the event store and hands it to the views when the store kept it.
         /// </summary>
         /// <param name="sender">The monitor.</param>
         /// <param name="e">The event.</param>
         private void OnMonitoringEvent(object sender, MonitoringEventArgs e)
         {
-            bool unique = eventsManager.HandleUniqueEvent(e);
-            eventsManager.Save(e);
-            if (unique)
+            eventsManager.HandleUniqueEvent(e);
+            // The views show what the event store keeps (Save decides duplicates under its lock), so the
+            // events shown live are those that come back after a restart.
+            if (eventsManager.Save(e))
             {
                 ShowEvent(e);
             }

@@ -3,8 +3,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
     using NAudio.Wave;
 
     /// <summary>
-    /// Plays its source stream over and over: at the end it starts again from the beginning,
-    /// until looping is turned off.
+    /// Plays its source stream over and over: at the end it starts again from the beginning.
     /// </summary>
     internal sealed class LoopStream : WaveStream
     {
@@ -13,10 +12,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
         public LoopStream(WaveStream sourceStream)
         {
             this.sourceStream = sourceStream;
-            this.EnableLooping = true;
         }
-
-        public bool EnableLooping { get; set; }
 
         public override WaveFormat WaveFormat
         {
@@ -42,7 +38,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
                 int bytesRead = this.sourceStream.Read(buffer, offset + totalBytesRead, count - totalBytesRead);
                 if (bytesRead == 0)
                 {
-                    if (this.sourceStream.Position == 0 || !this.EnableLooping)
+                    if (this.sourceStream.Position == 0)
                     {
                         break;
                     }

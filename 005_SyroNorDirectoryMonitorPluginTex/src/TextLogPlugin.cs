@@ -108,18 +108,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog
 				{
 					// A new file (a new roll period too) starts with the header line; so does the empty
 					// file that the settings view creates when the path is set.
-					if (!File.Exists(path) || new FileInfo(path).Length == 0)
+					if ((!File.Exists(path) || new FileInfo(path).Length == 0) && this.header.Length > 0)
 					{
-						var directory = Path.GetDirectoryName(path);
-						if (!string.IsNullOrWhiteSpace(directory))
-						{
-							Directory.CreateDirectory(directory);
-						}
-
-						if (this.header.Length > 0)
-						{
-							line = string.Concat(this.header, Environment.NewLine, line);
-						}
+						line = string.Concat(this.header, Environment.NewLine, line);
 					}
 
 					File.AppendAllText(path, line + Environment.NewLine);

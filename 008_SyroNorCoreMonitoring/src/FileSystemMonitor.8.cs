@@ -239,9 +239,7 @@ namespace SyroNor.Core.Monitoring
                     catch (Exception ex)
                     {
                         string message = ResourceStringTable.GetResourceString(17778);
-                        object[] values = new object[1];
-                        values[0] = plugin != null ? plugin.PluginName : ResourceStringTable.GetResourceString(17863);
-                        SyroNor.Core.Logging.Log.Error(ex, message, values);
+                        SyroNor.Core.Logging.Log.Error(ex, message, plugin != null ? plugin.PluginName : ResourceStringTable.GetResourceString(17863));
                         if (this.Monitor.PluginErrorHandler != null)
                         {
                             this.Monitor.PluginErrorHandler(plugin, new PluginErrorEventArgs(ex));

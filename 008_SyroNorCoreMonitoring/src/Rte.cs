@@ -28,7 +28,9 @@ namespace SyroNor.Core.Monitoring
                     .GetManifestResourceStream(resourceName);
                 // The table is loaded once, in the static constructor. Any read before this point
                 // cannot happen.
-                idDisposed = TextFileTree.ExtractActivator(97L, resourceStream);
+                // The number table and its decompressor are not part of this build: the table stays
+                // absent and every read gives 0.
+                // idDisposed = TextFileTree.ExtractActivator(97L, resourceStream);
             }
         }
 
@@ -38,20 +40,24 @@ namespace SyroNor.Core.Monitoring
 
         internal static int ExtractActivator(int e)
         {
+            if (idDisposed == null) return 0;
             // Reads little-endian on the usual platforms. An offset within 3 bytes of the end
             // throws.
             return BitConverter.ToInt32(idDisposed, e);
         }
         internal static long ReadInt64(int e)
         {
+            if (idDisposed == null) return 0;
             return BitConverter.ToInt64(idDisposed, e);
         }
         internal static float ReadSingle(int e)
         {
+            if (idDisposed == null) return 0;
             return BitConverter.ToSingle(idDisposed, e);
         }
         internal static double ReadDouble(int e)
         {
+            if (idDisposed == null) return 0;
             return BitConverter.ToDouble(idDisposed, e);
         }
         /// <summary>
@@ -61,6 +67,7 @@ namespace SyroNor.Core.Monitoring
         internal static void ExtractActivator(Array e, int maxLength)
         {
             int objStringLength = 0;
+            if (idDisposed == null) return;
             // The prefix is 1, 2 or 4 bytes, chosen by the top bits. 0x05 gives length 5. The pair
             // 0x81 0x02 gives 0x102, which is 258. A lead byte of 11xxxxxx gives a 30-bit length
             // over 4 bytes.
@@ -108,7 +115,9 @@ namespace SyroNor.Core.Monitoring
 
                 Stream resourceStream = System.Reflection.Assembly.GetExecutingAssembly()
                     .GetManifestResourceStream(resourceName);
-                idDisposed = TextFileTree.ExtractActivator(97L, resourceStream);
+                // The string table and its decompressor are not part of this build: the table stays
+                // absent and every read gives null.
+                // idDisposed = TextFileTree.ExtractActivator(97L, resourceStream);
             }
         }
 
@@ -123,6 +132,7 @@ namespace SyroNor.Core.Monitoring
         /// </summary>
         internal static string ExtractActivator(int e)
         {
+            if (idDisposed == null) return null;
             int maxLength = 0;
             if ((idDisposed[e] & 0x80) == 0)
             {

@@ -53,11 +53,6 @@ namespace Growl.Connector
     /// </summary>
     public class NotificationType
     {
-        public NotificationType(string name)
-            : this(name, name, null, true)
-        {
-        }
-
         public NotificationType(string name, string displayName, Resource icon, bool enabled)
         {
             Name = name;
@@ -136,23 +131,13 @@ namespace Growl.Connector
     }
 
     /// <summary>
-    /// Sends GNTP requests to a Growl server (localhost:23053 unless given) and raises the answer as an event.
+    /// Sends GNTP requests to a Growl server and raises the answer as an event.
     /// </summary>
     public class GrowlConnector
     {
         public const int TCP_PORT = 23053;
 
         private const string ProtocolVersion = "GNTP/1.0";
-
-        public GrowlConnector()
-            : this(null)
-        {
-        }
-
-        public GrowlConnector(string password)
-            : this(password, "localhost", TCP_PORT)
-        {
-        }
 
         public GrowlConnector(string password, string hostname, int port)
         {

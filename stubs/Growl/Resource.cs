@@ -72,11 +72,6 @@ namespace Growl.CoreLibrary
             }
         }
 
-        public static implicit operator Resource(BinaryData data)
-        {
-            return data == null ? null : new Resource(data);
-        }
-
         /// <summary>
         /// The header value: the URL, or the x-growl-resource:// reference to the data's section.
         /// </summary>

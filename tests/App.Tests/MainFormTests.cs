@@ -4,6 +4,8 @@ namespace SyroNor.DirectoryMonitor.Tests
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Threading;
+    using System.Windows.Forms;
     using SyroNor.Core.Monitoring;
     using SyroNor.DirectoryMonitor.Common;
     using SyroNor.Utility;
@@ -39,6 +41,40 @@ namespace SyroNor.DirectoryMonitor.Tests
                 Assert.Equal(folder, form.MonitorManager.Monitors.Single().PathToMonitor);
                 Assert.Contains(TestPlugin.LoadedSettings, s => s.Key == id && Equals(s.Value["Target"], "/var/out"));
             }
+        }
+
+        [Fact]
+        public void EveryEventTheStoreKeepsReachesTheViews()
+        {
+            TestProgram.Start();
+            string instance = Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), "dm-app-tests", instance);
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "a.txt");
+
+            using (var form = new MainForm(instance))
+            {
+                Assert.NotEqual(IntPtr.Zero, form.Handle);
+                form.AddFolder(folder);
+                File.WriteAllText(file, "1");
+                WaitForViewEvents(file, 1);
+                Thread.Sleep(1500);
+
+                // A later change of the same file is no duplicate: the store keeps it and the views show it.
+                File.AppendAllText(file, "2");
+                WaitForViewEvents(file, 2);
+            }
+        }
+
+        private static void WaitForViewEvents(string file, int count)
+        {
+            for (int i = 0; i < 200 && TestView.Events.Count(e => e.FullPath == file) < count; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+
+            Assert.Equal(count, TestView.Events.Count(e => e.FullPath == file));
         }
 
         [Fact]

@@ -59,7 +59,7 @@ namespace SyroNor.DirectoryMonitor.Tests
 
         public bool Initialize(IMonitoringPluginHost host) => true;
 
-        public IView GetView(IDictionary<string, object> viewSettings) => null;
+        public IView GetView(IDictionary<string, object> viewSettings) => new TestView();
 
         public ISettingsView GetSettingsView(IDictionary<string, object> viewSettings, string directoryPath) => new TestSettingsView(viewSettings);
 
@@ -87,5 +87,41 @@ namespace SyroNor.DirectoryMonitor.Tests
         public UserControl GetUserControl() => this;
 
         public IDictionary<string, object> GetSettings() => new Dictionary<string, object> { { "Target", Target.Text } };
+    }
+
+    /// <summary>
+    /// The test plugin's view: records each event the host hands it.
+    /// </summary>
+    public class TestView : UserControl, IView
+    {
+        public static readonly List<MonitoringEventArgs> Events = new List<MonitoringEventArgs>();
+
+        public string PluginName => "TestPlugin";
+
+        public int FeatureId => 99;
+
+        public bool Active { get; set; }
+
+        public new bool Enabled { get; set; } = true;
+
+        public UserControl GetUserControl() => this;
+
+        public void RestoreEvents(IEnumerable<MonitoringEventArgs> events, System.Threading.CancellationToken cancelToken)
+        {
+        }
+
+        public void HandleEvent(MonitoringEventArgs eventDetail)
+        {
+            lock (Events)
+            {
+                Events.Add(eventDetail);
+            }
+        }
+
+        public void LoadSettings(IDictionary<string, object> settings)
+        {
+        }
+
+        public ContextMenuStrip GetMenu() => null;
     }
 }

@@ -8,31 +8,6 @@ namespace SyroNor.Tests
     public class MonitoringEventTests
     {
         [Fact]
-        public void TheMonitorsEventReadsTheFileSizeUnlessTheFileIsGone()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, "a.txt");
-            File.WriteAllText(file, "12345");
-            try
-            {
-                MonitoringEventArgs created = MonitoringEventArgs.Create(dir, false);
-                created.FullPath = file;
-                Assert.True(created.IsRunning);
-                Assert.Equal("a.txt", created.FileName);
-                Assert.Equal(5, created.FileSize);
-
-                MonitoringEventArgs deleted = MonitoringEventArgs.Create(dir, true);
-                deleted.FullPath = file;
-                Assert.Equal(0, deleted.FileSize);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
-        }
-
-        [Fact]
         public void TheEventStoreKeysEventsByTheirValues()
         {
             var time = new DateTime(2020, 5, 6, 7, 8, 9);

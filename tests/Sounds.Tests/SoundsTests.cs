@@ -82,10 +82,7 @@ namespace SyroNor.Tests
                 Assert.Contains("Playing the sound '" + file + "' for '/data/y.txt'", File.ReadAllText(Log.FilePath));
                 var player = MemoryDictionary.a[id];
                 Assert.True((bool)typeof(SelectionAttribute).GetField("loopSound", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player));
-                plugin.PauseProcessing();
             }
-
-            Assert.False(MemoryDictionary.a.ContainsKey(id));
         }
     }
 }

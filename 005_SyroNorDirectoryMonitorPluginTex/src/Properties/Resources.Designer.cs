@@ -49,8 +49,6 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.Properties
 
 		internal static string ZERO { get { return ResourceManager.GetString("ZERO", Culture); } }
 
-		internal static string CLEAR { get { return ResourceManager.GetString("CLEAR", Culture); } }
-
 		/// <summary>
 		/// The macro editor button's image: a blank placeholder (no image ships with the plugin).
 		/// </summary>

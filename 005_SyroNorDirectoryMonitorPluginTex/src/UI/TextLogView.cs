@@ -105,9 +105,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 
 		public ContextMenuStrip GetMenu()
 		{
-			var menu = new ContextMenuStrip();
-			menu.Items.Add(Resources.CLEAR, null, (s, e) => this.textBoxLog.Clear());
-			return menu;
+			return null;
 		}
 
 		/// <summary>

@@ -1,23 +1,24 @@
-// The obfuscator's constant and string tables (read by IntConstants and ResourceStringTable) are
-// manifest resources that are not in the repository. These readers therefore find no table and
-// give the type's default (0 / null), as the project rules ask; nothing is decoded or guessed.
+// The obfuscator's constant and string tables (read by IntConstants and ResourceStringTable, which
+// hand on to this part's readers in Rte.cs) are manifest resources that are not in the repository.
+// The readers therefore find no table and give the type's default (0 / null); nothing is decoded
+// or guessed.
 namespace App.Holders
 {
     internal static class IntConstants
     {
         internal static int Get(int index)
         {
-            return 0;
+            return SyroNor.Core.Monitoring.FunctionManager.ExtractActivator(index);
         }
 
         internal static int GetInt(int index)
         {
-            return 0;
+            return SyroNor.Core.Monitoring.FunctionManager.ExtractActivator(index);
         }
 
         internal static double GetDouble(int index)
         {
-            return 0d;
+            return SyroNor.Core.Monitoring.FunctionManager.ReadDouble(index);
         }
     }
 
@@ -25,7 +26,7 @@ namespace App.Holders
     {
         internal static string GetResourceString(int index)
         {
-            return null;
+            return SyroNor.Core.Monitoring.NetworkSettings.ExtractActivator(index);
         }
     }
 }

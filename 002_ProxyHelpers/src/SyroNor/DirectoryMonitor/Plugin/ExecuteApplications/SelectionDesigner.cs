@@ -38,9 +38,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
                 return string.Empty;
             }
 
-            // FindExecutable signals success with a value above 32 and failure with an error code
-            // of 32 or less.
-            if (result.ToInt64() > 32)
+            // FindExecutable signals success with a value above a threshold and failure with a
+            // small error code, so only values above the threshold count as found.
+            if (result.ToInt64() > DialogSet.FindConfig(276))
             {
                 return executableFile.ToString();
             }

@@ -417,7 +417,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
             {
                 if (!string.IsNullOrWhiteSpace(printer))
                 {
-                    Log.Error("No printing (printer name) method found for file '{0}' on file type '{1}'.  Expected print command '{2}' to include '%2'", file, System.IO.Path.GetExtension(file).ToUpperInvariant(), command);
+                    Log.Error("No printing (printer name) method found for file '{0}' on file type '{1}'.  Expected print command '{2}' without '%2'", file, System.IO.Path.GetExtension(file).ToUpperInvariant(), command);
 
                     if (throwExceptions)
                     {

@@ -39,20 +39,15 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
 		internal static readonly SyslogServerSettings ServerSettings = new SyslogServerSettings();
 		
 		/// <summary>
-		/// Each name slot is followed by its macro slot.
+		/// Only the macro slots are set here; any slot left null formats as empty text.
 		/// </summary>
 		private static object[] CreateMessageFormatArguments()
 		{
 			object[] arguments = ObjectArrayFactory.Create(10);
-			arguments[0] = "Event";
 			arguments[1] = Macros.MacroEvent;
-			arguments[2] = "Date";
 			arguments[3] = Macros.MacroDate;
-			arguments[4] = "Time";
 			arguments[5] = Macros.MacroTime;
-			arguments[6] = "File";
 			arguments[7] = Macros.MacroFullFile;
-			arguments[8] = "User";
 			arguments[9] = Macros.MacroUser;
 			return arguments;
 		}
