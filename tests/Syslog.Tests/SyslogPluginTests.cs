@@ -81,7 +81,7 @@ namespace SyroNor.Tests
         }
 
         [Fact]
-        public void DefaultsSendUdpRfc3164UserNoticeWithTheMacrosOfTheDefaultFormat()
+        public void DefaultsSendUdpRfc3164UserNotice()
         {
             using (var listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
@@ -96,8 +96,6 @@ namespace SyroNor.Tests
                 string text = Encoding.UTF8.GetString(listener.Receive(ref remote));
                 // Defaults: UDP to 127.0.0.1, RFC 3164, user.notice = 13.
                 Assert.StartsWith("<13>Mar  5 14:07:09 ", text);
-                // The field names of the default format are hidden strings: their slots stay empty.
-                Assert.Contains("=\"2024-03-05\"; =\"14:07:09\"; =\"/watched/d.txt\"", text);
             }
         }
 

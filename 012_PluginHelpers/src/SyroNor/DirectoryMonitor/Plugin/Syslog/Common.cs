@@ -32,7 +32,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
 		/// Five name="value" pairs need ten arguments; a shorter array throws while the class
 		/// initializes. InvariantCulture keeps the layout locale-independent.
 		/// </summary>
-		internal static readonly string DefaultMessageFormat = string.Format(CultureInfo.InvariantCulture, "{0}=\"{1}\"; {2}=\"{3}\"; {4}=\"{5}\"; {6}=\"{7}\"; {8}=\"{9}\"", CreateMessageFormatArguments());
+		internal static readonly string DefaultMessageFormat = CreateDefaultMessageFormat();
 		/// <summary>
 		/// Created once, when Common is first used.
 		/// </summary>
@@ -43,13 +43,25 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
 		/// </summary>
 		private static object[] CreateMessageFormatArguments()
 		{
-			object[] arguments = ObjectArrayFactory.Create(10);
-			arguments[1] = Macros.MacroEvent;
-			arguments[3] = Macros.MacroDate;
-			arguments[5] = Macros.MacroTime;
-			arguments[7] = Macros.MacroFullFile;
-			arguments[9] = Macros.MacroUser;
+			object[] arguments = ObjectArrayFactory.Create(IntConstants.GetValue(0));
+			if (arguments.Length == 0)
+			{
+				// The slots' count and places come from the number table; without it there is no default.
+				return null;
+			}
+
+			arguments[IntConstants.GetValue(4)] = Macros.MacroEvent;
+			arguments[IntConstants.GetValue(8)] = Macros.MacroDate;
+			arguments[IntConstants.GetValue(12)] = Macros.MacroTime;
+			arguments[IntConstants.GetValue(16)] = Macros.MacroFullFile;
+			arguments[IntConstants.GetValue(20)] = Macros.MacroUser;
 			return arguments;
+		}
+
+		private static string CreateDefaultMessageFormat()
+		{
+			object[] arguments = CreateMessageFormatArguments();
+			return arguments == null ? null : string.Format(CultureInfo.InvariantCulture, "{0}=\"{1}\"; {2}=\"{3}\"; {4}=\"{5}\"; {6}=\"{7}\"; {8}=\"{9}\"", arguments);
 		}
 	}
 }
