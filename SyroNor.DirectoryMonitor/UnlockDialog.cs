@@ -32,7 +32,7 @@ namespace SyroNor.DirectoryMonitor
             MaximizeBox = false;
             ClientSize = new Size(410, 150);
 
-            Controls.Add(new Label { Text = "Enter the e-mail and key you received to unlock " + pluginName + ".", Location = new Point(10, 12), AutoSize = true });
+            Controls.Add(new Label { Text = "Enter the e-mail and key you received to unlock " + pluginName + ".", Location = new Point(10, 12), Size = new Size(390, 30) });
             Controls.Add(new Label { Text = "E-mail:", Location = new Point(10, 45), AutoSize = true });
             Controls.Add(new Label { Text = "Key:", Location = new Point(10, 75), AutoSize = true });
             Controls.Add(email);
