@@ -1,9 +1,9 @@
 namespace SyroNor.DirectoryMonitor
 {
     using System;
-    using System.Diagnostics;
     using System.Drawing;
     using System.Windows.Forms;
+    using SyroNor.Utility;
 
     /// <summary>
     /// The Unlock dialog: the user enters the e-mail and key bought for a plugin's feature, and the
@@ -43,13 +43,9 @@ namespace SyroNor.DirectoryMonitor
                 var buy = new LinkLabel { Text = "Buy now", Location = new Point(10, 115), AutoSize = true };
                 buy.LinkClicked += (s, e) =>
                     {
-                        try
+                        if (!ExternalProcessHelper.LaunchUrl(buyNowUrl.ToString()))
                         {
-                            Process.Start(buyNowUrl.ToString());
-                        }
-                        catch (Exception ex)
-                        {
-                            MessageBox.Show(this, "Could not open " + buyNowUrl + ": " + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(this, "Could not open " + buyNowUrl + ".", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                     };
                 Controls.Add(buy);

@@ -152,7 +152,7 @@ namespace SyroNor.Core.Monitoring
             {
               candidate = events
                 .Where(search.IsMatchingName)
-                .OrderBy(context.GetFallbackAge)
+                .OrderBy(context.GetDistance)
                 .FirstOrDefault();
               if (candidate != null)
               {

@@ -315,7 +315,6 @@ namespace SyroNor.Core.Monitoring
                         {
                             Id = entry.Index,
                             Time = entry.TimeGenerated,
-                            TimeCreated = entry.TimeGenerated,
                             AccountOrDevice = strings[(int)EventLogEntryPosition.Domain] + "\\" + strings[(int)EventLogEntryPosition.UserName],
                             ObjectName = strings[(int)EventLogEntryPosition.ObjectPath],
                             ProcessName = strings[(int)EventLogEntryPosition.ProcessName],
@@ -385,7 +384,6 @@ namespace SyroNor.Core.Monitoring
         {
             public int Id;
             public DateTime Time;
-            public DateTime TimeCreated;
             public string AccountOrDevice;
             public string ObjectName;
             public string ProcessName;
@@ -417,11 +415,6 @@ namespace SyroNor.Core.Monitoring
             internal double GetAge(EventRecord record)
             {
                 return (EventTime - record.Time).TotalMilliseconds;
-            }
-
-            internal double GetFallbackAge(EventRecord record)
-            {
-                return Math.Abs((EventTime - record.Time).TotalMilliseconds);
             }
         }
 

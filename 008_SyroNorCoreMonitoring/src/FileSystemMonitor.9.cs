@@ -273,9 +273,15 @@ namespace SyroNor.Core.Monitoring
             return monitor.SnapshotsEnabled;
         }
 
+        /// <summary>
+        /// The expression of each pattern, built once: the filter runs for every event and snapshot file.
+        /// </summary>
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, Regex> patternRegexes =
+            new System.Collections.Concurrent.ConcurrentDictionary<string, Regex>(StringComparer.Ordinal);
+
         private static Regex PatternToRegex(string pattern)
         {
-            return new Regex("^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase);
+            return patternRegexes.GetOrAdd(pattern, p => new Regex("^" + Regex.Escape(p).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase));
         }
 
         private static bool Matches(string pattern, string path)

@@ -16,7 +16,6 @@ namespace SyroNor.Core.Monitoring.Snapshot
     [Serializable]
     public sealed class StaticFileInfo
     {
-        private readonly string originalPath;
         private readonly string fullPath;
         private readonly bool exists;
         private readonly DateTime lastWriteTimeUtc;
@@ -26,7 +25,6 @@ namespace SyroNor.Core.Monitoring.Snapshot
 
         internal StaticFileInfo(FileInfo fileInfo)
         {
-            originalPath = fileInfo.FullName;
             fullPath = fileInfo.FullName;
             // A folder (the snapshot root) is not a file, so it is recorded as missing and only
             // its path takes part in the comparison.
@@ -40,7 +38,7 @@ namespace SyroNor.Core.Monitoring.Snapshot
             }
         }
 
-        public string OriginalPath { get { return originalPath; } }
+        public string OriginalPath { get { return fullPath; } }
 
         public string FullPath { get { return fullPath; } }
 

@@ -159,19 +159,12 @@ namespace App.Holders
                 && !File.Exists(e.FullPath) && !Directory.Exists(e.FullPath)
                 && (File.Exists(createdPath) || Directory.Exists(createdPath)))
             {
-                System.Threading.Interlocked.Increment(ref eventCount);
                 lock (renameLock)
                 {
                     renameTargets[createdPath] = DateTime.UtcNow;
                 }
 
-                var handler = Renamed;
-                if (handler != null)
-                {
-                    var directory = System.IO.Path.GetDirectoryName(createdPath);
-                    handler(this, new RenamedEventArgs(directory, System.IO.Path.GetFileName(createdPath), System.IO.Path.GetFileName(e.FullPath)));
-                }
-
+                RaiseRenamed(System.IO.Path.GetDirectoryName(createdPath), System.IO.Path.GetFileName(createdPath), System.IO.Path.GetFileName(e.FullPath));
                 return;
             }
 
@@ -186,23 +179,27 @@ namespace App.Holders
         {
             lock (renameLock)
             {
-                DateTime time;
                 foreach (var old in renameTargets.Where(t => DateTime.UtcNow - t.Value > TimeSpan.FromSeconds(5)).Select(t => t.Key).ToList())
                 {
                     renameTargets.Remove(old);
                 }
 
-                return path != null && renameTargets.TryGetValue(path, out time) && renameTargets.Remove(path);
+                return path != null && renameTargets.Remove(path);
             }
         }
 
         private void OnRenamed(object sender, System.IO.RenamedEventArgs e)
         {
+            RaiseRenamed(watcher.Path, e.Name, e.OldName);
+        }
+
+        private void RaiseRenamed(string directory, string name, string oldName)
+        {
             System.Threading.Interlocked.Increment(ref eventCount);
             var handler = Renamed;
             if (handler != null)
             {
-                handler(this, new RenamedEventArgs(watcher.Path, e.Name, e.OldName));
+                handler(this, new RenamedEventArgs(directory, name, oldName));
             }
         }
 
