@@ -74,8 +74,9 @@ namespace SyroNor.Core.Plugin
 
             return MacroPattern.Replace(format, match =>
             {
-                string value = GetValue(match.Value, eventDetail, count);
-                return value ?? match.Value;
+                Func<MonitoringEventArgs, int, string> value;
+                string text = Values.TryGetValue(match.Value, out value) ? value(eventDetail, count) : null;
+                return text ?? match.Value;
             });
         }
 
@@ -93,7 +94,7 @@ namespace SyroNor.Core.Plugin
 
             foreach (Match match in MacroPattern.Matches(text))
             {
-                if (!IsKnown(match.Value))
+                if (!Values.ContainsKey(match.Value))
                 {
                     return true;
                 }
@@ -104,41 +105,26 @@ namespace SyroNor.Core.Plugin
             return rest.Contains("<%") || rest.Contains("%>");
         }
 
-        private static bool IsKnown(string macro)
-        {
-            foreach (string known in new[] { MacroEvent, MacroDate, MacroTime, MacroFullFile, MacroFile, MacroPath, MacroDirectory, MacroOldFullFile, MacroOldFile, MacroSize, MacroUser, MacroMachine, MacroIpAddress, MacroProcess, MacroCount })
+        // Each known macro and its value for an event and count.
+        private static readonly Dictionary<string, Func<MonitoringEventArgs, int, string>> Values =
+            new Dictionary<string, Func<MonitoringEventArgs, int, string>>(StringComparer.OrdinalIgnoreCase)
             {
-                if (String.Equals(known, macro, StringComparison.OrdinalIgnoreCase))
-                {
-                    return true;
-                }
-            }
-
-            return false;
-        }
-
-        private static string GetValue(string macro, MonitoringEventArgs e, int count)
-        {
-            Func<string, bool> isMacro = name => String.Equals(name, macro, StringComparison.OrdinalIgnoreCase);
-
-            if (isMacro(MacroEvent)) { return e.EventType.GetDescription(); }
-            if (isMacro(MacroDate)) { return e.EventTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture); }
-            if (isMacro(MacroTime)) { return e.EventTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture); }
-            if (isMacro(MacroFullFile)) { return e.FullPath; }
-            if (isMacro(MacroFile)) { return e.FileName; }
-            if (isMacro(MacroPath)) { return GetFolder(e.FullPath); }
-            if (isMacro(MacroDirectory)) { return e.DirectoryPath; }
-            if (isMacro(MacroOldFullFile)) { return e.OldFullPath; }
-            if (isMacro(MacroOldFile)) { return e.OldFileName; }
-            if (isMacro(MacroSize)) { return e.FileSize.ToString(CultureInfo.InvariantCulture); }
-            if (isMacro(MacroUser)) { return e.User == null ? String.Empty : e.User.UserName; }
-            if (isMacro(MacroMachine)) { return e.User == null ? String.Empty : e.User.MachineName; }
-            if (isMacro(MacroIpAddress)) { return e.User == null ? String.Empty : e.User.IpAddress; }
-            if (isMacro(MacroProcess)) { return e.User == null ? String.Empty : e.User.ProcessName; }
-            if (isMacro(MacroCount)) { return count.ToString(CultureInfo.InvariantCulture); }
-
-            return null;
-        }
+                { MacroEvent, (e, count) => e.EventType.GetDescription() },
+                { MacroDate, (e, count) => e.EventTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) },
+                { MacroTime, (e, count) => e.EventTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture) },
+                { MacroFullFile, (e, count) => e.FullPath },
+                { MacroFile, (e, count) => e.FileName },
+                { MacroPath, (e, count) => GetFolder(e.FullPath) },
+                { MacroDirectory, (e, count) => e.DirectoryPath },
+                { MacroOldFullFile, (e, count) => e.OldFullPath },
+                { MacroOldFile, (e, count) => e.OldFileName },
+                { MacroSize, (e, count) => e.FileSize.ToString(CultureInfo.InvariantCulture) },
+                { MacroUser, (e, count) => e.User == null ? String.Empty : e.User.UserName },
+                { MacroMachine, (e, count) => e.User == null ? String.Empty : e.User.MachineName },
+                { MacroIpAddress, (e, count) => e.User == null ? String.Empty : e.User.IpAddress },
+                { MacroProcess, (e, count) => e.User == null ? String.Empty : e.User.ProcessName },
+                { MacroCount, (e, count) => count.ToString(CultureInfo.InvariantCulture) }
+            };
 
         private static string GetFolder(string fullPath)
         {

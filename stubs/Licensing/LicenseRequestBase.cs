@@ -17,10 +17,6 @@ namespace Licensing
         private const string StateValueName = "State";
 
         private readonly string address;
-        private string storedState;
-        private bool activated;
-        private string email;
-        private string key;
 
         public LicenseRequestBase(StageKind stage, string address)
         {
@@ -45,22 +41,19 @@ namespace Licensing
             get { return DateTime.MinValue; }
         }
 
+        /// <summary>No stored state is accepted here, so none is read.</summary>
         public void LoadState(RegistryLicenseStorage storage)
         {
-            storedState = storage.Read(StateValueName);
-            activated = false;
         }
 
+        /// <summary>No key activates here, so there is no state to store.</summary>
         public void StoreState(RegistryLicenseStorage storage)
         {
-            if (activated)
-                storage.Write(StateValueName, string.Join("|", email, key));
         }
 
         public void DeleteStoredState(RegistryLicenseStorage storage)
         {
             storage.Delete(StateValueName);
-            storedState = null;
         }
 
         /// <summary>
@@ -69,20 +62,16 @@ namespace Licensing
         /// </summary>
         public bool Activate(string email, string key, bool reactivate)
         {
-            this.email = email;
-            this.key = key;
-            activated = false;
-            return activated;
+            return false;
         }
 
         public void UnlockWithoutStoringState()
         {
-            activated = false;
         }
 
         public bool HasLicenseFeature(int feature)
         {
-            return activated;
+            return false;
         }
 
         public bool HasTrialStarted()
@@ -97,13 +86,11 @@ namespace Licensing
 
         public int GetLogicalProcessorCount(int processorCount)
         {
-            return activated ? processorCount : 1;
+            return 1;
         }
 
         public void Deactivate(string email, string key, bool allowTransfer)
         {
-            activated = false;
-            storedState = null;
         }
 
         /// <summary>The activation address for the key, or null when there is no service address.</summary>

@@ -15,7 +15,6 @@ namespace Licensing
         private static LicenseServer shared;
 
         private readonly HttpListener listener = new HttpListener();
-        private int requestCount;
 
         public LicenseServer()
         {
@@ -32,12 +31,6 @@ namespace Licensing
 
         /// <summary>The server's address, ending with '/'.</summary>
         public string Address { get; private set; }
-
-        /// <summary>How many requests the server has answered.</summary>
-        public int RequestCount
-        {
-            get { return requestCount; }
-        }
 
         /// <summary>
         /// The address of the server shared by this process (started on first use), or null when
@@ -90,7 +83,6 @@ namespace Licensing
                 context.Response.ContentLength64 = body.Length;
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
-                Interlocked.Increment(ref requestCount);
             }
         }
     }

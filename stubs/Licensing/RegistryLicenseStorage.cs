@@ -1,8 +1,7 @@
-// Stand-in for the outside licensing library: keeps a licence request's state as values under a
-// registry key (full key name, e.g. HKEY_CURRENT_USER\Software\...). Under Mono the registry is
-// Mono's own file-based one.
-using System;
-using System.Security;
+// Stand-in for the outside licensing library: the registry key (full key name, e.g.
+// HKEY_CURRENT_USER\Software\...) a licence request's state is kept under; since no licence
+// activates here, nothing is stored and the only work is deleting a value. Under Mono the registry
+// is Mono's own file-based one.
 using Microsoft.Win32;
 
 namespace Licensing
@@ -15,24 +14,6 @@ namespace Licensing
         }
 
         public string KeyName { get; private set; }
-
-        /// <summary>The stored value, or null when there is none or the key can't be read.</summary>
-        public string Read(string name)
-        {
-            try
-            {
-                return Registry.GetValue(KeyName, name, null) as string;
-            }
-            catch (Exception ex) when (ex is SecurityException || ex is UnauthorizedAccessException || ex is ArgumentException || ex is System.IO.IOException)
-            {
-                return null;
-            }
-        }
-
-        public void Write(string name, string value)
-        {
-            Registry.SetValue(KeyName, name, value);
-        }
 
         public void Delete(string name)
         {

@@ -1,25 +1,8 @@
-using System.Xml;
-
 namespace SyroNor.Utility.Xml
 {
-    /// <summary>
-    /// Helpers for System.Xml documents.
-    /// </summary>
+    // 005 imports this class by name but calls nothing from it (its one caller,
+    // SignatureVerification.cs, is out of the build); this keeps the type present so those files compile.
     public static class XmlUtility
     {
-        /// <summary>
-        /// The first child element of parent with the given name, or null.
-        /// </summary>
-        public static XmlNode Node(XmlNode parent, string name)
-        {
-            if (parent == null)
-                return null;
-            foreach (XmlNode child in parent.ChildNodes)
-            {
-                if (child.NodeType == XmlNodeType.Element && child.Name == name)
-                    return child;
-            }
-            return null;
-        }
     }
 }
