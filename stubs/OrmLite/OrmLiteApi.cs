@@ -136,7 +136,7 @@ namespace ServiceStack.OrmLite
             using (IDbCommand command = CreateCommand(db, expression.ToSelectStatement(), expression.Params))
             using (IDataReader reader = command.ExecuteReader())
             {
-                return reader.Read() ? ReadRow<T>(reader, expression.ModelDef, expression.DialectProvider) : default(T);
+                return reader.Read() ? ReadRow<T>(reader, expression.ModelDef) : default(T);
             }
         }
 
@@ -183,18 +183,13 @@ namespace ServiceStack.OrmLite
             return command;
         }
 
-        private static T ReadRow<T>(IDataReader reader, ModelDefinition model, IOrmLiteDialectProvider dialect)
+        /// <summary>Reads a row of <see cref="SqlExpression{T}.ToSelectStatement()"/>, which lists the model's columns in
+        /// order.</summary>
+        private static T ReadRow<T>(IDataReader reader, ModelDefinition model)
         {
             var row = (T)Activator.CreateInstance(typeof(T), true);
-            for (int i = 0; i < reader.FieldCount; i++)
-            {
-                string column = reader.GetName(i);
-                FieldDefinition field = model.Fields.FirstOrDefault(f =>
-                    string.Equals(f.Name, column, StringComparison.OrdinalIgnoreCase) ||
-                    string.Equals(dialect.GetQuotedColumnName(f.Name).Trim('"', '`', '[', ']'), column, StringComparison.OrdinalIgnoreCase));
-                if (field != null)
-                    field.SetValue(row, ConvertValue(reader.GetValue(i), field.Property.PropertyType));
-            }
+            for (int i = 0; i < model.Fields.Count; i++)
+                model.Fields[i].SetValue(row, ConvertValue(reader.GetValue(i), model.Fields[i].Property.PropertyType));
 
             return row;
         }

@@ -21,6 +21,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
         internal const string AppName = "DirectoryMonitor";
 
         /// <summary>
+        /// The PROCID of the RFC 5424 header, read once rather than per message.
+        /// </summary>
+        private static readonly int ProcessId = System.Diagnostics.Process.GetCurrentProcess().Id;
+
+        /// <summary>
         /// The PRI part: facility * 8 + severity.
         /// </summary>
         internal static int GetPriority(SyslogFacility facility, SyslogLevel level)
@@ -47,7 +52,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog
                     new DateTimeOffset(time).ToString("yyyy-MM-dd'T'HH:mm:ss.ffffffzzz", CultureInfo.InvariantCulture),
                     hostName.Replace(' ', '_'),
                     AppName,
-                    System.Diagnostics.Process.GetCurrentProcess().Id,
+                    ProcessId,
                     message);
             }
 

@@ -271,7 +271,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer
             var mail = new MailMessage();
             foreach (string address in EmailerServerSettings.SplitAddresses(toAddresses))
             {
-                mail.To.Add(address.Trim());
+                mail.To.Add(address);
             }
 
             mail.Subject = ExpandText(subject, last, events.Count).Replace('\r', ' ').Replace('\n', ' ');

@@ -86,12 +86,17 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog.UI
         /// </summary>
         private void ComboBoxProtocolSelectedIndexChanged(object sender, EventArgs e)
         {
-            int oldDefault = SyslogPlugin.GetDefaultPort(selectedProtocol == ProtocolUdp ? ProtocolType.Udp : ProtocolType.Tcp, selectedProtocol == ProtocolTls);
+            int oldDefault = GetDefaultPort(selectedProtocol);
             selectedProtocol = comboBoxProtocol.SelectedIndex;
             if ((int)numericUpDownPort.Value == oldDefault)
             {
-                numericUpDownPort.Value = SyslogPlugin.GetDefaultPort(selectedProtocol == ProtocolUdp ? ProtocolType.Udp : ProtocolType.Tcp, selectedProtocol == ProtocolTls);
+                numericUpDownPort.Value = GetDefaultPort(selectedProtocol);
             }
+        }
+
+        private static int GetDefaultPort(int protocol)
+        {
+            return SyslogPlugin.GetDefaultPort(protocol == ProtocolUdp ? ProtocolType.Udp : ProtocolType.Tcp, protocol == ProtocolTls);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
 
         private readonly IDictionary<string, object> viewSettings;
 
-        private readonly Dictionary<string, object> ruleMinutes = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<SendingRule, decimal> ruleMinutes = new Dictionary<SendingRule, decimal>();
 
         private SendingRule shownRule;
 
@@ -30,7 +30,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
             comboBoxRule.DataSource = Enum.GetValues(typeof(SendingRule));
             foreach (SendingRule timed in new[] { SendingRule.Inactivity, SendingRule.Schedule, SendingRule.Burst })
             {
-                ruleMinutes[timed.ToString()] = EmailerPlugin.GetMinutes(settings, timed);
+                ruleMinutes[timed] = EmailerPlugin.GetMinutes(settings, timed);
             }
 
             checkBoxEnable.Checked = settings.GetSetting(DeviceResolver.names, false);
@@ -124,9 +124,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
             retVal.Add(DeviceResolver.currentData, checkBoxHtml.Checked);
             retVal.Add(DeviceResolver.queryDisposed, (SendingRule)comboBoxRule.SelectedItem);
             retVal.Add(DeviceResolver.userDataHandle, (int)numericUpDownEvents.Value);
-            retVal.Add(DeviceResolver.valuesInstance, ruleMinutes[SendingRule.Inactivity.ToString()]);
-            retVal.Add(DeviceResolver.cancelSet, ruleMinutes[SendingRule.Schedule.ToString()]);
-            retVal.Add(DeviceResolver.addressToken, ruleMinutes[SendingRule.Burst.ToString()]);
+            retVal.Add(DeviceResolver.valuesInstance, ruleMinutes[SendingRule.Inactivity]);
+            retVal.Add(DeviceResolver.cancelSet, ruleMinutes[SendingRule.Schedule]);
+            retVal.Add(DeviceResolver.addressToken, ruleMinutes[SendingRule.Burst]);
             return retVal;
         }
 
@@ -140,9 +140,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
 
         private void KeepMinutes()
         {
-            if (ruleMinutes.ContainsKey(shownRule.ToString()))
+            if (ruleMinutes.ContainsKey(shownRule))
             {
-                ruleMinutes[shownRule.ToString()] = numericUpDownMinutes.Value;
+                ruleMinutes[shownRule] = numericUpDownMinutes.Value;
             }
         }
 
@@ -153,12 +153,12 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
         {
             shownRule = (SendingRule)comboBoxRule.SelectedItem;
             numericUpDownEvents.Visible = labelEvents.Visible = shownRule == SendingRule.NumberOfEvents;
-            object value;
-            bool timed = ruleMinutes.TryGetValue(shownRule.ToString(), out value);
+            decimal value;
+            bool timed = ruleMinutes.TryGetValue(shownRule, out value);
             numericUpDownMinutes.Visible = labelMinutes.Visible = timed;
             if (timed)
             {
-                numericUpDownMinutes.Value = (decimal)value;
+                numericUpDownMinutes.Value = value;
             }
         }
 

@@ -6,6 +6,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
     using System.Windows.Forms;
     using SyroNor.Core.Plugin;
     using SyroNor.Core.Plugin.Contracts;
+    using SyroNor.DirectoryMonitor.Common;
 
     /// <summary>
     /// Sends the test e-mail through the server and reports success or the error.
@@ -31,9 +32,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
         internal static void SendTestEmail(EmailerServerSettings server, string to)
         {
             Assembly program = Assembly.GetEntryAssembly() ?? typeof(TestEmailForm).Assembly;
-            var product = (AssemblyProductAttribute)Attribute.GetCustomAttribute(program, typeof(AssemblyProductAttribute));
             string text = AssemblyOptions.EMAIL_TEST_MESSAGE
-                .Replace("<%Application Name%>", product != null ? product.Product : program.GetName().Name)
+                .Replace("<%Application Name%>", ProductInfo.ProductName)
                 .Replace("<%Version%>", program.GetName().Version.ToString());
             using (var mail = new MailMessage())
             {
