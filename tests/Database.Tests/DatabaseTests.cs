@@ -99,7 +99,7 @@ namespace SyroNor.Tests
         [Fact]
         public void TheSettingsViewStaysLockedWithoutALicenceAndUnlockAsksTheHost()
         {
-            var host = new RefusingHost();
+            var host = new TestHost();
             IDictionary<string, object> saved = ShowView(SavedSettings(DatabaseType.PostgreTcpIp, 5432), host);
 
             Assert.Equal("DatabasePlugin", host.UnlockAskedFor);
@@ -144,25 +144,6 @@ namespace SyroNor.Tests
 
                 return view.GetSettings();
             }
-        }
-
-        private sealed class RefusingHost : IMonitoringPluginHost
-        {
-            public string UnlockAskedFor { get; private set; }
-
-            public string UserName { get { return Environment.UserName; } }
-
-            public string UserSettingsPath { get { return Path.GetTempPath(); } }
-
-            public DialogResult ShowMessage(bool modal, string message, string title, HostMessageType messageType) { return DialogResult.OK; }
-
-            public void ShowUnlockDialog(string pluginName, int featureId) { UnlockAskedFor = pluginName; }
-
-            public void ShowUnlockDialog(string pluginName, int featureId, Uri buyNowUrl) { UnlockAskedFor = pluginName; }
-
-            public string ShowMacroEditor(string command, bool requiresQuotesForSpaces, IEnumerable<string> disabledMacros) { return command; }
-
-            public void ClearEvents() { }
         }
 
         private static Dictionary<string, object> SavedSettings(DatabaseType type, int port)

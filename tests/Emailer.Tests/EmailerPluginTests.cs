@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Windows.Forms;
 using SyroNor.Core.Logging;
 using SyroNor.Core.Plugin;
-using SyroNor.Core.Plugin.Contracts;
 using SyroNor.DirectoryMonitor.Plugin.Emailer;
 using Xunit;
 
@@ -140,7 +138,7 @@ namespace SyroNor.Tests
         [Fact]
         public void SettingsViewRefusesAnEmptyToField()
         {
-            var host = new RecordingHost();
+            var host = new TestHost();
             var plugin = new EmailerPlugin();
             plugin.Initialize(host);
             var view = plugin.GetSettingsView(new Dictionary<string, object> { { "Enabled", true }, { "ToAddresses", " " } }, "/srv/inbox");
@@ -150,18 +148,6 @@ namespace SyroNor.Tests
             Assert.Equal(false, settings["Enabled"]);
             Assert.Equal("To address is required.", host.Messages[0]);
             view.GetUserControl().Dispose();
-        }
-
-        sealed class RecordingHost : IMonitoringPluginHost
-        {
-            public readonly List<string> Messages = new List<string>();
-            public string UserName { get { return "tester"; } }
-            public string UserSettingsPath { get { return Path.GetTempPath(); } }
-            public DialogResult ShowMessage(bool modal, string message, string title, HostMessageType messageType) { Messages.Add(message); return DialogResult.OK; }
-            public void ShowUnlockDialog(string pluginName, int featureId) { }
-            public void ShowUnlockDialog(string pluginName, int featureId, Uri buyNowUrl) { }
-            public string ShowMacroEditor(string command, bool requiresQuotesForSpaces, IEnumerable<string> disabledMacros) { return command; }
-            public void ClearEvents() { }
         }
     }
 }

@@ -30,17 +30,9 @@ namespace SyroNor.Tests
             public void ClearEvents() { }
         }
 
-        public static void Main()
-        {
-        }
-
         static GridLogView NewView(Host host)
         {
-            if (Assembly.GetEntryAssembly() == null)
-            {
-                AppDomain.CurrentDomain.ExecuteAssembly(typeof(GridLogTests).Assembly.Location);
-            }
-
+            EntryAssembly.Make();
             IMonitoringPluginUI plugin = new GridLogPlugin();
             Assert.True(plugin.Initialize(host));
             return (GridLogView)plugin.GetView(new Dictionary<string, object>());

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Growl.Connector;
 using SyroNor.Core.Plugin;
-using SyroNor.Core.Plugin.Contracts;
 using SyroNor.DirectoryMonitor.Plugin.Growl;
 using SyroNor.DirectoryMonitor.Plugin.Growl.UI;
 using Xunit;
@@ -45,7 +44,7 @@ namespace SyroNor.Tests
         [Fact]
         public void SettingsViewStaysLockedAndUnlockGoesToTheHost()
         {
-            var host = new RefusingHost();
+            var host = new TestHost();
             using (var form = new Form())
             {
                 var plugin = new GrowlLibrary();
@@ -159,28 +158,6 @@ namespace SyroNor.Tests
                     return request.ToString();
                 }
             });
-        }
-
-        /// <summary>
-        /// A host whose Unlock dialog refuses, as the start program's does without a licence.
-        /// </summary>
-        sealed class RefusingHost : IMonitoringPluginHost
-        {
-            public string UnlockAskedFor;
-
-            public string UserName { get { return "user"; } }
-
-            public string UserSettingsPath { get { return "/tmp"; } }
-
-            public DialogResult ShowMessage(bool modal, string message, string title, HostMessageType messageType) { return DialogResult.OK; }
-
-            public void ShowUnlockDialog(string pluginName, int featureId) { UnlockAskedFor = pluginName; }
-
-            public void ShowUnlockDialog(string pluginName, int featureId, Uri buyNowUrl) { UnlockAskedFor = pluginName; }
-
-            public string ShowMacroEditor(string command, bool requiresQuotesForSpaces, IEnumerable<string> disabledMacros) { return command; }
-
-            public void ClearEvents() { }
         }
     }
 }

@@ -12,20 +12,13 @@ namespace SyroNor.Tests
 {
     public class PrintTests
     {
-        public static void Main()
-        {
-        }
-
         [Fact]
         public void WithoutALicenceTheEnabledPluginStaysOffQueuesNothingAndKeepsTheSavedQueue()
         {
             string oldLog = Log.FilePath;
             Log.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "activity.log");
             var id = Guid.NewGuid();
-            if (System.Reflection.Assembly.GetEntryAssembly() == null)
-            {
-                AppDomain.CurrentDomain.ExecuteAssembly(typeof(PrintTests).Assembly.Location);
-            }
+            EntryAssembly.Make();
 
             var paths = new PathHelper(id.ToString("N"));
             string queueFile = Path.Combine(paths.QueueDirectory, id.ToString(), "print_data_file.txt");
