@@ -108,7 +108,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog
 				{
 					// A new file (a new roll period too) starts with the header line; so does the empty
 					// file that the settings view creates when the path is set.
-					if ((!File.Exists(path) || new FileInfo(path).Length == 0) && this.header.Length > 0)
+					if (this.header.Length > 0 && (!File.Exists(path) || new FileInfo(path).Length == 0))
 					{
 						line = string.Concat(this.header, Environment.NewLine, line);
 					}

@@ -60,7 +60,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 			this.viewSettings = settings;
 			this.textBoxLogPath.Text = Environment.ExpandEnvironmentVariables(settings.GetSetting<string>(Common.SettingLogFilePath, string.Empty) ?? string.Empty);
 			this.textBoxFormat.Text = settings.GetSetting<string>(Common.SettingOutputTextFormat, Common.DefaultOutputFormat);
-			this.textBoxHeader.Text = (settings.GetSetting<string>(Common.SettingHeader, string.Empty) ?? string.Empty).Trim();
+			this.textBoxHeader.Text = settings.GetSetting<string>(Common.SettingHeader, string.Empty).Trim();
 			this.checkBoxEnable.Checked = string.IsNullOrEmpty(this.textBoxLogPath.Text) == false;
 			// Setting Checked to its current value raises no event, so the handler is called
 			// directly to bring the enabled state of the other controls in line.
