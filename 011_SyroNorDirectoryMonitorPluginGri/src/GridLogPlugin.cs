@@ -45,7 +45,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog
         public IView GetView(IDictionary<string, object> settings)
         {
             var view = new GridLogView(this.host);
-            view.LoadSettings(settings ?? new Dictionary<string, object>());
+            view.LoadSettings(settings);
             return view;
         }
 

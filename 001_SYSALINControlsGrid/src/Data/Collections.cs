@@ -33,7 +33,7 @@ namespace SYSALIN.Controls.Grid.Data
             return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCultureIgnoreCase);
         }
 
-        private static bool IsNumber(object value)
+        internal static bool IsNumber(object value)
         {
             return value is int || value is long || value is double || value is float || value is decimal
                 || value is short || value is byte || value is uint || value is ulong || value is ushort;

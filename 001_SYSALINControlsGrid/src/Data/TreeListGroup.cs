@@ -1,5 +1,6 @@
 namespace SYSALIN.Controls.Grid.Data
 {
+    using System;
     using System.Drawing;
 
     /// <summary>
@@ -76,6 +77,12 @@ namespace SYSALIN.Controls.Grid.Data
         public int RowCount
         {
             get { return this.rowsArray == null ? 0 : this.rowsArray.Length; }
+        }
+
+        /// <summary>The header text on screen and in the export: "Column: value".</summary>
+        internal string Caption
+        {
+            get { return (this.Column == null ? string.Empty : this.Column.GetDisplayName() + ": ") + Convert.ToString(this.Value); }
         }
 
         /// <summary>The raw grouping value (of the first row), used to sort groups.</summary>

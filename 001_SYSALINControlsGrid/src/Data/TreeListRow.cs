@@ -291,13 +291,7 @@ namespace SYSALIN.Controls.Grid.Data
             if (this.HasChildren || this.ChildrenLazy)
             {
                 this.ExpansionBounds = Rectangle.Inflate(sign, 2, 2);
-                g.FillRectangle(Brushes.White, sign);
-                g.DrawRectangle(Pens.Gray, sign);
-                g.DrawLine(Pens.Black, sign.Left + 2, sign.Top + 4, sign.Right - 2, sign.Top + 4);
-                if (!this.IsExpanded)
-                {
-                    g.DrawLine(Pens.Black, sign.Left + 4, sign.Top + 2, sign.Left + 4, sign.Bottom - 2);
-                }
+                TreeListRendererBase.PaintPlusMinus(g, sign, this.IsExpanded);
             }
 
             return Rectangle.FromLTRB(Math.Min(sign.Right + 4, cellBounds.Right), cellBounds.Top, cellBounds.Right, cellBounds.Bottom);

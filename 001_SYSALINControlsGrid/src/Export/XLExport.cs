@@ -92,8 +92,7 @@ namespace SYSALIN.Controls.Grid.Export
             foreach (TreeListGroup group in groups)
             {
                 w.WriteStartElement(string.Empty, "Row", Ns);
-                string caption = new string(' ', group.Level * 2) + (group.Column == null ? string.Empty : group.Column.GetDisplayName() + ": ") + Convert.ToString(group.Value);
-                WriteCell(w, "String", caption, "group");
+                WriteCell(w, "String", new string(' ', group.Level * 2) + group.Caption, "group");
                 w.WriteEndElement();
                 if (group.Rows != null)
                 {
@@ -131,7 +130,7 @@ namespace SYSALIN.Controls.Grid.Export
                     {
                         WriteCell(w, "Boolean", (bool)value ? "1" : "0", null);
                     }
-                    else if (IsNumber(value))
+                    else if (CellValueComparer.IsNumber(value))
                     {
                         WriteCell(w, "Number", Convert.ToString(value, CultureInfo.InvariantCulture), null);
                     }
@@ -193,12 +192,6 @@ namespace SYSALIN.Controls.Grid.Export
             }
 
             return name.Length > 31 ? name.Substring(0, 31) : name;
-        }
-
-        private static bool IsNumber(object value)
-        {
-            return value is int || value is long || value is double || value is float || value is decimal
-                || value is short || value is byte || value is uint || value is ulong || value is ushort;
         }
 
         private static bool OpenFile(string fileName)

@@ -5,6 +5,7 @@ namespace SYSALIN.Controls.Grid.Input
     using System.Windows.Forms;
     using SYSALIN.Controls.Grid.Data;
     using SYSALIN.Controls.Grid.Editor;
+    using SYSALIN.Controls.Grid.ScrollBar;
 
     /// <summary>
     /// Mouse selection: a click selects one row (or cell), Ctrl toggles, Shift and dragging select
@@ -255,14 +256,7 @@ namespace SYSALIN.Controls.Grid.Input
                 value += column.Bounds.Right - data.Right;
             }
 
-            value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, value));
-            if (value == bar.Value)
-            {
-                return false;
-            }
-
-            bar.Value = value;
-            return true;
+            return bar.SetValueClamped(value);
         }
 
         /// <summary>Scrolls vertically until the cell's row is inside the data area.</summary>

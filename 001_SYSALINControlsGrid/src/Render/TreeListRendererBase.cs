@@ -322,12 +322,11 @@ namespace SYSALIN.Controls.Grid.Render
                 g.DrawLine(pen, r.Left, r.Bottom - 1, r.Right, r.Bottom - 1);
             }
 
-            string caption = (group.Column == null ? string.Empty : group.Column.GetDisplayName() + ": ") + Convert.ToString(group.Value);
             using (Font bold = new Font(this.TreeListView.Font, FontStyle.Bold))
             using (SolidBrush text = new SolidBrush(this.TreeListView.ForeColor))
             using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap) { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter })
             {
-                g.DrawString(caption, bold, text, Rectangle.FromLTRB(bounds.Left + 2, bounds.Top, bounds.Right, bounds.Bottom), format);
+                g.DrawString(group.Caption, bold, text, Rectangle.FromLTRB(bounds.Left + 2, bounds.Top, bounds.Right, bounds.Bottom), format);
             }
         }
 

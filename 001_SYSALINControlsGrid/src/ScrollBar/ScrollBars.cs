@@ -41,17 +41,21 @@ namespace SYSALIN.Controls.Grid.ScrollBar
         public int WheelSize { get; set; }
 
         public ScrollBarExRenderer Renderer { get; set; }
+    }
 
+    /// <summary>Scrolling of the grid's bars within their range.</summary>
+    public static class ScrollBarExtensions
+    {
         /// <summary>Sets Value kept within Minimum and Maximum; returns whether it changed.</summary>
-        public bool SetValueClamped(int value)
+        public static bool SetValueClamped(this ScrollBar bar, int value)
         {
-            int clamped = System.Math.Max(this.Minimum, System.Math.Min(this.Maximum, value));
-            if (clamped == this.Value)
+            int clamped = System.Math.Max(bar.Minimum, System.Math.Min(bar.Maximum, value));
+            if (clamped == bar.Value)
             {
                 return false;
             }
 
-            this.Value = clamped;
+            bar.Value = clamped;
             return true;
         }
     }
