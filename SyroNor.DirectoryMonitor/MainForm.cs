@@ -291,7 +291,7 @@ namespace SyroNor.DirectoryMonitor
                 return;
             }
 
-            statusLabel.Text = string.Format("{0:T} {1} {2}", eventDetail.EventTime, eventDetail.EventType, eventDetail.FullPath);
+            statusLabel.Text = string.Format("{0:T} {1} {2}", eventDetail.EventTime, eventDetail.EventType.GetDescription(), eventDetail.FullPath);
             foreach (var view in views.Where(v => v.Enabled))
             {
                 view.HandleEvent(eventDetail);
