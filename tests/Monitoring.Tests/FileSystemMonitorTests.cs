@@ -157,10 +157,12 @@ namespace Monitoring.Tests
         }
 
         [Fact]
-        public void AFileCreatedWhileTheMonitorWasOffIsReportedFromTheSnapshotAtStart()
+        public void FilesCreatedAndChangedWhileTheMonitorWasOffAreReportedFromTheSnapshotAtStart()
         {
             var watched = Path.Combine(folder, "snap");
             Directory.CreateDirectory(watched);
+            var kept = Path.Combine(watched, "kept.txt");
+            File.WriteAllText(kept, "one");
             var first = CreateMonitor(watched, typeof(RecordingPlugin));
             first.UseSnapshots = true;
             var snapshotFile = first.SnapshotFile;
@@ -172,6 +174,7 @@ namespace Monitoring.Tests
 
             first.Dispose(false);
             File.WriteAllText(Path.Combine(watched, "while-off.txt"), "x");
+            File.AppendAllText(kept, " two");
 
             var second = CreateMonitor(watched, typeof(RecordingPlugin));
             second.UseSnapshots = true;
@@ -182,6 +185,9 @@ namespace Monitoring.Tests
             Assert.NotNull(created);
             Assert.Equal(MonitoringEventTypes.Created, created.EventType);
             Assert.True(created.IsSyntheticEvent);
+            var changed = WaitFor(second.MonitorPlugins.OfType<RecordingPlugin>().Single(), e => e.FullPath == kept);
+            Assert.NotNull(changed);
+            Assert.Equal(MonitoringEventTypes.Changed, changed.EventType);
         }
 
         [Fact]

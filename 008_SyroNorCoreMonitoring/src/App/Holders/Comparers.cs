@@ -6,7 +6,8 @@ namespace App.Holders
 	using SyroNor.Core.Monitoring.Snapshot;
 
 	/// <summary>
-	/// Treats entries as equal only when their paths match exactly, case included.
+	/// Treats entries as equal only when their paths match exactly, case included, and the recorded
+	/// write time and length match, so a file whose content changed counts as another entry.
 	/// </summary>
 	internal sealed class StaticFileInfoEqualityComparer : IEqualityComparer<StaticFileInfo>
 	{
@@ -14,7 +15,7 @@ namespace App.Holders
 		{
 			if (f1 != null && f2 != null)
 			{
-				return string.Equals(f1.OriginalPath, f2.OriginalPath);
+				return string.Equals(f1.OriginalPath, f2.OriginalPath) && f1.LastWriteTimeUtc == f2.LastWriteTimeUtc && f1.Length == f2.Length;
 			}
 
 			// A null on either side is never equal, even to another null.
