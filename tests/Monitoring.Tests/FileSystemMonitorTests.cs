@@ -188,6 +188,14 @@ namespace Monitoring.Tests
             var changed = WaitFor(second.MonitorPlugins.OfType<RecordingPlugin>().Single(), e => e.FullPath == kept);
             Assert.NotNull(changed);
             Assert.Equal(MonitoringEventTypes.Changed, changed.EventType);
+
+            // A change the watcher reports is no delete for the next snapshot.
+            Thread.Sleep(1100);
+            File.AppendAllText(kept, " three");
+            Assert.NotNull(WaitFor(second.MonitorPlugins.OfType<RecordingPlugin>().Single(), e => e.FullPath == kept && !e.IsSyntheticEvent));
+            second.TakeSnapshot();
+            Thread.Sleep(1000);
+            Assert.DoesNotContain(second.MonitorPlugins.OfType<RecordingPlugin>().Single().Events, e => e.FullPath == kept && e.EventType == MonitoringEventTypes.Deleted);
         }
 
         [Fact]

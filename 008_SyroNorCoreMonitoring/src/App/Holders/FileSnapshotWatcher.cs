@@ -184,10 +184,13 @@ namespace App.Holders {
                 // Both sets are deferred LINQ queries, so newlyModifiedFiles and
                 // newlyReadOnlyFiles are read again each time they are enumerated. RecordFile
                 // calls made after this point still filter later events. Entries recorded with
-                // waited false drop out of the added side. Entries recorded with waited true drop
-                // out of the removed side.
-                previouslyModifiedFiles = currentSnapshotFiles.Except(newlyModifiedFiles, equalityComparer).Except(previousSnapshotFiles, equalityComparer);
-                previouslyReadOnlyFiles = previousSnapshotFiles.Except(newlyReadOnlyFiles, equalityComparer).Except(currentSnapshotFiles, equalityComparer);
+                // waited false drop out of both sides (the watcher reported them). Entries recorded
+                // with waited true drop out of the removed side. Recorded entries are matched by
+                // path, the snapshots by path, write time and length, so a changed file stands on
+                // both sides.
+                var recorded = new CaseInsensitiveFileInfoComparer();
+                previouslyModifiedFiles = currentSnapshotFiles.Except(newlyModifiedFiles, recorded).Except(previousSnapshotFiles, equalityComparer);
+                previouslyReadOnlyFiles = previousSnapshotFiles.Except(newlyReadOnlyFiles, recorded).Except(newlyModifiedFiles, recorded).Except(currentSnapshotFiles, equalityComparer);
             }
             return true;
         }
