@@ -30,6 +30,8 @@ namespace SyroNor.DirectoryMonitor
             ClientSize = new Size(460, 300);
 
             command.Text = text;
+            // The caret starts at the end of the text, so nothing is selected for the first macro to replace.
+            command.Select(command.TextLength, 0);
             foreach (string macro in availableMacros)
             {
                 macros.Items.Add(macro);
@@ -61,14 +63,17 @@ namespace SyroNor.DirectoryMonitor
         }
 
         /// <summary>
-        /// Puts the selected macro in place of the command's selection.
+        /// Puts the selected macro at the caret, in place of the text the user selected; the caret goes after it.
         /// </summary>
         private void InsertSelectedMacro()
         {
             var macro = macros.SelectedItem as string;
             if (macro != null)
             {
-                command.SelectedText = requiresQuotesForSpaces ? "\"" + macro + "\"" : macro;
+                string inserted = requiresQuotesForSpaces ? "\"" + macro + "\"" : macro;
+                int caret = command.SelectionStart + inserted.Length;
+                command.SelectedText = inserted;
+                command.Select(caret, 0);
                 command.Focus();
             }
         }

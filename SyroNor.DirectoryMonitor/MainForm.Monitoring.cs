@@ -14,6 +14,7 @@ namespace SyroNor.DirectoryMonitor
     using SyroNor.Core.Plugin.Contracts;
     using SyroNor.Core.Plugin.Contracts.Views;
     using SyroNor.DirectoryMonitor.Common;
+    using SyroNor.DirectoryMonitor.Common.Communication;
     using SyroNor.Utility;
 
     /// <summary>
@@ -25,6 +26,7 @@ namespace SyroNor.DirectoryMonitor
         private PathHelper paths;
         private EventsManager eventsManager;
         private MonitorManager monitorManager;
+        private MonitoringControlHost controlHost;
 
         /// <summary>
         /// Starts the monitors that are stopped, and again when a missing folder comes back.
@@ -75,9 +77,13 @@ namespace SyroNor.DirectoryMonitor
         {
             paths = new PathHelper(settingsInstance);
             eventsManager = new EventsManager(paths);
-            // A list changed elsewhere is reloaded on the UI thread; before the window exists the load below reads it.
-            monitorManager = new MonitorManager(paths, () => { if (IsHandleCreated) BeginInvoke((Action)LoadMonitors); }, null);
+            // A list changed elsewhere, or a refresh asked through the control host, is reloaded on the UI thread; before
+            // the window exists the load below reads it.
+            Action reload = () => { if (IsHandleCreated) BeginInvoke((Action)LoadMonitors); };
+            monitorManager = new MonitorManager(paths, reload, reload);
             LoadMonitors();
+            controlHost = new MonitoringControlHost("SyroNor.DirectoryMonitor/" + settingsInstance, monitorManager);
+            controlHost.StartControlHost();
             availabilityTimer.Tick += (s, e) => monitorManager.CheckAvailability();
             availabilityTimer.Start();
         }
@@ -88,6 +94,7 @@ namespace SyroNor.DirectoryMonitor
         private void StopMonitoring()
         {
             availabilityTimer.Dispose();
+            controlHost.Dispose();
             monitorManager.Dispose();
             eventsManager.Dispose();
         }

@@ -43,8 +43,10 @@ namespace SyroNor.DirectoryMonitor
             }
 
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+            // Cancel stores nothing, so it closes without validating the views; Mono validates when any control from the
+            // button up to the form causes validation, so the buttons' panel does not, and OK still does.
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Top | AnchorStyles.Right, CausesValidation = false };
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 40, CausesValidation = false };
             ok.Location = new Point(buttons.Width - 170, 8);
             cancel.Location = new Point(buttons.Width - 85, 8);
             buttons.Controls.Add(ok);

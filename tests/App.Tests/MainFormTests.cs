@@ -8,6 +8,7 @@ namespace SyroNor.DirectoryMonitor.Tests
     using System.Windows.Forms;
     using SyroNor.Core.Monitoring;
     using SyroNor.DirectoryMonitor.Common;
+    using SyroNor.DirectoryMonitor.Common.Communication;
     using SyroNor.Utility;
     using Xunit;
 
@@ -63,6 +64,35 @@ namespace SyroNor.DirectoryMonitor.Tests
                 // A later change of the same file is no duplicate: the store keeps it and the views show it.
                 File.AppendAllText(file, "2");
                 WaitForViewEvents(file, 2);
+            }
+        }
+
+        [Fact]
+        public void ARefreshAskedThroughTheControlServiceReloadsTheMonitorList()
+        {
+            TestProgram.Start();
+            string instance = Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), "dm-app-tests", instance);
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "a.txt");
+
+            using (var form = new MainForm(instance))
+            {
+                Assert.NotEqual(IntPtr.Zero, form.Handle);
+                // Listed and saved by the window's own MonitorManager, whose own write starts no reload: until the
+                // list is reloaded the window gets no event from the folder.
+                form.MonitorManager.Add(folder);
+                form.MonitorManager.Save();
+
+                new MonitoringControlService(form.MonitorManager).Refresh();
+                for (int i = 0; i < 20; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+
+                File.WriteAllText(file, "1");
+                WaitForViewEvents(file, 1);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using SyroNor.Core.Monitoring;
 using SyroNor.Core.Plugin;
 using SyroNor.DirectoryMonitor.Common;
@@ -26,11 +27,20 @@ namespace SyroNor.Tests
                 manager.Save();
             }
 
+            // The declaration names the encoding the file is in, so a reader that follows it reads the file.
+            Assert.Equal("utf-8", XDocument.Load(paths.MonitoringSettingsFile).Declaration.Encoding);
             using (var manager = new MonitorManager(paths, null, null))
             {
                 FileSystemMonitor monitor = manager.Load().Single();
                 Assert.Equal(keptId, monitor.Id);
                 Assert.Equal(kept, manager.GetDirectoryPathFromId(keptId));
+            }
+
+            // A list written before, whose declaration named utf-16, still reads.
+            File.WriteAllText(paths.MonitoringSettingsFile, File.ReadAllText(paths.MonitoringSettingsFile).Replace("encoding=\"utf-8\"", "encoding=\"utf-16\""));
+            using (var manager = new MonitorManager(paths, null, null))
+            {
+                Assert.Equal(keptId, manager.Load().Single().Id);
             }
         }
 

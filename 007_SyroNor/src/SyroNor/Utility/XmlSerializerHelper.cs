@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -35,14 +36,25 @@ namespace SyroNor.Utility
         }
 
         /// <summary>
-        /// Writes the list as XML.
+        /// Writes the list as XML whose declaration names UTF-8, the encoding the settings files are written in.
         /// </summary>
         public static string ToXml<T>(List<T> items)
         {
-            using (StringWriter writer = new StringWriter())
+            using (StringWriter writer = new Utf8StringWriter())
             {
                 new XmlSerializer(typeof(List<T>)).Serialize(writer, items);
                 return writer.ToString();
+            }
+        }
+
+        /// <summary>
+        /// A StringWriter that reports UTF-8, so the XML declaration written to it names UTF-8.
+        /// </summary>
+        private sealed class Utf8StringWriter : StringWriter
+        {
+            public override Encoding Encoding
+            {
+                get { return Encoding.UTF8; }
             }
         }
 
