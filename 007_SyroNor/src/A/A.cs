@@ -103,7 +103,7 @@ namespace A
 		internal byte[] ToPublicByteArray()
 		{
 			byte[] modulusBytes = this.im.afq();
-			byte[] exponentBytes = base.O.afq();
+			byte[] exponentBytes = this._publicExponent.afq();
 			// 7 is 3 header bytes plus 2 bytes for each of the 2 fields.
 			byte[] array = new byte[modulusBytes.Length + exponentBytes.Length + 7];
 			array[0] = 0;
@@ -121,8 +121,8 @@ namespace A
 			// below.
 			int num = 3;
 			byte[] modulus = SQE.V(data, ref num);
-			byte[] publicExponent = SQE.V(data, ref num);
 			byte[] privateExponent = SQE.V(data, ref num);
+			byte[] publicExponent = SQE.V(data, ref num);
 			byte[] prime1 = SQE.V(data, ref num);
 			byte[] prime2 = SQE.V(data, ref num);
 			byte[] exponent1 = SQE.V(data, ref num);
@@ -216,7 +216,7 @@ namespace A
 				System.Array.Reverse(coefficient);
 				position += halfLength;
 				byte[] privateExponent = new byte[modulusLength];
-				if (position + modulusLength + offset <= blob.Length)
+				if (position + modulusLength <= blob.Length)
 				{
 					System.Buffer.BlockCopy(blob, position, privateExponent, 0, modulusLength);
 					System.Array.Reverse(privateExponent);
