@@ -68,7 +68,10 @@ namespace A
                 byte[] counterBytes = LTY.ReadBytes(xmlNode, NZY.Y(2628));
                 // Folds the counter bytes into one int in array order; a long byte sequence can
                 // overflow without any check.
-                result.Counter = LTY.ToInt32(counterBytes);
+                if (counterBytes != null)
+                {
+                    result.Counter = LTY.ToInt32(counterBytes);
+                }
             }
             return result;
         }

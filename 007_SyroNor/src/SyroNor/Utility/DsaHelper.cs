@@ -91,7 +91,10 @@ namespace SyroNor.Utility
 				parameters.Seed = ExtractValueFromNode(root, Xml.SeedNodeName);
 
 				Byte[] buffer = ExtractValueFromNode(root, Xml.PgenCounterNodeName);
-				parameters.Counter = BufferToCounter(buffer);
+				if (buffer != null)
+				{
+					parameters.Counter = BufferToCounter(buffer);
+				}
 			}
 
 			return parameters;

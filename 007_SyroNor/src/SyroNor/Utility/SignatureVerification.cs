@@ -81,7 +81,10 @@ namespace SyroNor.Utility
 				dp.Y = base64NodeContent(keyNode, "Y");  // y
 				dp.Seed = base64NodeContent(keyNode, "Seed");
 				byte[] value = base64NodeContent(keyNode, "PgenCounter");
-				dp.Counter = bigEndianOffset(value);
+				if (value != null)
+				{
+					dp.Counter = bigEndianOffset(value);
+				}
 			}
 
 			return dp;
