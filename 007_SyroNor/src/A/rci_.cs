@@ -253,7 +253,7 @@ namespace A
         internal byte[] GetPublicKeyBytes()
         {
             byte[] modulusBytes = this.modulus.afq();
-            byte[] exponentBytes = this.exponent.afq();
+            byte[] exponentBytes = this.publicExponent.afq();
 
             byte[] result = new byte[modulusBytes.Length + exponentBytes.Length + 7];
             result[0] = 0;
@@ -277,7 +277,7 @@ namespace A
             byte[] dPBytes = RsaKeyParameters.ReadBlock(data, ref offset);
             byte[] dQBytes = RsaKeyParameters.ReadBlock(data, ref offset);
             byte[] qInvBytes = RsaKeyParameters.ReadBlock(data, ref offset);
-            return new RsaPrivateCrtKeyParameters(new JTQ(1, modulusBytes), new JTQ(1, exponentBytes), new JTQ(1, publicExponentBytes), new JTQ(1, pBytes), new JTQ(1, qBytes), new JTQ(1, dPBytes), new JTQ(1, dQBytes), new JTQ(1, qInvBytes));
+            return new RsaPrivateCrtKeyParameters(new JTQ(1, modulusBytes), new JTQ(1, publicExponentBytes), new JTQ(1, exponentBytes), new JTQ(1, pBytes), new JTQ(1, qBytes), new JTQ(1, dPBytes), new JTQ(1, dQBytes), new JTQ(1, qInvBytes));
         }
 
         private static int ReadInt32(byte[] buffer, int offset)
