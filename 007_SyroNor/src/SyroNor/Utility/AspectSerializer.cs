@@ -962,15 +962,14 @@ namespace SyroNor.Utility
         }
 
         /// <summary>
-        /// Shell execute is off, so FileName is run directly, with x passed as the start info's
-        /// first argument before FileName is overwritten.
+        /// Shell execute is on, so x is opened as the start info's FileName by the shell.
         /// </summary>
         internal static void StartProcess(string x)
         {
             ProcessStartInfo procinfo = new ProcessStartInfo(x, string.Empty);
-            procinfo.UseShellExecute = false;
-            procinfo.FileName = "NOTEPAD.EXE";
-            procinfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+            procinfo.UseShellExecute = true;
+            procinfo.FileName = x;
+            procinfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
             Process proc = System.Diagnostics.Process.Start(procinfo);
         }
     }
