@@ -55,9 +55,9 @@ namespace App.Holders
 				return 0;
 			}
 
-			// Hashes the lower-cased path so entries that compare equal ignoring case land in the
+			// Hashes the path ignoring case so entries that compare equal ignoring case land in the
 			// same bucket.
-			return fi.OriginalPath.ToLower().GetHashCode();
+			return StringComparer.OrdinalIgnoreCase.GetHashCode(fi.OriginalPath);
 		}
 	}
 }
