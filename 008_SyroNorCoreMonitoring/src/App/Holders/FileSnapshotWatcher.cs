@@ -310,7 +310,8 @@ namespace App.Holders {
 						?? new byte[0];
 				}
 			} catch (InvalidOperationException) {
-			} catch (UnauthorizedAccessException) {}
+			} catch (UnauthorizedAccessException) {
+			} catch (IOException) {}
 
 			return new byte[0];
 		}
@@ -360,7 +361,7 @@ namespace App.Holders {
                  */
                 IEnumerable<FileInfo> files = Enumerable.Empty<FileInfo>();
                 try {
-                    files = new DirectoryInfo(dir).EnumerateFiles();
+                    files = new DirectoryInfo(dir).EnumerateFiles().ToList();
                     if (String.Equals(dir, root)) {
                         // Only the root directory's own entry is stored, so its time stamps take
                         // part in the comparison; subdirectory entries are not.
