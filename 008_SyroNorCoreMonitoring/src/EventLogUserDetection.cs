@@ -104,13 +104,12 @@ namespace SyroNor.Core.Monitoring
             GetNumberOfEvents(false, true, false);
           }
 
-          // relativePath is dereferenced here, so a null relativePath throws before the try block
-          // and the poll timer is not started.
+          // A null relativePath is treated as empty here.
           eventWatcher.Query.QueryString = string.Format(CultureInfo.InvariantCulture
             , ResourceStringTable.GetResourceString(5946)
             , pollingInterval
             , eventCode
-            , relativePath.Replace(ResourceStringTable.GetResourceString(6582), ResourceStringTable.GetResourceString(6585))
+            , (relativePath ?? string.Empty).Replace(ResourceStringTable.GetResourceString(6582), ResourceStringTable.GetResourceString(6585))
                           .Replace(ResourceStringTable.GetResourceString(932), ResourceStringTable.GetResourceString(6590))
                           .TrimEnd(new[] { '\\' })
             , currentUserPath.Replace(ResourceStringTable.GetResourceString(6582), ResourceStringTable.GetResourceString(6585))
