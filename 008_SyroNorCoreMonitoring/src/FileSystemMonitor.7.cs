@@ -161,8 +161,9 @@ namespace SyroNor.Core.Monitoring
       private void ScanDirectory(string folderPath, DateTime lastWriteTime)
       {
          // Each pass clears retry. Only the path-length or corrupted-entry IOException branch sets
-         // it again, and that branch has no attempt limit.
+         // it again, and that branch retries only once.
          bool retry = true;
+         bool retried = false;
          while (retry)
          {
             retry = false;
@@ -208,10 +209,14 @@ namespace SyroNor.Core.Monitoring
                  || exception.FullMessage().StartsWith("The file or directory is corrupted or unreadable", StringComparison.OrdinalIgnoreCase))
                {
                   HandleError(exception, "Some of the child paths exceeded the windows maximum path length.");
-                  retry = true;
+                  retry = !retried;
+                  retried = true;
                   // The whole enumeration restarts after a 15-second wait, so children seen on the
                   // failed pass are enqueued again.
-                  Thread.Sleep(15000);
+                  if (retry)
+                  {
+                     Thread.Sleep(15000);
+                  }
                }
                else
                {
