@@ -160,10 +160,10 @@ namespace SyroNor.Core.Monitoring
 
 									if (!ResourceLayout.GenerateCondition(nextRoute.optionsSet))
 									{
-										// Example: metrics 10, 20 and 20 give two candidates at
-										// metric 20. Unlike bestRoutes, these are not deduplicated
-										// by optionsSet.
-										candidates = routes.Where(p => p.cancelPosition == nextRoute.cancelPosition).ToList();
+										// Example: metrics 10, 20 and 20 give the routes at
+										// metric 20 as candidates. As with bestRoutes, these are
+										// deduplicated by optionsSet.
+										candidates = CompareHelper.DistinctBy(routes.Where(p => p.cancelPosition == nextRoute.cancelPosition), p => p.optionsSet).ToList();
 									}
 								}
 							}
