@@ -68,19 +68,19 @@ namespace SyroNor.Core.Monitoring
                     return StoreSerializer.ExtractActivator(firstConnection.cf, PathOptions.idDisposed);
                 }
 
-                // Drops matching shares of that name that have a nonzero type flag and whose local
-                // path is not used by any connection, narrowing toward the one share the path
+                // Keeps only shares of that name that have a nonzero type flag and whose local
+                // path some connection uses, narrowing toward the one share the path
                 // refers to.
-                shares.RemoveAll(share =>
+                shares.RemoveAll(share => !(
                                  string.Equals(share.idDisposed, shareName,
                                                (StringComparison)FunctionManager.ExtractActivator(4088))
                                  && share.previousCancel != 0
-                                 && !connections.Any(connection =>
+                                 && connections.Any(connection =>
                                                      string.Equals(
                                                          DiskSet.ExtractActivator(connection.ce,
                                                                                   new[] {(char) FunctionManager.ExtractActivator(4132)}),
                                                          share.bx,
-                                                         (StringComparison)FunctionManager.ExtractActivator(4136))));
+                                                         (StringComparison)FunctionManager.ExtractActivator(4136)))));
 
                 // Narrowing goes on only when exactly the expected number of shares is left, so
                 // shares[...] below is in range.
