@@ -181,6 +181,7 @@ namespace SyroNor.Core.Monitoring
             catch (IOException ex)
             {
                 Logger.LogWarning(ex, "Unable to take snapshot for '{0}', aborting.", this.rootLock);
+                return false;
             }
 
             // A cancelled walk leaves a partial snapshot, so it returns here before it can
