@@ -132,6 +132,7 @@ namespace SyroNor.Core.Plugin
         public DateTime DateAndTime { get; set; }
         public MonitoringEventTypes EventType { get; set; }
         public string Message { get; set; }
+        [XmlIgnore]
         public Exception Exception { get; set; }
 
         #region IXPathNavigable Members
