@@ -153,8 +153,7 @@ namespace Syronor.DirectoryMonitor.Plugin.GridLog.UI
         /// <param name="refresh">是否刷新</param>
         public void AppendLog(MonitoringEventArgs eventDetail, bool refresh = true)
         {
-            // Layout is resumed only on the refresh path. During a bulk restore the grid stays
-            // suspended for every row.
+            // Layout is resumed for every row. Only the refresh path lays the grid out at once.
             cp.SuspendLayout();
             var color = Color.Transparent;
             Image img = null;
@@ -199,15 +198,14 @@ namespace Syronor.DirectoryMonitor.Plugin.GridLog.UI
             // The order of the cells must match the order of the columns in cp.Columns. This first
             // cell carries only the colour that marks the event type.
             row.Cells.Add(new TreeListCell { BackColor = color });
-            row.Cells.Add(new TreeListCell(eventDetail.EventType.GetDescription()));
             row.Cells.Add(new DirectoryCell(eventDetail.DirectoryPath, eventDetail.DirectoryPath));
-            row.Cells.Add(new DateTimeCell(eventDetail.EventTime, "yyyy-MM-dd hh:mm:ss.fff"));
 
             // parent directory..
             var parentDir = Directory.GetParent(eventDetail.FullPath).FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             // The parent path always ends with exactly one separator, so appending the file name
             // gives a full path. For example, C:\a\b.txt gives C:\a\ and then C:\a\b.txt.
             row.Cells.Add(new DirectoryCell(parentDir, parentDir));
+            row.Cells.Add(new DateTimeCell(eventDetail.EventTime, "yyyy-MM-dd HH:mm:ss.fff"));
 
             // file
             row.Cells.Add(new FileCell(eventDetail.FileName, parentDir + eventDetail.FileName));
@@ -230,6 +228,7 @@ namespace Syronor.DirectoryMonitor.Plugin.GridLog.UI
             }
 
             row.Cells.Add(new TreeListCell(eventDetail.User));
+            row.Cells.Add(new TreeListCell(eventDetail.EventType.GetDescription()));
             cp.Rows.Add(row);
 
             // When refresh is true, one call repaints the grid, regroups it and scrolls to the
@@ -241,6 +240,8 @@ namespace Syronor.DirectoryMonitor.Plugin.GridLog.UI
                 cp.RefreshGrouping();
                 cp.ScrollToLastRow();
             }
+            else
+                cp.ResumeLayout(false);
         }
 
         /// <summary>
@@ -292,7 +293,7 @@ namespace Syronor.DirectoryMonitor.Plugin.GridLog.UI
                     // cell goes on its own line.
                     rowCell = selectedCell as TreeListCell;
                     if (rowCell != null)
-                        sb.AppendLine(rowCell.Value.ToString());
+                        sb.AppendLine(rowCell.Value == null ? string.Empty : rowCell.Value.ToString());
                 }
                 // The copied text stays on the clipboard after the application exits. Setting it
                 // is retried up to 10 times, 200 ms apart, in case another process holds the
