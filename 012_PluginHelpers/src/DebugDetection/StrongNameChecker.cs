@@ -297,17 +297,16 @@ namespace DebugDetection
 
                 try
                 {
-                    // The byte comparison runs only for key strings longer than 128 characters.
-                    // Shorter strings go straight to the file signature check.
-                    if (keyData != null && keyData.Length > 128)
+                    // The expected key token is compared with this assembly's token before the
+                    // file signature check.
+                    if (keyData != null)
                     {
                         Byte[] keyBytes = Convert.FromBase64String(keyData);
                         if (keyBytes != null)
                         {
                             var publicKeyToken = Assembly.GetExecutingAssembly().GetName().GetPublicKeyToken();
-                            // Samples every twelfth byte starting at index 8 (8, 20, 32, ...)
-                            // instead of comparing the whole token.
-                            for (var index = 8; index < keyBytes.Length; index += 12)
+                            // Compares the whole token byte by byte.
+                            for (var index = 0; index < keyBytes.Length; index++)
                             {
                                 if (keyBytes[index] != publicKeyToken[index])
                                 {
