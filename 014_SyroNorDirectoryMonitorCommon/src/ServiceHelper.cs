@@ -45,6 +45,16 @@ namespace SyroNor.DirectoryMonitor.Common
             // Any failure is logged and turned into null, so callers only need a null check.
             try
             {
+                // A controller cached for another instance is dropped without disposing it, since a
+                // caller may still be using it.
+                if (_serviceController != null
+                    && !_serviceController.ServiceName.Equals(
+                        ServiceName + "$" + instanceName,
+                        StringComparison.OrdinalIgnoreCase))
+                {
+                    _serviceController = null;
+                }
+
                 if (_serviceController != null)
                 {
                     // Refresh drops cached status so the handle checks below see the current
