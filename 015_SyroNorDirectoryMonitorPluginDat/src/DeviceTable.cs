@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Globalization;
+using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using SyroNor.Core.Logging;
@@ -23,11 +24,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 
         public int GetHashCode(string xml1)
         {
-            // The hash is taken from the raw text, so strings with the same XML but different
-            // whitespace hash differently. A null string gets a fixed value from the number table.
+            // Every string, null included, gets the same fixed value from the number table,
+            // so strings that compare equal always hash alike.
             if (xml1 != null)
             {
-                return xml1.GetHashCode();
+                return LineToken.FindConfig(1004);
             }
 
             return LineToken.FindConfig(1004);
@@ -83,6 +84,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
             });
 
             // verify they have the same root attributes
+            if (document1.Root.Attributes().Count() != document2.Root.Attributes().Count())
+            {
+                return LineToken.FindConfig(1016) != 0;
+            }
             foreach (XAttribute attribute1 in document1.Root.Attributes())
             {
                 XAttribute attribute2 = document2.Root.Attribute(attribute1.Name);
