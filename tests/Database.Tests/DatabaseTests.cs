@@ -125,6 +125,30 @@ namespace SyroNor.Tests
             Assert.Equal(string.Empty, saved["Server"]);
         }
 
+        [Fact]
+        public void TheSettingsViewOffersASavedConnectionByServerPortDatabaseAndUser()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "external-plugins.config");
+            File.WriteAllText(file, "<Plugins><DatabasePlugin Enabled=\"True\" DatabaseType=\"4\" Server=\"db1\" Port=\"5432\" " +
+                "UseWindowsAuth=\"False\" Username=\"ann\" DatabaseName=\"events\" /></Plugins>");
+            try
+            {
+                using (var form = new Form())
+                using (var view = new DatabaseSettingsView(new TestHost(), new Dictionary<string, object>()))
+                {
+                    form.Controls.Add(view);
+                    form.Show();
+                    Application.DoEvents();
+                    var connections = (ComboBox)view.Controls.Find("comboBoxConnection", true)[0];
+                    Assert.EndsWith(" db1:5432 (events, ann)", connections.Items[1].ToString());
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         /// <summary>Shows the view (its Load applies the lock), clicks Unlock when there is a host, and returns what it would save.</summary>
         private static IDictionary<string, object> ShowView(IDictionary<string, object> settings, IMonitoringPluginHost host)
         {

@@ -291,7 +291,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
                                           settings.GetSetting("FilePath", string.Empty)));
                     else
                         comboBoxConnection.Items.Add(
-                            string.Format(CultureInfo.CurrentCulture, "{0} {1} ({2}{3})",
+                            string.Format(CultureInfo.CurrentCulture, "{0} {1}{2} ({3}, {4})",
                                           comboBoxProvider.Items[(int)type].ToString(),
                                           settings.GetSetting("Server", string.Empty),
                                           port > 0 ? ":" + port.ToString(CultureInfo.InvariantCulture) : string.Empty,
