@@ -1,5 +1,5 @@
 // MonitoringResources, Resources and Messages were missing: the monitor's defaults and the plain
-// texts FileSystemMonitor.5.cs and MappedDrive.cs log. The texts are this project's own wording.
+// texts FileSystemMonitor.Control.cs and MappedDrive.cs log. The texts are this project's own wording.
 namespace SyroNor.Core.Monitoring
 {
     /// <summary>

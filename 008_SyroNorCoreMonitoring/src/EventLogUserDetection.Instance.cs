@@ -1,4 +1,4 @@
-// The rest of EventLogUserDetection, which EventLogUserDetection.cs and .2.cs call: the shared
+// The rest of EventLogUserDetection, which EventLogUserDetection.cs and EventLogUserDetection.FindUser.cs call: the shared
 // instance, the folders registered by monitors, the audit records read from the Security event log
 // and the small classes the lookups use. Event-log detection needs Windows (event log with object
 // access auditing, WMI); elsewhere it reports "not supported" and finds no user.

@@ -19,7 +19,7 @@ namespace SyroNor.Core.Monitoring
     public sealed partial class FileSystemMonitor : IXmlSerializable, IDisposable
     {
 #if OBFUSCATED_REPORT_CHANGE
-        // The obfuscated copy of TaskCapture.RaiseMonitoringEvent (FileSystemMonitor.9.cs): its
+        // The obfuscated copy of TaskCapture.RaiseMonitoringEvent (FileSystemMonitor.StartAndFilters.cs): its
         // helpers and the constant and string tables it reads are missing, so it stays out.
         private sealed partial class TaskCapture
         {

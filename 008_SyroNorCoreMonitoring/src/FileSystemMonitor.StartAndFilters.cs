@@ -1,4 +1,4 @@
-// The members FileSystemMonitor.cs and .2 to .8 call but no piece holds: the start path
+// The members the other FileSystemMonitor pieces call but none holds: the start path
 // (StartMonitoring), the run flag, the include/exclude filter, snapshots, plugin settings and the
 // small classes the event queue hands events through.
 using System;
