@@ -64,27 +64,27 @@ namespace SyroNor.Core.Monitoring
                         {
                             var serverName = uncPathSegments[0];
                             var shareName = uncPathSegments[1];
-                            List<NetApiNative.SessionInfo502> shareInfo;
+                            List<NetApiNative.ShareInfo502> shareInfo;
                             try
                             {
-                                NetworkSessionEnumerator.EnumerateSessions(serverName, out shareInfo);
+                                NetworkShareEnumerator.EnumerateShares(serverName, out shareInfo);
                             }
                             catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException || ex is System.ComponentModel.Win32Exception)
                             {
                                 // The share list comes from netapi32 (Windows only): without it the
                                 // path stays as given.
-                                shareInfo = new List<NetApiNative.SessionInfo502>();
+                                shareInfo = new List<NetApiNative.ShareInfo502>();
                             }
 
-                            var share = shareInfo.FirstOrDefault(c => string.Equals(c.ClientName, shareName, StringComparison.OrdinalIgnoreCase));
-                            // If there is no usable ClientType, resolution stops and the original
+                            var share = shareInfo.FirstOrDefault(c => string.Equals(c.NetName, shareName, StringComparison.OrdinalIgnoreCase));
+                            // If there is no usable Path, resolution stops and the original
                             // path is returned below.
-                            if (!string.IsNullOrEmpty(share.ClientType))
+                            if (!string.IsNullOrEmpty(share.Path))
                             {
                                 // The segments after the share are joined onto the share's
-                                // ClientType. For the example above this gives
-                                // Path.Combine(ClientType, "in\x").
-                                var localPathParts = new[] { share.ClientType, string.Join(Path.DirectorySeparatorChar.ToString(), uncPathSegments.Skip(2)) };
+                                // Path. For the example above this gives
+                                // Path.Combine(Path, "in\x").
+                                var localPathParts = new[] { share.Path, string.Join(Path.DirectorySeparatorChar.ToString(), uncPathSegments.Skip(2)) };
                                 localPathCache = Path.Combine(localPathParts);
                                 return localPathCache;
                             }

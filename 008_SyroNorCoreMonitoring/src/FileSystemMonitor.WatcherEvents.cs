@@ -408,11 +408,11 @@ namespace SyroNor.Core.Monitoring
 
          /// <summary>
          /// Ordinal case-insensitive comparison. A null targetPattern matches only a null
-         /// ClientName.
+         /// NetName.
          /// </summary>
-         internal bool MatchesPattern(NetApiNative.SessionInfo502 session)
+         internal bool MatchesPattern(NetApiNative.ShareInfo502 share)
          {
-            return string.Equals(targetPattern, session.ClientName, StringComparison.OrdinalIgnoreCase);
+            return string.Equals(targetPattern, share.NetName, StringComparison.OrdinalIgnoreCase);
          }
       }
 

@@ -227,6 +227,6 @@ namespace App.Holders
 
     internal sealed class ListHolder89
     {
-        internal static System.Collections.Generic.List<NetApiNative.SessionInfo502> List;
+        internal static System.Collections.Generic.List<NetApiNative.ShareInfo502> List;
     }
 }

@@ -111,47 +111,46 @@ namespace App.Holders
         }
 
         /// <summary>
-        /// Layout must match the native level-502 session structure; adding, removing or reordering
-        /// a field shifts every later entry read from the buffer.
-        /// </summary>
-        internal struct SessionInfo502
-        {
-            [MarshalAs(UnmanagedType.LPWStr)]
-            internal string ClientName;
-            internal int OpenCount;
-            [MarshalAs(UnmanagedType.LPWStr)]
-            internal string UserName;
-            internal int Time;
-            internal int IdleTime;
-            internal int UserFlags;
-            [MarshalAs(UnmanagedType.LPWStr)]
-            internal string ClientType;
-            [MarshalAs(UnmanagedType.LPWStr)]
-            internal string Transport;
-            // NetShareEnum fills the level-502 share structure into this one, which has two more
-            // fields; without them every entry after the first is read at the wrong offset.
-            internal int Reserved;
-            internal IntPtr SecurityDescriptor;
-        }
-
-        /// <summary>
-        /// Layout must match the native level-502 share structure; the unsigned fields and string
-        /// pointers are read in this order.
+        /// Layout must match the native level-502 share structure that NetShareEnum fills; adding,
+        /// removing or reordering a field shifts every later entry read from the buffer.
         /// </summary>
         internal struct ShareInfo502
         {
             [MarshalAs(UnmanagedType.LPWStr)]
             internal string NetName;
+            internal int Type;
             [MarshalAs(UnmanagedType.LPWStr)]
             internal string Remark;
-            internal uint Type;
-            internal uint Permissions;
-            internal uint MaxUses;
-            internal uint CurrentUses;
+            internal int Permissions;
+            internal int MaxUses;
+            internal int CurrentUses;
             [MarshalAs(UnmanagedType.LPWStr)]
             internal string Path;
             [MarshalAs(UnmanagedType.LPWStr)]
             internal string Password;
+            // Without the last two fields every entry after the first is read at the wrong offset.
+            internal int Reserved;
+            internal IntPtr SecurityDescriptor;
+        }
+
+        /// <summary>
+        /// Layout must match the native level-502 session structure that NetSessionEnum fills; the
+        /// unsigned fields and string pointers are read in this order.
+        /// </summary>
+        internal struct SessionInfo502
+        {
+            [MarshalAs(UnmanagedType.LPWStr)]
+            internal string ClientName;
+            [MarshalAs(UnmanagedType.LPWStr)]
+            internal string UserName;
+            internal uint OpenCount;
+            internal uint Time;
+            internal uint IdleTime;
+            internal uint UserFlags;
+            [MarshalAs(UnmanagedType.LPWStr)]
+            internal string ClientType;
+            [MarshalAs(UnmanagedType.LPWStr)]
+            internal string Transport;
         }
 
         /// <summary>

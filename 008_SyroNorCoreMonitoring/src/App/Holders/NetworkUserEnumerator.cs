@@ -9,12 +9,12 @@ namespace App.Holders
 
 	internal static class NetworkUserEnumerator
 	{
-		internal static NetworkErrorCode EnumerateUsers(string serverName, string userName, out List<NetApiNative.ShareInfo502> entries)
+		internal static NetworkErrorCode EnumerateUsers(string serverName, string userName, out List<NetApiNative.SessionInfo502> entries)
 		{
 			int entriesRead, totalRead;
 			IntPtr buffer = IntPtr.Zero;
 
-			entries = new List<NetApiNative.ShareInfo502>();
+			entries = new List<NetApiNative.SessionInfo502>();
 
 			NetworkErrorCode result = (NetworkErrorCode)NetApiNative.NetSessionEnum(
 				serverName, null, userName, 502, out buffer,
@@ -28,12 +28,12 @@ namespace App.Holders
 				// Only entriesRead structures are in the buffer; totalRead is not used.
 				for (int i = 0; i < entriesRead; i += 1)
 				{
-					NetApiNative.ShareInfo502 entry = default(NetApiNative.ShareInfo502);
+					NetApiNative.SessionInfo502 entry = default(NetApiNative.SessionInfo502);
 
 					// Entry i starts at i times the struct size, e.g. the third entry at 2 * size
 					// bytes.
-					entry = (NetApiNative.ShareInfo502)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + (i * Marshal.SizeOf(entry))),
-						typeof(NetApiNative.ShareInfo502));
+					entry = (NetApiNative.SessionInfo502)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + (i * Marshal.SizeOf(entry))),
+						typeof(NetApiNative.SessionInfo502));
 
 					entries.Add(entry);
 				}

@@ -7,14 +7,14 @@ namespace App.Holders
 
 	using SyroNor.Core.Monitoring.NetworkEnumerators;
 
-	internal static class NetworkSessionEnumerator
+	internal static class NetworkShareEnumerator
 	{
-		internal static NetworkErrorCode EnumerateSessions(string serverName, out List<NetApiNative.SessionInfo502> entries)
+		internal static NetworkErrorCode EnumerateShares(string serverName, out List<NetApiNative.ShareInfo502> entries)
 		{
 			int entriesRead, totalRead;
 			IntPtr buffer = IntPtr.Zero;
 
-			entries = new List<NetApiNative.SessionInfo502>();
+			entries = new List<NetApiNative.ShareInfo502>();
 
 			NetworkErrorCode result = (NetworkErrorCode)NetApiNative.NetShareEnum(
 				serverName, 502, ref buffer,
@@ -28,12 +28,12 @@ namespace App.Holders
 				// Only entriesRead structures are in the buffer; totalRead is not used.
 				for (int i = 0; i < entriesRead; i += 1)
 				{
-					NetApiNative.SessionInfo502 entry = default(NetApiNative.SessionInfo502);
+					NetApiNative.ShareInfo502 entry = default(NetApiNative.ShareInfo502);
 
 					// Entry i starts at i times the struct size, e.g. the third entry at 2 * size
 					// bytes.
-					entry = (NetApiNative.SessionInfo502)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + (i * Marshal.SizeOf(entry))),
-						typeof(NetApiNative.SessionInfo502));
+					entry = (NetApiNative.ShareInfo502)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + (i * Marshal.SizeOf(entry))),
+						typeof(NetApiNative.ShareInfo502));
 
 					entries.Add(entry);
 				}
