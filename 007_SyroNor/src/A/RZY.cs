@@ -241,7 +241,7 @@ namespace A
                 [MethodImpl(MethodImplOptions.PreserveSig)]
                 int GetHashFromHandle();
                 [MethodImpl(MethodImplOptions.PreserveSig)]
-                int StrongNameCompressPublicKey();
+                int StrongNameCompareAssemblies();
                 [MethodImpl(MethodImplOptions.PreserveSig)]
                 int StrongNameFreeBuffer();
                 [MethodImpl(MethodImplOptions.PreserveSig)]

@@ -151,7 +151,7 @@ namespace DebugDetection
                 int GetHashFromHandle();
 
                 [PreserveSig]
-                int StrongNameCompressPublicKey();
+                int StrongNameCompareAssemblies();
 
                 [PreserveSig]
                 int StrongNameFreeBuffer();
