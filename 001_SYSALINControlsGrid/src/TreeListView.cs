@@ -81,13 +81,13 @@ namespace SYSALIN.Controls.Grid
         private bool showSelection = true;
         private bool showHeaderSelection = true;
         private bool showSelectionBorder = true;
-        private int wheelDelta = 120;
+        private int wheelDelta = WHEEL_DELTA;
         private bool showFocusRectangle = true;
         private int alphaBackColor = 255;
         private Color backColor = Color.White;
         private Timer dblClickTimer = new Timer();
-        private int groupBoxHeight = 35;
-        private string groupBoxText = "Drag a column header here to group by that column";
+        private int groupBoxHeight = GROUPBOX_HEIGHT;
+        private string groupBoxText = GROUPBOX_TEXT;
         private Color alternatingRowColor = Color.Empty;
         private Color hoverBackColor = SystemColors.HotTrack;
         private bool multiSelect = true;
@@ -768,21 +768,21 @@ namespace SYSALIN.Controls.Grid
         {
             get
             {
-                return this._fontColomHeader;
+                return this.fontColumnHeader;
             }
             set
             {
-                if (ReferenceEquals(this._fontColomHeader, value))
+                if (ReferenceEquals(this.fontColumnHeader, value))
                 {
                     return;
                 }
 
-                this._fontColomHeader = value;
+                this.fontColumnHeader = value;
                 this.Invalidate();
             }
         }
 
-        Font _fontColomHeader;
+        Font fontColumnHeader;
 
         [Category("SYSALIN.Controls.Grid")]
         public Color AlternatingRowColor
@@ -2059,13 +2059,13 @@ namespace SYSALIN.Controls.Grid
 
         public void CancelEdit()
         {
-            ITreeListEditor ITL = this.editor as ITreeListEditor;
+            ITreeListEditor treeListEditor = this.editor as ITreeListEditor;
             if (this.editor == null)
             {
                 return;
             }
 
-            ITL.CancelEdit();
+            treeListEditor.CancelEdit();
         }
 
         /// <summary>
@@ -2152,12 +2152,12 @@ namespace SYSALIN.Controls.Grid
             this.editorHost.Font = this.Font;
             this.editorHost.Editor = editor;
 
-            EditorController ED = new EditorController(this, cell, this.editorHost);
-            editor.Initialize(ED);
-            this.OnEditorInitialized(new EditorEventArgs(ED));
+            EditorController controller = new EditorController(this, cell, this.editorHost);
+            editor.Initialize(controller);
+            this.OnEditorInitialized(new EditorEventArgs(controller));
             // Data is assigned after EditorInitialized, so the starting value is always the cell
             // value, whatever a handler set.
-            editor.Data = ED.Cell.Value;
+            editor.Data = controller.Cell.Value;
             this.editorHost.Visible = true;
             this.editor.Focus();
             this.inEditMode = true;
@@ -2174,24 +2174,24 @@ namespace SYSALIN.Controls.Grid
             this.errorProviderCells.Clear();
             if (this.editor != null)
             {
-                ITreeListEditor ITL = this.editor as ITreeListEditor;
+                ITreeListEditor treeListEditor = this.editor as ITreeListEditor;
                 // A negative padding places the error icon over the right end of the editor
                 // instead of beside it.
                 this.errorProviderCells.SetIconPadding(this.editor, -20);
-                CellCancelEventArgs ca = new CellCancelEventArgs(ITL.Cell, ITL.Data);
-                this.OnBeforeCellValueChange(ca);
-                if (!string.IsNullOrEmpty(ca.Error))
+                CellCancelEventArgs changeArgs = new CellCancelEventArgs(treeListEditor.Cell, treeListEditor.Data);
+                this.OnBeforeCellValueChange(changeArgs);
+                if (!string.IsNullOrEmpty(changeArgs.Error))
                 {
-                    this.errorProviderCells.SetError(this.editor, ca.Error);
+                    this.errorProviderCells.SetError(this.editor, changeArgs.Error);
                     return;
                 }
 
-                if (!ca.Cancel)
+                if (!changeArgs.Cancel)
                 {
-                    (this.editor as ITreeListEditor).ApplyEdit();
+                    treeListEditor.ApplyEdit();
                 }
 
-                this.OnAfterCellValueChange(ca);
+                this.OnAfterCellValueChange(changeArgs);
             }
 
             this.inEditMode = false;
@@ -2240,7 +2240,7 @@ namespace SYSALIN.Controls.Grid
             this.HideColumnFilter();
             this.columnFilterControl = Activator.CreateInstance(column.Filter.ControlType) as IFilterControl;
 
-            Control editor = this.columnFilterControl as Control;
+            Control filterControl = this.columnFilterControl as Control;
             if (this.columnFilterControl == null)
             {
                 return;
@@ -2255,17 +2255,17 @@ namespace SYSALIN.Controls.Grid
             // Keeps the popup inside the data area by aligning its right edge with the column when
             // it would run past. Example: data 600 wide, a column from 450 to 550 and a popup 200
             // wide: 200 is more than 600 - 449, so the popup goes from 350 to 550.
-            if (editor.Width > this.renderContext.Data.Width - leftDiff)
+            if (filterControl.Width > this.renderContext.Data.Width - leftDiff)
             {
-                leftDiff = bounds.Right - editor.Width;
+                leftDiff = bounds.Right - filterControl.Width;
             }
 
-            this.filterHost.Bounds = Rectangle.FromLTRB(leftDiff, bounds.Bottom, leftDiff + editor.Width, bounds.Bottom + editor.Height);
+            this.filterHost.Bounds = Rectangle.FromLTRB(leftDiff, bounds.Bottom, leftDiff + filterControl.Width, bounds.Bottom + filterControl.Height);
             this.filterHost.Font = this.Font;
             this.filterHost.Filter = this.columnFilterControl;
             this.filterHost.Visible = true;
 
-            editor.Focus();
+            filterControl.Focus();
             this.inFilterMode = true;
         }
 
@@ -2287,11 +2287,11 @@ namespace SYSALIN.Controls.Grid
                 this.filterHost.BorderStyle = BorderStyle.None;
                 this.filterHost.Controls.Clear();
 
-                Control editor = this.columnFilterControl as Control;
+                Control filterControl = this.columnFilterControl as Control;
 
-                if (editor != null)
+                if (filterControl != null)
                 {
-                    editor.Dispose();
+                    filterControl.Dispose();
                 }
 
                 this.columnFilterControl = null;
@@ -3091,7 +3091,7 @@ namespace SYSALIN.Controls.Grid
                 this.FindRowHeaderByY(x, y, result);
                 result.ElementType = TreeListElementType.RowHeader;
             }
-            else if (this.renderContext.FilterRow.Contains(x, y) && y < this.renderContext.FilterRow.Bottom - 5)
+            else if (this.renderContext.FilterRow.Contains(x, y) && y < this.renderContext.FilterRow.Bottom - DEFAULT_FILTERROW_LINEHEIGHT)
             {
                 // The bottom 5 pixels of the filter row hold the separator line and do not count
                 // as the row.
@@ -3105,8 +3105,7 @@ namespace SYSALIN.Controls.Grid
         private void FindFilterRowByY(int x, int y, HitTestData result)
         {
             TreeListColumn tc = this.Columns.GetColumnByXCoord(x);
-            int colIndex = tc != null ? tc.Index : -1;
-            result.ColIndex = colIndex;
+            result.ColIndex = tc != null ? tc.Index : -1;
 
             result.Element = this.filterRow;
         }
@@ -3126,14 +3125,13 @@ namespace SYSALIN.Controls.Grid
             foreach (TreeListRow row in this.visibleRows)
             {
                 bool hasDetails = row.RowDetails != null;
-                int z = row.Bounds.Y + row.Height + this.GetRowDetailsExpansionHeight(row) - 1;
-                if (y >= row.Bounds.Y && y <= z)
+                int rowBottom = row.Bounds.Y + row.Height + this.GetRowDetailsExpansionHeight(row) - 1;
+                if (y >= row.Bounds.Y && y <= rowBottom)
                 {
                     result.RowIndex = row.SelectionIndex;
 
                     TreeListColumn tc = this.Columns.GetColumnByXCoord(x);
-                    int colIndex = tc != null ? tc.Index : -1;
-                    result.ColIndex = colIndex;
+                    result.ColIndex = tc != null ? tc.Index : -1;
                     result.Element = row;
                     result.ElementType = TreeListElementType.Row;
 
@@ -4980,7 +4978,7 @@ namespace SYSALIN.Controls.Grid
 
         private void PaintFilterRowLine(Graphics g)
         {
-            Rectangle line = new Rectangle(this.renderContext.FilterRow.X - 1, this.renderContext.FilterRow.Bottom - 5, this.renderContext.FilterRow.Width, 5);
+            Rectangle line = new Rectangle(this.renderContext.FilterRow.X - 1, this.renderContext.FilterRow.Bottom - DEFAULT_FILTERROW_LINEHEIGHT, this.renderContext.FilterRow.Width, DEFAULT_FILTERROW_LINEHEIGHT);
             this.renderer.PaintFilterRowLine(g, line);
         }
 
@@ -5402,8 +5400,7 @@ namespace SYSALIN.Controls.Grid
 
                                 // A 9-pixel resize band around the row header's bottom edge, from
                                 // 3 above to 6 below. Example: bottom 82 gives 79 to 88.
-                                Rectangle ResizeBounds = Rectangle.FromLTRB(rowHeaderBounds.Left, rowHeaderBounds.Bottom - 3, rowHeaderBounds.Right, rowHeaderBounds.Bottom + 6);
-                                row.ResizeBounds = ResizeBounds;
+                                row.ResizeBounds = Rectangle.FromLTRB(rowHeaderBounds.Left, rowHeaderBounds.Bottom - 3, rowHeaderBounds.Right, rowHeaderBounds.Bottom + 6);
                                 this.Renderer.PaintRowHeadersBackground(g, row, rowHeaderBounds);
                                 this.Renderer.PaintRowHeader(g, row, rowHeaderBounds);
                                 this.PaintRowHeaderText(g, row, rowHeaderBounds);
@@ -5658,8 +5655,7 @@ namespace SYSALIN.Controls.Grid
         {
             using (SolidBrush contentBrush = new SolidBrush(Color.FromArgb(this.alphaBackColor, this.backColor)))
             {
-                Rectangle clippedBounds = gridBounds;
-                graphics.FillRectangle(contentBrush, clippedBounds);
+                graphics.FillRectangle(contentBrush, gridBounds);
             }
         }
 
@@ -5756,20 +5752,20 @@ namespace SYSALIN.Controls.Grid
                 if (this.renderContext.ColumnHeadersVisible)
                 {
                     Rectangle columnHeaders = info.ColumnHeaders;
-                    Rectangle theaderUpperLeft = columnHeaders;
-                    theaderUpperLeft.Width = Math.Min(this.rowHeadersWidth, theaderUpperLeft.Width);
-                    columnHeaders.Width -= theaderUpperLeft.Width;
+                    Rectangle rowColumnHeader = columnHeaders;
+                    rowColumnHeader.Width = Math.Min(this.rowHeadersWidth, rowColumnHeader.Width);
+                    columnHeaders.Width -= rowColumnHeader.Width;
                     if (!rightToLeft)
                     {
-                        columnHeaders.X += theaderUpperLeft.Width;
+                        columnHeaders.X += rowColumnHeader.Width;
                     }
                     else
                     {
-                        theaderUpperLeft.X = rowHeaders.X;
+                        rowColumnHeader.X = rowHeaders.X;
                     }
 
                     info.ColumnHeaders = columnHeaders;
-                    info.RowColumnHeader = theaderUpperLeft;
+                    info.RowColumnHeader = rowColumnHeader;
                 }
                 else
                 {

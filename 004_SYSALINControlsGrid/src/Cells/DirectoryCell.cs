@@ -36,7 +36,7 @@ namespace SYSALIN.Controls.Grid.Cells
         /// clicked upon, provided that the directory exists.
         /// </summary>
         public DirectoryCell(string text, string path)
-            : base(text as object)
+            : base(text)
         {
             // save the path
             DirectoryPath = path;

@@ -34,7 +34,7 @@ namespace SYSALIN.Controls.Grid.Cells
         /// about how this class works.
         /// </summary>
         public FileCell(string text, string path)
-            : base(text as object)
+            : base(text)
         {
             // save the path
             FilePath = path;

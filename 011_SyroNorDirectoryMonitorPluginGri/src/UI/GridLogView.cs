@@ -321,8 +321,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
             }
             catch (Win32Exception)
             {
-                string exceptionMessage = Resources.UNABLE_TO_START_PROCESS;
-                Log.Error(exceptionMessage, Settings.Default.EXPLORER_APP);
+                Log.Error(Resources.UNABLE_TO_START_PROCESS, Settings.Default.EXPLORER_APP);
             }
             finally
             {
@@ -745,10 +744,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
                 // Only the first selected element is used. Directory cells open their folder and
                 // file cells open their file; for a deleted item LaunchExplorer opens the nearest
                 // folder that still exists.
-                var selectedHistoryPath = this.gridEvents.SelectedElements[0] as DirectoryCell;
-                if (selectedHistoryPath != null)
+                var selectedDirectory = this.gridEvents.SelectedElements[0] as DirectoryCell;
+                if (selectedDirectory != null)
                 {
-                    LaunchExplorer(selectedHistoryPath.DirectoryPath);
+                    LaunchExplorer(selectedDirectory.DirectoryPath);
                 }
                 else
                 {
