@@ -37,12 +37,12 @@ namespace SyroNor.Core.Monitoring
                 eventLogDetector = null;
             }
 
-            // This must run before isInitialized is set, since StopMonitoring returns false once
+            // This must run before isDisposed is set, since StopMonitoring returns false once
             // that flag is true. It also reads flushTimer without a null check, so the timers are
             // disposed only after it.
             StopMonitoring(Disabled);
             // From here on, Stop, Pause and Resume all return false without touching any state.
-            isInitialized = true;
+            isDisposed = true;
 
             if (flushTimer != null)
             {
@@ -90,10 +90,10 @@ namespace SyroNor.Core.Monitoring
                 fileWatcher = null;
             }
 
-            if (eventFilter != null)
+            if (mappedDrive != null)
             {
-                eventFilter.Dispose();
-                eventFilter = null;
+                mappedDrive.Dispose();
+                mappedDrive = null;
             }
 
             if (monitorPlugins != null)
@@ -116,7 +116,7 @@ namespace SyroNor.Core.Monitoring
         {
             return string.Concat(new object[]
             {
-                IsRunning ? Resources.Yes : Resources.No,
+                IsRunning ? Resources.Running : Resources.Stopped,
                 Resources.FileSystemMonitorToStringPath,
                 PathToMonitor,
                 Resources.FileSystemMonitorToStringOptions,
@@ -133,7 +133,7 @@ namespace SyroNor.Core.Monitoring
 
         public bool StopMonitoring(bool disable)
         {
-            if (isInitialized)
+            if (isDisposed)
             {
                 return false;
             }
@@ -203,7 +203,7 @@ namespace SyroNor.Core.Monitoring
         public bool PauseMonitoring()
         {
             // Pausing is refused after disposal, or when already paused or disabled.
-            if (isInitialized || (Paused || Disabled))
+            if (isDisposed || (Paused || Disabled))
             {
                 return false;
             }
@@ -230,7 +230,7 @@ namespace SyroNor.Core.Monitoring
         {
             // Resuming works from either the paused or the disabled state. Both flags are cleared
             // before ChangeState, whose result is returned.
-            if (isInitialized || (Paused == false && Disabled == false))
+            if (isDisposed || (Paused == false && Disabled == false))
             {
                 return false;
             }
@@ -259,10 +259,10 @@ namespace SyroNor.Core.Monitoring
             // empty user name therefore ends with no credentials and still returns true.
             UserName = string.Empty;
             Password = string.Empty;
-            if (eventFilter != null)
+            if (mappedDrive != null)
             {
-                eventFilter.Dispose();
-                eventFilter = null;
+                mappedDrive.Dispose();
+                mappedDrive = null;
             }
 
             var path = PathToMonitor;
@@ -282,13 +282,13 @@ namespace SyroNor.Core.Monitoring
 
                 if (!string.IsNullOrEmpty(UserName))
                 {
-                    eventFilter = new MappedDrive();
+                    mappedDrive = new MappedDrive();
                     try
                     {
                         // The account is split at the backslash: "DOM\bob" connects as user "bob"
                         // in domain "DOM". A name without a backslash has already been prefixed,
                         // so "bob" on PC1 becomes "PC1\bob".
-                        eventFilter.Connect(PathToMonitor,
+                        mappedDrive.Connect(PathToMonitor,
                                             UserName.Split('\\').LastOrDefault(),
                                             UserName.Split('\\').FirstOrDefault(),
                                             Password);
@@ -297,8 +297,7 @@ namespace SyroNor.Core.Monitoring
                     {
                         // On failure the credentials stay set and the MappedDrive is kept. The
                         // caller sees false.
-                        var message = Resources.PasswordProtectedServiceNotStartedDueToErrorCouldBeTransient;
-                        Log.Warn(ex, message, UserName);
+                        Log.Warn(ex, Resources.PasswordProtectedServiceNotStartedDueToErrorCouldBeTransient, UserName);
                         return false;
                     }
                 }

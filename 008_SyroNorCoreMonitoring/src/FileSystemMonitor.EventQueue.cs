@@ -28,7 +28,7 @@ namespace SyroNor.Core.Monitoring
             bool hasPendingChanges = false, renameDetected = false;
 
             // A faulted monitor returns without draining, so queued events stay in the queue.
-            if (this.IsFaulted)
+            if (this.IsDisposed)
             {
                 return;
             }

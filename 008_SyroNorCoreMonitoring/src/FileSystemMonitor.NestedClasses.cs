@@ -268,17 +268,17 @@ namespace SyroNor.Core.Monitoring
             /// Both delegates are created on first use and reused on later calls. System plugins
             /// are started only after the call for monitor plugins returns.
             /// </summary>
-            internal void RegisterPlugins()
+            internal void NotifyPlugins()
             {
                 this.Monitor.InvokePluginsInParallel<IMonitoringPlugin>(
                     this.Monitor.monitorPlugins,
-                    this.MonitorPluginAction ?? (this.MonitorPluginAction = new Action<IMonitoringPlugin>(this.RegisterMonitorPlugin)));
+                    this.MonitorPluginAction ?? (this.MonitorPluginAction = new Action<IMonitoringPlugin>(this.NotifyMonitorPlugin)));
                 this.Monitor.InvokePluginsInParallel<IMonitoringPluginSystem>(
                     this.Monitor.systemPlugins,
                     this.SystemPluginAction ?? (this.SystemPluginAction = new Action<IMonitoringPluginSystem>(this.NotifyPlugin)));
             }
 
-            internal void RegisterMonitorPlugin(IMonitoringPlugin plugin)
+            internal void NotifyMonitorPlugin(IMonitoringPlugin plugin)
             {
                 plugin.HandleEvent(this.Args);
             }

@@ -276,8 +276,7 @@ namespace SyroNor.Core.Monitoring
             {
                 // This goes through the property, so a missing idle timer counts as zero and
                 // Inactivity is not reported.
-                var inactivityTime = this.InactivityTime;
-                if (inactivityTime > TimeSpan.Zero)
+                if (this.InactivityTime > TimeSpan.Zero)
                 {
                     return eventTypes | MonitoringEventTypes.Inactivity;
                 }
@@ -499,7 +498,7 @@ namespace SyroNor.Core.Monitoring
             {
                 // This reads EventTypes through the getter, so it sees the stored types plus any
                 // Inactivity derived from InactivityTime.
-                return (EventTypes & MonitoringEventTypes.Uninitialised) == MonitoringEventTypes.Uninitialised || DetectsNearExpiryEvents;
+                return (EventTypes & MonitoringEventTypes.Uninitialised) == MonitoringEventTypes.Uninitialised || UsesEventLogDetection;
             }
         }
 

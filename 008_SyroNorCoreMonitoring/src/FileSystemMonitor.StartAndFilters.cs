@@ -51,9 +51,9 @@ namespace SyroNor.Core.Monitoring
         /// <summary>
         /// A disposed monitor does not process its queue any more.
         /// </summary>
-        private bool IsFaulted
+        private bool IsDisposed
         {
-            get { return isInitialized; }
+            get { return isDisposed; }
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace SyroNor.Core.Monitoring
         /// <summary>
         /// Event-log user detection needs the audit policy, which only an administrator can set.
         /// </summary>
-        private bool DetectsNearExpiryEvents
+        private bool UsesEventLogDetection
         {
             get { return eventLogDetector != null; }
         }
@@ -147,12 +147,12 @@ namespace SyroNor.Core.Monitoring
         public bool StartMonitoring()
         {
             // A disposed, disabled or paused monitor is not started here; Resume clears the flags.
-            if (isInitialized || Disabled || Paused)
+            if (isDisposed || Disabled || Paused)
             {
                 return false;
             }
 
-            if (!string.IsNullOrEmpty(UserName) && eventFilter == null && IsUncPath(PathToMonitor))
+            if (!string.IsNullOrEmpty(UserName) && mappedDrive == null && IsUncPath(PathToMonitor))
             {
                 SetUserNameAndPassword(UserName, Password);
             }

@@ -42,11 +42,8 @@ namespace SyroNor.Core.Monitoring
                {
                   try
                   {
-                     const string Format = "The file system monitor's internal buffer increased from {0} bytes to {1} bytes.";
-                     object[] args = new object[2];
-                     args[0] = fileSystemWatcher.InternalBufferSize;
-                     args[1] = fileSystemWatcher.InternalBufferSize * 4;
-                     Log.Info(Format, args);
+                     Log.Info("The file system monitor's internal buffer increased from {0} bytes to {1} bytes.",
+                        fileSystemWatcher.InternalBufferSize, fileSystemWatcher.InternalBufferSize * 4);
                      fileSystemWatcher.InternalBufferSize *= 4;
                   }
                   catch (Exception exception)
@@ -69,11 +66,7 @@ namespace SyroNor.Core.Monitoring
             if (bufferEnabled ||
                !errorLogged)
             {
-               Exception exception = e.GetException();
-               const string Message = "A monitoring error occurred.";
-               object[] args = new object[1];
-               args[0] = PathToMonitor;
-               Log.Error(exception, Message, args);
+               Log.Error(e.GetException(), "A monitoring error occurred.", PathToMonitor);
 
                errorLogged = true;
             }
@@ -329,7 +322,7 @@ namespace SyroNor.Core.Monitoring
          var forwarder = new MonitoringEventForwarder();
          forwarder.Monitor = this;
          forwarder.Args = e;
-         forwarder.RegisterPlugins();
+         forwarder.NotifyPlugins();
 
          bool isStateChangeRequested = false;
          if (MonitoringEventHandler != null)
@@ -356,7 +349,7 @@ namespace SyroNor.Core.Monitoring
       /// </summary>
       /// <param name="sender">The sender.</param>
       /// <param name="e">The <see cref="ElapsedEventArgs" /> instance containing the event data.</param>
-      private void OnFlushTimerElapsed(object sender, ElapsedEventArgs e)
+      private void OnSnapshotTimerElapsed(object sender, ElapsedEventArgs e)
       {
          // This is the snapshot timer: while not suspended, a tick compares the folder with its
          // snapshot.

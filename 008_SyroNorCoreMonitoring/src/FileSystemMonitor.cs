@@ -66,7 +66,7 @@ namespace SyroNor.Core.Monitoring
 
 		[NonSerialized] private readonly CancellationToken cancellationToken;
 		[NonSerialized] private CancellationTokenSource cancellationSource;
-		[NonSerialized] private bool isInitialized;
+		[NonSerialized] private bool isDisposed;
 		[NonSerialized] private bool errorLogged;
 
 		/// <summary>
@@ -92,7 +92,7 @@ namespace SyroNor.Core.Monitoring
 		[NonSerialized] private DirectoryWatcher fileWatcher2;
 		[NonSerialized] private FileSystemWatcher fileWatcher;
 		[NonSerialized] private FileSnapshotWatcher fileScanner;
-		[NonSerialized] private MappedDrive eventFilter;
+		[NonSerialized] private MappedDrive mappedDrive;
 
 		private MonitoringEventTypes eventTypes;
 
@@ -168,7 +168,7 @@ namespace SyroNor.Core.Monitoring
 				throw;
 			}
 
-			snapshotTimer.Elapsed += OnFlushTimerElapsed;
+			snapshotTimer.Elapsed += OnSnapshotTimerElapsed;
 			flushTimer.Elapsed += OnFlushElapsed;
 
 			// A new monitor (MonitorManager.Add) reports the four file events in the whole tree

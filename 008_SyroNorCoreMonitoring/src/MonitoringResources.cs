@@ -31,8 +31,8 @@ namespace SyroNor.Core.Monitoring
     /// </summary>
     internal static class Resources
     {
-        internal const string Yes = "Running";
-        internal const string No = "Stopped";
+        internal const string Running = "Running";
+        internal const string Stopped = "Stopped";
         internal const string FileSystemMonitorToStringPath = " monitor of '";
         internal const string FileSystemMonitorToStringOptions = "' (";
         internal const string FileSystemMonitorToStringDueToInactiveness = "inactivity events, ";

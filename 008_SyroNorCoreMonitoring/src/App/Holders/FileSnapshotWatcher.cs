@@ -26,13 +26,13 @@ namespace App.Holders {
     internal sealed class FileSnapshotWatcher : IDisposable {
         private readonly BinaryFormatter formatter;
         private CancellationToken cancelToken;
-        private IEnumerable<StaticFileInfo> previouslyModifiedFiles;
-        private IEnumerable<StaticFileInfo> previouslyReadOnlyFiles;
+        private IEnumerable<StaticFileInfo> addedFiles;
+        private IEnumerable<StaticFileInfo> removedFiles;
         private readonly object snapshotLock = new object();
         private readonly string previousSnapshotFile = String.Empty;
         private readonly string snapshotDirectory = String.Empty;
-        private readonly SynchronizedCollection<StaticFileInfo> newlyModifiedFiles = new SynchronizedCollection<StaticFileInfo>();
-        private readonly SynchronizedCollection<StaticFileInfo> newlyReadOnlyFiles = new SynchronizedCollection<StaticFileInfo>();
+        private readonly SynchronizedCollection<StaticFileInfo> recordedChangedFiles = new SynchronizedCollection<StaticFileInfo>();
+        private readonly SynchronizedCollection<StaticFileInfo> recordedRemovedFiles = new SynchronizedCollection<StaticFileInfo>();
         private CancellationTokenSource cancelTokenSource = new CancellationTokenSource();
 
         /// <summary>
@@ -41,11 +41,11 @@ namespace App.Holders {
         /// the previous snapshot of that directory to determine if anything
         /// has changed.
         /// </summary>
-        public FileSnapshotWatcher(string directory, string previously) {
+        public FileSnapshotWatcher(string directory, string snapshotFile) {
             cancelToken = cancelTokenSource.Token;
 
             snapshotDirectory = directory;
-            previousSnapshotFile = previously;
+            previousSnapshotFile = snapshotFile;
 
             BinaryFormatter bf = new BinaryFormatter();
             bf.FilterLevel = TypeFilterLevel.Low;
@@ -90,15 +90,15 @@ namespace App.Holders {
         /// <summary>
         /// Collects a static snapshot of file information.
         /// </summary>
-        public void RecordFile(FileInfo fileInfo, bool waited) {
+        public void RecordFile(FileInfo fileInfo, bool removed) {
             // A null argument is ignored. Recorded entries persist across updates until
             // ClearBuffers.
             if (fileInfo != null) {
                 lock (snapshotLock) {
-                    if (waited) {
-                        newlyReadOnlyFiles.Add(new StaticFileInfo(fileInfo));
+                    if (removed) {
+                        recordedRemovedFiles.Add(new StaticFileInfo(fileInfo));
                     } else {
-                        newlyModifiedFiles.Add(new StaticFileInfo(fileInfo));
+                        recordedChangedFiles.Add(new StaticFileInfo(fileInfo));
                     }
                 }
             }
@@ -181,16 +181,16 @@ namespace App.Holders {
             }
 
             lock (snapshotLock) {
-                // Both sets are deferred LINQ queries, so newlyModifiedFiles and
-                // newlyReadOnlyFiles are read again each time they are enumerated. RecordFile
+                // Both sets are deferred LINQ queries, so recordedChangedFiles and
+                // recordedRemovedFiles are read again each time they are enumerated. RecordFile
                 // calls made after this point still filter later events. Entries recorded with
-                // waited false drop out of both sides (the watcher reported them). Entries recorded
-                // with waited true drop out of the removed side. Recorded entries are matched by
+                // removed false drop out of both sides (the watcher reported them). Entries recorded
+                // with removed true drop out of the removed side. Recorded entries are matched by
                 // path, the snapshots by path, write time and length, so a changed file stands on
                 // both sides.
                 var recorded = new CaseInsensitiveFileInfoComparer();
-                previouslyModifiedFiles = currentSnapshotFiles.Except(newlyModifiedFiles, recorded).Except(previousSnapshotFiles, equalityComparer);
-                previouslyReadOnlyFiles = previousSnapshotFiles.Except(newlyReadOnlyFiles, recorded).Except(newlyModifiedFiles, recorded).Except(currentSnapshotFiles, equalityComparer);
+                addedFiles = currentSnapshotFiles.Except(recordedChangedFiles, recorded).Except(previousSnapshotFiles, equalityComparer);
+                removedFiles = previousSnapshotFiles.Except(recordedRemovedFiles, recorded).Except(recordedChangedFiles, recorded).Except(currentSnapshotFiles, equalityComparer);
             }
             return true;
         }
@@ -200,14 +200,14 @@ namespace App.Holders {
         /// </summary>
         public IEnumerable<FileSystemEventArgs> GetCreatedEvents() {
             lock (snapshotLock) {
-                if (previouslyReadOnlyFiles == null || previouslyModifiedFiles == null) {
+                if (removedFiles == null || addedFiles == null) {
                     return new List<FileSystemEventArgs>();
                 }
 
                 // ToList evaluates the deferred sets while the lock is held, so RecordFile and
                 // ClearBuffers cannot change them mid-enumeration. Paths in the added set but not
                 // in the removed set are creations.
-                return previouslyModifiedFiles.Except(previouslyReadOnlyFiles, new CaseInsensitiveFileInfoComparer()).Select(e => new FileSystemEventArgs(WatcherChangeTypes.Created, Path.GetDirectoryName(e.FullPath), Path.GetFileName(e.FullPath))).ToList();
+                return addedFiles.Except(removedFiles, new CaseInsensitiveFileInfoComparer()).Select(e => new FileSystemEventArgs(WatcherChangeTypes.Created, Path.GetDirectoryName(e.FullPath), Path.GetFileName(e.FullPath))).ToList();
             }
         }
 
@@ -219,12 +219,12 @@ namespace App.Holders {
             IEnumerable<StaticFileInfo> found = null;
 
             lock (snapshotLock) {
-                if (previouslyReadOnlyFiles == null || previouslyModifiedFiles == null) {
+                if (removedFiles == null || addedFiles == null) {
                     return new List<FileSystemEventArgs>();
                 }
                 // Paths on both sides are candidates for change events. The list is taken under
                 // the lock, and the disk checks below run without it.
-                found = previouslyReadOnlyFiles.Intersect(previouslyModifiedFiles, new CaseInsensitiveFileInfoComparer()).ToList();
+                found = removedFiles.Intersect(addedFiles, new CaseInsensitiveFileInfoComparer()).ToList();
             }
 
             // Keeps only entries whose file now matches the recorded time, length and digest,
@@ -251,12 +251,12 @@ namespace App.Holders {
         /// </summary>
         public IEnumerable<FileSystemEventArgs> GetDeletedEvents() {
             lock (snapshotLock) {
-                if (previouslyReadOnlyFiles == null || previouslyModifiedFiles == null) {
+                if (removedFiles == null || addedFiles == null) {
                     return new List<FileSystemEventArgs>();
                 }
 
                 // Paths found only in the removed set are deletions.
-                return previouslyReadOnlyFiles.Except(previouslyModifiedFiles, new CaseInsensitiveFileInfoComparer()).Select(e => new FileSystemEventArgs(WatcherChangeTypes.Deleted, Path.GetDirectoryName(e.FullPath), Path.GetFileName(e.FullPath))).ToList();
+                return removedFiles.Except(addedFiles, new CaseInsensitiveFileInfoComparer()).Select(e => new FileSystemEventArgs(WatcherChangeTypes.Deleted, Path.GetDirectoryName(e.FullPath), Path.GetFileName(e.FullPath))).ToList();
             }
         }
 
@@ -266,14 +266,14 @@ namespace App.Holders {
         /// </summary>
         public IEnumerable<FileSystemEventArgs> GetChangedEvents() {
             lock (snapshotLock) {
-                if (previouslyReadOnlyFiles == null || previouslyModifiedFiles == null) {
+                if (removedFiles == null || addedFiles == null) {
                     return new List<FileSystemEventArgs>();
                 }
 
                 // Intersect by path keeps the current-side entries whose previous entry is
                 // recorded as missing or whose creation time on disk differs from the recorded
                 // one.
-                return previouslyModifiedFiles.Intersect(previouslyReadOnlyFiles.Where(e => !e.Exists || new FileInfo(e.FullPath).CreationTimeUtc != e.CreationTimeUtc), new CaseInsensitiveFileInfoComparer()).Select(e => new FileSystemEventArgs(WatcherChangeTypes.Changed, Path.GetDirectoryName(e.FullPath), Path.GetFileName(e.FullPath))).ToList();
+                return addedFiles.Intersect(removedFiles.Where(e => !e.Exists || new FileInfo(e.FullPath).CreationTimeUtc != e.CreationTimeUtc), new CaseInsensitiveFileInfoComparer()).Select(e => new FileSystemEventArgs(WatcherChangeTypes.Changed, Path.GetDirectoryName(e.FullPath), Path.GetFileName(e.FullPath))).ToList();
             }
         }
 
@@ -283,19 +283,19 @@ namespace App.Holders {
         /// </summary>
         public void ClearBuffers() {
             lock (snapshotLock) {
-                if (newlyModifiedFiles != null) {
-                    newlyModifiedFiles.Clear();
+                if (recordedChangedFiles != null) {
+                    recordedChangedFiles.Clear();
                 }
-                if (newlyReadOnlyFiles != null) {
-                    newlyReadOnlyFiles.Clear();
+                if (recordedRemovedFiles != null) {
+                    recordedRemovedFiles.Clear();
                 }
                 // Only sets that already exist are replaced with empty ones, so before the first
                 // successful update the event methods still take the null path.
-                if (previouslyModifiedFiles != null) {
-                    previouslyModifiedFiles = new SynchronizedCollection<StaticFileInfo>();
+                if (addedFiles != null) {
+                    addedFiles = new SynchronizedCollection<StaticFileInfo>();
                 }
-                if (previouslyReadOnlyFiles != null) {
-                    previouslyReadOnlyFiles = new SynchronizedCollection<StaticFileInfo>();
+                if (removedFiles != null) {
+                    removedFiles = new SynchronizedCollection<StaticFileInfo>();
                 }
             }
         }

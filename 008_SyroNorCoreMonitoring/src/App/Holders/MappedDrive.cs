@@ -43,7 +43,7 @@ namespace App.Holders
                 {
                     if(driveConnection == null)
                     {
-                        VerifyInputs();
+                        DeleteConnection();
                         this.remoteName = string.Empty;
                     }
                     else
@@ -82,7 +82,7 @@ namespace App.Holders
             
             // remoteName still holds the previous share here, so its net use is deleted before the
             // new one is added.
-            VerifyInputs();
+            DeleteConnection();
 
             uint result = NO_ERROR;
             int error = NO_ERROR;
@@ -129,21 +129,20 @@ namespace App.Holders
                 }
                 catch(System.Net.NetworkInformation.NetworkInformationException)
                 {
-                    int lastError = error;
                     // The text carries NetUseAdd's result. Code 1219 means the share is already
                     // connected under other credentials.
-                    throw new Win32Exception(lastError, String.Concat(Messages.CANNOT_CONNECT_TO_RESOURCE, 
+                    throw new Win32Exception(error, String.Concat(Messages.CANNOT_CONNECT_TO_RESOURCE, 
                         result, Messages.PERIOD_SPACE, (int)result == ERROR_SESSION_CREDENTIAL_CONFLICT ? Messages.RESOURCE_USED : String.Empty));
                 }
             }
         }
 
         /// <summary>
-        /// Despite its name, this removes the current net use for remoteName with
+        /// Removes the current net use for remoteName with
         /// USE_LOTS_OF_FORCE, and throws a Win32Exception if that fails. With an empty remoteName
         /// it does nothing.
         /// </summary>
-        private void VerifyInputs()
+        private void DeleteConnection()
         {
             uint result = NO_ERROR;
             int error = NO_ERROR;

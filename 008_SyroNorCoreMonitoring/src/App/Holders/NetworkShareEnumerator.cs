@@ -18,7 +18,7 @@ namespace App.Holders
 
 			NetworkErrorCode result = (NetworkErrorCode)NetApiNative.NetShareEnum(
 				serverName, 502, ref buffer,
-				-1,
+				NetApiNative.MaxPreferredLength,
 				out entriesRead,
 				out totalRead,
 				IntPtr.Zero);

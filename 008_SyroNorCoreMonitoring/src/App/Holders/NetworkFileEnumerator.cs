@@ -7,35 +7,36 @@ namespace App.Holders
 
 	using SyroNor.Core.Monitoring.NetworkEnumerators;
 
-	internal static class NetworkUserEnumerator
+	internal static class NetworkFileEnumerator
 	{
-		internal static NetworkErrorCode EnumerateUsers(string serverName, string userName, out List<NetApiNative.SessionInfo502> entries)
+		internal static NetworkErrorCode EnumerateOpenFiles(string serverName, string basePath, out List<NetApiNative.FileInfo3> files)
 		{
 			int entriesRead, totalRead;
 			IntPtr buffer = IntPtr.Zero;
 
-			entries = new List<NetApiNative.SessionInfo502>();
+			files = new List<NetApiNative.FileInfo3>();
 
-			NetworkErrorCode result = (NetworkErrorCode)NetApiNative.NetSessionEnum(
-				serverName, null, userName, 502, out buffer,
-				-1,
+			NetworkErrorCode result = (NetworkErrorCode)NetApiNative.NetFileEnum(
+				serverName, basePath, null, 3, ref buffer,
+				NetApiNative.MaxPreferredLength,
 				out entriesRead,
 				out totalRead,
 				IntPtr.Zero);
 
 			if (result == NetworkErrorCode.Success)
 			{
-				// Only entriesRead structures are in the buffer; totalRead is not used.
+				// Only entriesRead structures are in the buffer; totalRead may be larger and is
+				// not read.
 				for (int i = 0; i < entriesRead; i += 1)
 				{
-					NetApiNative.SessionInfo502 entry = default(NetApiNative.SessionInfo502);
+					NetApiNative.FileInfo3 fileInfo = default(NetApiNative.FileInfo3);
 
 					// Entry i starts at i times the struct size, e.g. the third entry at 2 * size
 					// bytes.
-					entry = (NetApiNative.SessionInfo502)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + (i * Marshal.SizeOf(entry))),
-						typeof(NetApiNative.SessionInfo502));
+					fileInfo = (NetApiNative.FileInfo3)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + (i * Marshal.SizeOf(fileInfo))),
+						typeof(NetApiNative.FileInfo3));
 
-					entries.Add(entry);
+					files.Add(fileInfo);
 				}
 			}
 

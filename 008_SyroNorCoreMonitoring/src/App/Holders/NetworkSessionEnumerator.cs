@@ -7,36 +7,35 @@ namespace App.Holders
 
 	using SyroNor.Core.Monitoring.NetworkEnumerators;
 
-	internal static class NetworkGroupEnumerator
+	internal static class NetworkSessionEnumerator
 	{
-		internal static NetworkErrorCode EnumerateGroups(string serverName, string basePath, out List<NetApiNative.FileInfo3> files)
+		internal static NetworkErrorCode EnumerateSessions(string serverName, string userName, out List<NetApiNative.SessionInfo502> entries)
 		{
 			int entriesRead, totalRead;
 			IntPtr buffer = IntPtr.Zero;
 
-			files = new List<NetApiNative.FileInfo3>();
+			entries = new List<NetApiNative.SessionInfo502>();
 
-			NetworkErrorCode result = (NetworkErrorCode)NetApiNative.NetFileEnum(
-				serverName, basePath, null, 3, ref buffer,
-				-1,
+			NetworkErrorCode result = (NetworkErrorCode)NetApiNative.NetSessionEnum(
+				serverName, null, userName, 502, out buffer,
+				NetApiNative.MaxPreferredLength,
 				out entriesRead,
 				out totalRead,
 				IntPtr.Zero);
 
 			if (result == NetworkErrorCode.Success)
 			{
-				// Only entriesRead structures are in the buffer; totalRead may be larger and is
-				// not read.
+				// Only entriesRead structures are in the buffer; totalRead is not used.
 				for (int i = 0; i < entriesRead; i += 1)
 				{
-					NetApiNative.FileInfo3 fileInfo = default(NetApiNative.FileInfo3);
+					NetApiNative.SessionInfo502 entry = default(NetApiNative.SessionInfo502);
 
 					// Entry i starts at i times the struct size, e.g. the third entry at 2 * size
 					// bytes.
-					fileInfo = (NetApiNative.FileInfo3)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + (i * Marshal.SizeOf(fileInfo))),
-						typeof(NetApiNative.FileInfo3));
+					entry = (NetApiNative.SessionInfo502)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + (i * Marshal.SizeOf(entry))),
+						typeof(NetApiNative.SessionInfo502));
 
-					files.Add(fileInfo);
+					entries.Add(entry);
 				}
 			}
 
