@@ -254,7 +254,7 @@ namespace SyroNor.Core.Monitoring
                            }
                            catch (PathTooLongException exception)
                            {
-                              Log.Error(exception, "The xml monitor cannot process some of the child directories within '{0}' because of its Windows maximum path length limitation.");
+                              Log.Error(exception, "The xml monitor cannot process some of the child directories within '{0}' because of its Windows maximum path length limitation.", folderPath);
                            }
                         }
                      }

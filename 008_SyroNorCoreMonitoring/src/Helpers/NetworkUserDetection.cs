@@ -70,7 +70,7 @@ namespace SyroNor.Core.Monitoring.Helpers
 
                     foreach (var session in sessionList)
                     {
-                        Log.DebugFormat("ComputerName: {0} ({1}) Username: {2} IdleTime: {3} ActiveTime: {4}", GetFriendlyMachineName(session.ComputerName), session.ComputerName, session.UserName, session.ActiveTime, session.IdleTime);
+                        Log.DebugFormat("ComputerName: {0} ({1}) Username: {2} IdleTime: {3} ActiveTime: {4}", GetFriendlyMachineName(session.ComputerName), session.ComputerName, session.UserName, session.IdleTime, session.ActiveTime);
                     }
 
                     Log.Debug("Removing Shares when NetShare is not the root share");
@@ -149,7 +149,7 @@ namespace SyroNor.Core.Monitoring.Helpers
 			}
 			catch (Exception exception)
 			{
-				Log.Error("Error getting Change Event User Information.", exception);
+				Log.Error(exception, "Error getting Change Event User Information.");
 				return "Unable to retrieve user information.";
 			}
 			// Reached when no single matching share is found or no session is left after
