@@ -149,16 +149,16 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer
         {
             settings = new Dictionary<string, object>(pluginSettings ?? new Dictionary<string, object>(), StringComparer.OrdinalIgnoreCase);
             server = EmailerServerSettings.FromOptions(pluginOptions);
-            server.CopyTo(DeviceResolver.Defaults);
-            toAddresses = settings.GetSetting(DeviceResolver.optionsCount, String.Empty);
-            subject = settings.GetSetting(DeviceResolver.optionsPosition, AssemblyOptions.EMAIL_DEFAULT_SUBJECT);
-            message = settings.GetSetting(DeviceResolver.namesMap, AssemblyOptions.EMAIL_DEFAULT_MESSAGE);
-            attachFiles = settings.GetSetting(DeviceResolver.fontMap, false);
-            htmlMessage = settings.GetSetting(DeviceResolver.currentData, false);
-            rule = settings.GetSetting(DeviceResolver.queryDisposed, SendingRule.None);
-            numberOfEvents = Math.Max(1, settings.GetSetting(DeviceResolver.userDataHandle, 1));
+            server.CopyTo(EmailerSettingKeys.Defaults);
+            toAddresses = settings.GetSetting(EmailerSettingKeys.SettingToAddresses, String.Empty);
+            subject = settings.GetSetting(EmailerSettingKeys.SettingSubject, AssemblyOptions.EMAIL_DEFAULT_SUBJECT);
+            message = settings.GetSetting(EmailerSettingKeys.SettingMessage, AssemblyOptions.EMAIL_DEFAULT_MESSAGE);
+            attachFiles = settings.GetSetting(EmailerSettingKeys.SettingAttachFiles, false);
+            htmlMessage = settings.GetSetting(EmailerSettingKeys.SettingHtmlMessage, false);
+            rule = settings.GetSetting(EmailerSettingKeys.SettingSendingRule, SendingRule.None);
+            numberOfEvents = Math.Max(1, settings.GetSetting(EmailerSettingKeys.SettingNumberOfEvents, 1));
             minutes = GetMinutes(settings, rule);
-            Enabled = settings.GetSetting(DeviceResolver.names, false) && EmailerServerSettings.SplitAddresses(toAddresses).Length > 0;
+            Enabled = settings.GetSetting(EmailerSettingKeys.SettingEnabled, false) && EmailerServerSettings.SplitAddresses(toAddresses).Length > 0;
 
             lock (sync)
             {
@@ -237,8 +237,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer
         /// </summary>
         internal static decimal GetMinutes(IDictionary<string, object> settings, SendingRule rule)
         {
-            string key = rule == SendingRule.Inactivity ? DeviceResolver.valuesInstance : rule == SendingRule.Schedule ? DeviceResolver.cancelSet : DeviceResolver.addressToken;
-            return Math.Min(DeviceResolver.MinutesPerWeek, Math.Max(0m, settings.GetSetting(key, 1m)));
+            string key = rule == SendingRule.Inactivity ? EmailerSettingKeys.SettingInactivityMinutes : rule == SendingRule.Schedule ? EmailerSettingKeys.SettingScheduleMinutes : EmailerSettingKeys.SettingBurstMinutes;
+            return Math.Min(EmailerSettingKeys.MinutesPerWeek, Math.Max(0m, settings.GetSetting(key, 1m)));
         }
 
         /// <summary>

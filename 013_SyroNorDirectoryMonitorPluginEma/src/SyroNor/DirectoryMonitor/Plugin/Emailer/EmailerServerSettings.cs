@@ -53,14 +53,14 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer
             options = options ?? new Dictionary<string, object>();
             return new EmailerServerSettings
             {
-                Server = options.GetSetting(DeviceResolver.generatorSet, defaults.Server),
-                Port = options.GetSetting(DeviceResolver.activeUri, defaults.Port),
-                EnableSsl = options.GetSetting(DeviceResolver.currentName, false),
-                UseCredentials = options.GetSetting(DeviceResolver.pathDisposed, false),
-                UserName = options.GetSetting(DeviceResolver.reasonList, String.Empty),
-                Password = options.GetSetting(DeviceResolver.propStoreCount, String.Empty),
-                FromAddress = options.GetSetting(DeviceResolver.containerLength, String.Empty),
-                FromName = options.GetSetting(DeviceResolver.windowToken, String.Empty)
+                Server = options.GetSetting(EmailerSettingKeys.SettingServer, defaults.Server),
+                Port = options.GetSetting(EmailerSettingKeys.SettingPort, defaults.Port),
+                EnableSsl = options.GetSetting(EmailerSettingKeys.SettingEnableSsl, false),
+                UseCredentials = options.GetSetting(EmailerSettingKeys.SettingUseCredentials, false),
+                UserName = options.GetSetting(EmailerSettingKeys.SettingUserName, String.Empty),
+                Password = options.GetSetting(EmailerSettingKeys.SettingPassword, String.Empty),
+                FromAddress = options.GetSetting(EmailerSettingKeys.SettingFromAddress, String.Empty),
+                FromName = options.GetSetting(EmailerSettingKeys.SettingFromName, String.Empty)
             };
         }
 
@@ -68,14 +68,14 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer
         {
             return new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
             {
-                { DeviceResolver.generatorSet, Server ?? String.Empty },
-                { DeviceResolver.activeUri, Port },
-                { DeviceResolver.currentName, EnableSsl },
-                { DeviceResolver.pathDisposed, UseCredentials },
-                { DeviceResolver.reasonList, UserName ?? String.Empty },
-                { DeviceResolver.propStoreCount, Password ?? String.Empty },
-                { DeviceResolver.containerLength, FromAddress ?? String.Empty },
-                { DeviceResolver.windowToken, FromName ?? String.Empty }
+                { EmailerSettingKeys.SettingServer, Server ?? String.Empty },
+                { EmailerSettingKeys.SettingPort, Port },
+                { EmailerSettingKeys.SettingEnableSsl, EnableSsl },
+                { EmailerSettingKeys.SettingUseCredentials, UseCredentials },
+                { EmailerSettingKeys.SettingUserName, UserName ?? String.Empty },
+                { EmailerSettingKeys.SettingPassword, Password ?? String.Empty },
+                { EmailerSettingKeys.SettingFromAddress, FromAddress ?? String.Empty },
+                { EmailerSettingKeys.SettingFromName, FromName ?? String.Empty }
             };
         }
 

@@ -25,7 +25,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
             pluginHost = host;
             viewSettings = settings;
             server = EmailerServerSettings.FromOptions(settings);
-            server.CopyTo(DeviceResolver.Defaults);
+            server.CopyTo(EmailerSettingKeys.Defaults);
             ShowServer();
         }
 
@@ -73,7 +73,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
             {
                 if (form.ShowDialog(this) == DialogResult.OK)
                 {
-                    server.CopyTo(DeviceResolver.Defaults);
+                    server.CopyTo(EmailerSettingKeys.Defaults);
                     ShowServer();
                 }
             }

@@ -33,15 +33,15 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
                 ruleMinutes[timed] = EmailerPlugin.GetMinutes(settings, timed);
             }
 
-            checkBoxEnable.Checked = settings.GetSetting(DeviceResolver.names, false);
-            textBoxTo.Text = settings.GetSetting(DeviceResolver.optionsCount, string.Empty);
-            textBoxSubject.Text = settings.GetSetting(DeviceResolver.optionsPosition, AssemblyOptions.EMAIL_DEFAULT_SUBJECT);
-            textBoxMessage.Text = settings.GetSetting(DeviceResolver.namesMap, AssemblyOptions.EMAIL_DEFAULT_MESSAGE);
-            checkBoxAttach.Checked = settings.GetSetting(DeviceResolver.fontMap, false);
-            checkBoxHtml.Checked = settings.GetSetting(DeviceResolver.currentData, false);
-            numericUpDownEvents.Value = Math.Max(1, Math.Min(10000, settings.GetSetting(DeviceResolver.userDataHandle, 1)));
-            numericUpDownMinutes.Maximum = DeviceResolver.MinutesPerWeek;
-            shownRule = settings.GetSetting(DeviceResolver.queryDisposed, SendingRule.None);
+            checkBoxEnable.Checked = settings.GetSetting(EmailerSettingKeys.SettingEnabled, false);
+            textBoxTo.Text = settings.GetSetting(EmailerSettingKeys.SettingToAddresses, string.Empty);
+            textBoxSubject.Text = settings.GetSetting(EmailerSettingKeys.SettingSubject, AssemblyOptions.EMAIL_DEFAULT_SUBJECT);
+            textBoxMessage.Text = settings.GetSetting(EmailerSettingKeys.SettingMessage, AssemblyOptions.EMAIL_DEFAULT_MESSAGE);
+            checkBoxAttach.Checked = settings.GetSetting(EmailerSettingKeys.SettingAttachFiles, false);
+            checkBoxHtml.Checked = settings.GetSetting(EmailerSettingKeys.SettingHtmlMessage, false);
+            numericUpDownEvents.Value = Math.Max(1, Math.Min(10000, settings.GetSetting(EmailerSettingKeys.SettingNumberOfEvents, 1)));
+            numericUpDownMinutes.Maximum = EmailerSettingKeys.MinutesPerWeek;
+            shownRule = settings.GetSetting(EmailerSettingKeys.SettingSendingRule, SendingRule.None);
             comboBoxRule.SelectedItem = shownRule;
             ShowRule();
             comboBoxRule.SelectedIndexChanged += ComboBoxRuleSelectedIndexChanged;
@@ -97,7 +97,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
                 }
                 else
                 {
-                    if (!DeviceResolver.Defaults.IsConfigured)
+                    if (!EmailerSettingKeys.Defaults.IsConfigured)
                     {
                         ShowMessage(AssemblyOptions.MSG_EMAIL_SERVER_NOT_CONFIGURED, AssemblyOptions.WARNING, HostMessageType.Warning);
                     }
@@ -116,17 +116,17 @@ namespace SyroNor.DirectoryMonitor.Plugin.Emailer.UI
 
             checkBoxEnable.Checked = enabled;
             IDictionary<string, object> retVal = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-            retVal.Add(DeviceResolver.names, enabled);
-            retVal.Add(DeviceResolver.optionsCount, textBoxTo.Text.Trim());
-            retVal.Add(DeviceResolver.optionsPosition, textBoxSubject.Text);
-            retVal.Add(DeviceResolver.namesMap, textBoxMessage.Text);
-            retVal.Add(DeviceResolver.fontMap, checkBoxAttach.Checked);
-            retVal.Add(DeviceResolver.currentData, checkBoxHtml.Checked);
-            retVal.Add(DeviceResolver.queryDisposed, (SendingRule)comboBoxRule.SelectedItem);
-            retVal.Add(DeviceResolver.userDataHandle, (int)numericUpDownEvents.Value);
-            retVal.Add(DeviceResolver.valuesInstance, ruleMinutes[SendingRule.Inactivity]);
-            retVal.Add(DeviceResolver.cancelSet, ruleMinutes[SendingRule.Schedule]);
-            retVal.Add(DeviceResolver.addressToken, ruleMinutes[SendingRule.Burst]);
+            retVal.Add(EmailerSettingKeys.SettingEnabled, enabled);
+            retVal.Add(EmailerSettingKeys.SettingToAddresses, textBoxTo.Text.Trim());
+            retVal.Add(EmailerSettingKeys.SettingSubject, textBoxSubject.Text);
+            retVal.Add(EmailerSettingKeys.SettingMessage, textBoxMessage.Text);
+            retVal.Add(EmailerSettingKeys.SettingAttachFiles, checkBoxAttach.Checked);
+            retVal.Add(EmailerSettingKeys.SettingHtmlMessage, checkBoxHtml.Checked);
+            retVal.Add(EmailerSettingKeys.SettingSendingRule, (SendingRule)comboBoxRule.SelectedItem);
+            retVal.Add(EmailerSettingKeys.SettingNumberOfEvents, (int)numericUpDownEvents.Value);
+            retVal.Add(EmailerSettingKeys.SettingInactivityMinutes, ruleMinutes[SendingRule.Inactivity]);
+            retVal.Add(EmailerSettingKeys.SettingScheduleMinutes, ruleMinutes[SendingRule.Schedule]);
+            retVal.Add(EmailerSettingKeys.SettingBurstMinutes, ruleMinutes[SendingRule.Burst]);
             return retVal;
         }
 
