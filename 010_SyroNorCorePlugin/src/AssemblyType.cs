@@ -25,11 +25,11 @@ namespace SyroNor.Core.Plugin
         /// <summary>
         /// Constructor that takes the resource id as a string 
         /// </summary>
-        /// <param name="fontList">resource id to search for</param>
-        public LocalizedDescriptionAttribute(string fontList)
+        /// <param name="resourceKey">resource id to search for</param>
+        public LocalizedDescriptionAttribute(string resourceKey)
         {
             //get the actual description string
-            description = Manager.GetString(fontList, CultureInfo.CurrentCulture);
+            description = Manager.GetString(resourceKey, CultureInfo.CurrentCulture);
         }
         /// <summary>
         /// Returns the actual value of the attribute

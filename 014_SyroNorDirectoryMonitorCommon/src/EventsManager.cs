@@ -306,7 +306,7 @@ namespace SyroNor.DirectoryMonitor.Common
 						// stored even when the event is judged a duplicate, so a later event with
 						// the same unique code returns false at the ContainsKey check. True means
 						// the event matched nothing within the time window and was newly added.
-						return !AddDuplicateEvent(this.uniqueEvents.Values, eventArgs, true) && this.uniqueEvents.TryAdd(uniqueCode, eventArgs);
+						return !IsDuplicateEvent(this.uniqueEvents.Values, eventArgs, true) && this.uniqueEvents.TryAdd(uniqueCode, eventArgs);
 					}
 					finally
 					{
@@ -346,7 +346,7 @@ namespace SyroNor.DirectoryMonitor.Common
 						lock (addEventLock)
 						{
 							// Due to things like drag/drop or move/recycle, we may get about the same event about 5+ times, so make sure to only process the action against our saved database once.
-							Boolean isDuplicateEvent = AddDuplicateEvent(this.monitoringEvents.Values, eventArgs, false);
+							Boolean isDuplicateEvent = IsDuplicateEvent(this.monitoringEvents.Values, eventArgs, false);
 
 							// Check one more time if this is a duplicate event before adding it
 							if (!this.monitoringEvents.ContainsKey(uniqueCode))
@@ -505,7 +505,7 @@ namespace SyroNor.DirectoryMonitor.Common
 		/// <param name="skipLogging">A value indicating whether logging of the detected duplicate should be skipped.</param>
 		/// <returns><c>True</c> if the event is a duplicate of an event in the list; <c>false</c> if it's not.</returns>
 		[SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Complex things will be complex...")]
-		private static Boolean AddDuplicateEvent(IEnumerable<MonitoringEventArgs> events, MonitoringEventArgs candidate, Boolean skipLogging)
+		private static Boolean IsDuplicateEvent(IEnumerable<MonitoringEventArgs> events, MonitoringEventArgs candidate, Boolean skipLogging)
 		{
 			if (events != null)
 			{

@@ -321,10 +321,10 @@ namespace SyroNor.DirectoryMonitor.Common
             {
                 try
                 {
-                    DirectorySecurity dirInfo = Directory.GetAccessControl(dirPath);
+                    DirectorySecurity security = Directory.GetAccessControl(dirPath);
                     // A false result is only logged; the Authenticated Users rule below is still
                     // added and saved.
-                    if (!dirInfo.CanonicalizeDacl())
+                    if (!security.CanonicalizeDacl())
                     {
                         Log.Error("Directory {0} is a known insecure directory",
                             dirPath);
@@ -332,14 +332,14 @@ namespace SyroNor.DirectoryMonitor.Common
 
                     // This constructor overload sets no inheritance flags, so the rule covers the
                     // directory itself and not the files or subfolders created inside it.
-                    dirInfo.AddAccessRule(new FileSystemAccessRule(
+                    security.AddAccessRule(new FileSystemAccessRule(
                         new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null),
                         FileSystemRights.FullControl,
                         AccessControlType.Allow));
 
                     // The ACL change takes effect only here; AddAccessRule alone changes just the
                     // in-memory copy.
-                    Directory.SetAccessControl(dirPath, dirInfo);
+                    Directory.SetAccessControl(dirPath, security);
                 }
                 catch (UnauthorizedAccessException uaex)
                 {
@@ -388,14 +388,14 @@ namespace SyroNor.DirectoryMonitor.Common
                 // in one call.
                 if (!Directory.Exists(Path.Combine(basePath, "logging", "IdentityModel\\Cache")))
                 {
-                    DirectoryInfo dirInfo = Directory.CreateDirectory(Path.Combine(
+                    DirectoryInfo security = Directory.CreateDirectory(Path.Combine(
                         basePath, "logging", "IdentityModel\\Cache"));
                 }
 
 
                 if (!Directory.Exists(Path.Combine(basePath, "AppSettings")))
                 {
-                    DirectoryInfo dirInfo = Directory.CreateDirectory(Path.Combine(
+                    DirectoryInfo security = Directory.CreateDirectory(Path.Combine(
                         basePath, "AppSettings"));
                 }
 

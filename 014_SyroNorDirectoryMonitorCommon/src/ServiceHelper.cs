@@ -27,7 +27,7 @@ namespace SyroNor.DirectoryMonitor.Common
         /// <summary>
         /// Sent as a custom command code, which Windows only accepts in the range 128 to 255.
         /// </summary>
-        private const int HeartbeatInterval = 129;
+        private const int HeartbeatCommand = 129;
 
         /// <summary>
         /// Held in a static field so the timer stays reachable and keeps firing between calls.
@@ -341,7 +341,7 @@ namespace SyroNor.DirectoryMonitor.Common
                     state
                         => SendServiceCommand(
                             instanceName,
-                            HeartbeatInterval),
+                            HeartbeatCommand),
                     null,
                     HashConstants.GetInt32(1128),
                     HashConstants.GetInt32(1132));

@@ -48,7 +48,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
                 // SQL.
                 return ( string.IsNullOrWhiteSpace ( this.databaseName )
                        ? MonitorConstants.DatabaseName
-                       : this.databaseName ).Replace ( Environment.NewLine, string.Empty ).Replace ( Strings.Carraige, string.Empty ).Replace ( Strings.Newline, string.Empty );
+                       : this.databaseName ).Replace ( Environment.NewLine, string.Empty ).Replace ( Strings.CarriageReturn, string.Empty ).Replace ( Strings.Newline, string.Empty );
             }
             set
             {
@@ -225,7 +225,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         {
             // Nothing is written when setup fails or no event is given. Both cases fall through to
             // return false.
-            if ( DeleteActivator ( ) && eventDetail != null )
+            if ( EnsureDatabaseSetUp ( ) && eventDetail != null )
             {
                 lock ( connectionLock )
                 {
@@ -368,7 +368,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <summary>
         /// Updates the database.
         /// </summary>        
-        protected virtual void ReplaceSymbol ( IDbConnection connection, DatabaseVersion currentVersion, DatabaseVersion targetVersion )
+        protected virtual void UpgradeDatabase ( IDbConnection connection, DatabaseVersion currentVersion, DatabaseVersion targetVersion )
         {
         }
 
@@ -376,7 +376,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// Creates the database tables if they do not exist.
         /// </summary>        
         [SuppressMessage ( "Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Data model could get even bigger, this simply creates the types in the DB." )]
-        private bool DeleteActivator ( )
+        private bool EnsureDatabaseSetUp ( )
         {
             lock ( connectionLock )
             {
@@ -438,7 +438,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
                                         // by InstallDate, as the current one. On an empty version
                                         // table the previous value may be null. The base
                                         // implementation does nothing.
-                                        ReplaceSymbol ( connection,
+                                        UpgradeDatabase ( connection,
 
                                         // Returns the last line of data inserted into the Database Version table.
                                         connection.Single<DatabaseVersion> ( connection.From<DatabaseVersion> ( ).OrderByDescending ( f => f.InstallDate ).Limit ( 1 ) ),

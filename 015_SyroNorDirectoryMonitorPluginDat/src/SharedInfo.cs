@@ -35,7 +35,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
     /// </summary>
     internal static class Strings
     {
-        internal const string Carraige = "\r";
+        internal const string CarriageReturn = "\r";
         internal const string Newline = "\n";
         internal const string PortArgName = "value";
         internal const string PortArgMsg = "The port {0} is outside the range 0 to {1}.";

@@ -478,8 +478,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
                     Exception realException = exc;
                     while (realException.InnerException != null)
                     {
-                        var temp = realException.InnerException;
-                        realException = temp;
+                        realException = realException.InnerException;
                     }
 
                     var message = string.Format(CultureInfo.CurrentCulture,

@@ -79,7 +79,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Syslog.UI
             labelPort.Name = "labelPort";
             numericUpDownPort.Minimum = 1;
             numericUpDownPort.Maximum = 65535;
-            numericUpDownPort.Value = 514;
+            numericUpDownPort.Value = SyslogServerSettings.DefaultUdpPort;
             numericUpDownPort.Location = new Point(105, 48);
             numericUpDownPort.Size = new Size(80, 20);
             numericUpDownPort.Name = "numericUpDownPort";
