@@ -16,7 +16,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
         internal static string names;
         internal static string optionsCount;
         internal static string optionsPosition;
-        internal static readonly ConcurrentDictionary<Guid, SelectionAttribute> a = new ConcurrentDictionary<Guid, SelectionAttribute>();
+        internal static readonly ConcurrentDictionary<Guid, SelectionAttribute> Players = new ConcurrentDictionary<Guid, SelectionAttribute>();
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
 
     /// <summary>
     /// Plays the sound chosen for a watched folder on each of its events (IMonitoringPlugin, one
-    /// instance per monitor; the folder's player is kept in MemoryDictionary.a), and gives the
+    /// instance per monitor; the folder's player is kept in MemoryDictionary.Players), and gives the
     /// host its settings view (IMonitoringPluginUI).
     /// </summary>
     [Export(typeof(IMonitoringPlugin))]
@@ -71,7 +71,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
 
             this.soundFile = this.settings.GetSetting(SettingSoundFile, string.Empty) ?? string.Empty;
             this.enabled = this.settings.GetSetting(SettingEnabled, false) && this.soundFile.Length > 0;
-            var player = MemoryDictionary.a.GetOrAdd(directoryId, key => new SelectionAttribute());
+            var player = MemoryDictionary.Players.GetOrAdd(directoryId, key => new SelectionAttribute());
             player.FindConfig(this.enabled ? this.soundFile : string.Empty, this.settings.GetSetting(SettingLoop, false));
         }
 
@@ -83,7 +83,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
         public void HandleEvent(MonitoringEventArgs eventDetail)
         {
             SelectionAttribute player;
-            if (eventDetail == null || !this.enabled || !MemoryDictionary.a.TryGetValue(this.id, out player))
+            if (eventDetail == null || !this.enabled || !MemoryDictionary.Players.TryGetValue(this.id, out player))
             {
                 return;
             }
@@ -104,7 +104,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
         public void PauseProcessing()
         {
             SelectionAttribute player;
-            if (MemoryDictionary.a.TryGetValue(this.id, out player))
+            if (MemoryDictionary.Players.TryGetValue(this.id, out player))
             {
                 player.FindConfig();
             }
@@ -138,7 +138,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Sounds
         public void Dispose()
         {
             SelectionAttribute player;
-            if (this.id != Guid.Empty && MemoryDictionary.a.TryRemove(this.id, out player))
+            if (this.id != Guid.Empty && MemoryDictionary.Players.TryRemove(this.id, out player))
             {
                 player.Dispose();
             }

@@ -80,7 +80,7 @@ namespace SyroNor.Tests
                 WriteWave(file);
                 plugin.HandleEvent(Event("/data/y.txt"));
                 Assert.Contains("Playing the sound '" + file + "' for '/data/y.txt'", File.ReadAllText(Log.FilePath));
-                var player = MemoryDictionary.a[id];
+                var player = MemoryDictionary.Players[id];
                 Assert.True((bool)typeof(SelectionAttribute).GetField("loopSound", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player));
             }
         }

@@ -252,7 +252,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 							{
 								if (Directory.Exists(Path.GetDirectoryName(currentLogPath)) == false)
 								{
-									var folderCreated = Directory.CreateDirectory(Path.GetDirectoryName(currentLogPath));
+									Directory.CreateDirectory(Path.GetDirectoryName(currentLogPath));
 								}
 							}
 
@@ -270,7 +270,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.TextLog.UI
 						{
 							Log.Error(ex, Resources.EXT_COULD_NOT_CREATE, currentLogPath);
 							e.Cancel = true;
-							var result = this.pluginHost.ShowMessage(true, string.Format(CultureInfo.CurrentCulture, Resources.MSG_COULD_NOT_CREATE_FILE, currentLogPath, ex.Message), Resources.ERROR, HostMessageType.Warning);
+							this.pluginHost.ShowMessage(true, string.Format(CultureInfo.CurrentCulture, Resources.MSG_COULD_NOT_CREATE_FILE, currentLogPath, ex.Message), Resources.ERROR, HostMessageType.Warning);
 						}
 						catch (ArgumentException ex)
 						{

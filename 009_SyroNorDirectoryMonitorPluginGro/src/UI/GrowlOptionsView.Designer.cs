@@ -73,7 +73,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Growl.UI
             labelPort.Name = "labelPort";
             numericUpDownPort.Minimum = 1;
             numericUpDownPort.Maximum = 65535;
-            numericUpDownPort.Value = 23053;
+            numericUpDownPort.Value = Common.GrowlConfig.DefaultPort;
             numericUpDownPort.Location = new Point(105, 48);
             numericUpDownPort.Size = new Size(80, 20);
             numericUpDownPort.Name = "numericUpDownPort";

@@ -16,7 +16,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
 
     /// <summary>
     /// Runs a program for the events of a watched folder, its parameters expanded from the
-    /// event's macros. The folder's settings are the fields of <see cref="DatabaseLayout"/>.
+    /// event's macros. The folder's settings are the fields of <see cref="ExecuteSettings"/>.
     /// </summary>
     [Export(typeof(IMonitoringPlugin))]
     [Export(typeof(IMonitoringPluginUI))]
@@ -24,7 +24,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
     public sealed class ExecuteApplicationsPlugin : IMonitoringPlugin, IMonitoringPluginUI, IDisposable
     {
         /// <summary>
-        /// The setting keys: Enabled and the property names of <see cref="DatabaseLayout"/>.
+        /// The setting keys: Enabled and the property names of <see cref="ExecuteSettings"/>.
         /// </summary>
         internal const string SettingEnabled = "Enabled";
         internal const string SettingExecuteFile = "ExecuteFile";
@@ -40,7 +40,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
 
         private static readonly Regex MacroPattern = new Regex("<%[^<>%]*%>", RegexOptions.Compiled);
 
-        private readonly DatabaseLayout layout = new DatabaseLayout();
+        private readonly ExecuteSettings layout = new ExecuteSettings();
 
         private readonly object sync = new object();
 

@@ -536,7 +536,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
 
         private static string GetPrintCommandFromRegistry(string file, string printer)
         {
-            string version;
+            string progId;
             using (RegistryKey rootKey = Registry.ClassesRoot.OpenSubKey(Path.GetExtension(file)))
             {
                 if (rootKey == null)
@@ -544,21 +544,21 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
                     return string.Empty;
                 }
 
-                version = rootKey.GetValue(string.Empty).ToString();
+                progId = rootKey.GetValue(string.Empty).ToString();
             }
 
-            using (RegistryKey typeKey = Registry.ClassesRoot.OpenSubKey("{0}\\CurVer".FormatWith(version)))
+            using (RegistryKey typeKey = Registry.ClassesRoot.OpenSubKey("{0}\\CurVer".FormatWith(progId)))
             {
                 if (typeKey != null)
                 {
-                    version = typeKey.GetValue(string.Empty).ToString();
+                    progId = typeKey.GetValue(string.Empty).ToString();
                 }
             }
 
             // No printer specified, load default printer command
             if (string.IsNullOrWhiteSpace(printer))
             {
-                using (RegistryKey commandKey = Registry.ClassesRoot.OpenSubKey("{0}\\shell\\Print\\command".FormatWith(version)))
+                using (RegistryKey commandKey = Registry.ClassesRoot.OpenSubKey("{0}\\shell\\Print\\command".FormatWith(progId)))
                 {
                     if (commandKey != null)
                     {
@@ -569,7 +569,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
             else
             {
                 // A printer was specified, load printto command
-                using (RegistryKey commandKey = Registry.ClassesRoot.OpenSubKey("{0}\\shell\\PrintTo\\command".FormatWith(version)))
+                using (RegistryKey commandKey = Registry.ClassesRoot.OpenSubKey("{0}\\shell\\PrintTo\\command".FormatWith(progId)))
                 {
                     if (commandKey != null)
                     {
@@ -611,7 +611,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
                         if (!string.IsNullOrEmpty(fileName))
                         {
                             Log.Info("Retry printing file '{0}'.", fileName);
-                            bool result = this.PrintFile(fileName, this.printerName, false);
+                            this.PrintFile(fileName, this.printerName, false);
                         }
                     }
                 }
@@ -639,7 +639,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
                 {
                     if (!System.IO.Directory.Exists(queueDirectory))
                     {
-                        var directoryInfo = System.IO.Directory.CreateDirectory(queueDirectory);
+                        System.IO.Directory.CreateDirectory(queueDirectory);
                     }
 
                     System.IO.File.WriteAllText(System.IO.Path.Combine(queueDirectory, "print_data_file.txt"), String.Join(Environment.NewLine, this.printFileQueue.ToList()), System.Text.Encoding.UTF8);
@@ -659,9 +659,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
                 {
                     // Remove failed files
                     var files = System.IO.Directory.GetFiles(System.IO.Path.Combine(this.paths.FailureDirectory, this.id.ToString()), "*", SearchOption.AllDirectories);
-                    for (int file = 0; file < files.Length; file += 1)
+                    for (int i = 0; i < files.Length; i += 1)
                     {
-                        System.IO.File.Delete(files[file]);
+                        System.IO.File.Delete(files[i]);
                     }
 
                     return;

@@ -5,7 +5,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.ExecuteApplications
     /// <summary>
     /// Models the configuration in the UI.
     /// </summary>
-    internal sealed class DatabaseLayout
+    internal sealed class ExecuteSettings
     {
         /// <summary>
         /// The application to execute.
