@@ -87,7 +87,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
                 var type = this.settings.GetSetting(Common.SettingProvider, DatabaseType.SqlServerNamedPipe);
                 bool windowsAuth = this.settings.GetSetting(Common.SettingUseWindowsAuth, false);
 
-                this.provider = ActionOptions.FindConfig(
+                this.provider = DatabaseProviderFactory.GetProvider(
                     type,
                     this.settings.GetSetting(Common.SettingDatabase, string.Empty),
                     this.settings.GetSetting(Common.SettingServer, string.Empty),

@@ -46,7 +46,7 @@ namespace SyroNor.Tests
         {
             var type = (DatabaseType)typeIndex;
             string folder = "/watched/" + Guid.NewGuid().ToString("N");
-            IDatabaseProvider provider = ActionOptions.FindConfig(type, DatabaseName, Server, port, User, Password, false);
+            IDatabaseProvider provider = DatabaseProviderFactory.GetProvider(type, DatabaseName, Server, port, User, Password, false);
 
             Assert.True(provider.InsertEventData(NewEvent(folder, MonitoringEventTypes.Created, folder + "/a.txt", null, "alice", "editor")));
             Assert.True(provider.InsertEventData(NewEvent(folder, MonitoringEventTypes.Renamed, folder + "/b.txt", folder + "/a.txt", "alice", "editor")));
@@ -68,7 +68,7 @@ namespace SyroNor.Tests
         public void AWrongPasswordFailsTheConnectionTest(int typeIndex, int port)
         {
             var type = (DatabaseType)typeIndex;
-            IDatabaseProvider provider = ActionOptions.FindConfig(type, DatabaseName, Server, port, User, "not-the-password", false);
+            IDatabaseProvider provider = DatabaseProviderFactory.GetProvider(type, DatabaseName, Server, port, User, "not-the-password", false);
 
             Assert.ThrowsAny<DbException>(() => provider.TestConnection());
             Assert.False(provider.InsertEventData(NewEvent("/watched/" + Guid.NewGuid().ToString("N"), MonitoringEventTypes.Created, "/watched/x.txt", null, "bob", "shell")));

@@ -29,7 +29,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.Helpers
         /// Process-wide shared state that every caller sees. Nothing here sets it, so readers must
         /// handle null.
         /// </summary>
-        internal static SyroNor.DirectoryMonitor.Plugin.Database.Node Value;
+        internal static SyroNor.DirectoryMonitor.Plugin.Database.BaseDatabaseProvider Value;
     }
 
     internal sealed class StringConcat2

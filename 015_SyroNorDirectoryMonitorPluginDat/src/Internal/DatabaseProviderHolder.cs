@@ -5,6 +5,6 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.Internal
         /// <summary>
         /// Shared slot for the active database provider, null until chosen.
         /// </summary>
-        internal static SyroNor.DirectoryMonitor.Plugin.Database.Node Value;
+        internal static SyroNor.DirectoryMonitor.Plugin.Database.BaseDatabaseProvider Value;
     }
 }

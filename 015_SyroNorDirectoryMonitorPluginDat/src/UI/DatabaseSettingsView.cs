@@ -210,7 +210,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
                 // The factory's last argument is the provider's tracking switch, which no setting
                 // turns on; the SSL choice stays in the settings only (the providers take their SSL
                 // mode from their own table).
-                return ActionOptions.FindConfig(
+                return DatabaseProviderFactory.GetProvider(
                     (Providers.DatabaseType)comboBoxProvider.SelectedIndex,
                     comboBoxDatabase.Text, textBoxServer.Text, (int)numericUpDownPort.Value, textBoxUsername.Text,
                     textBoxPassword.Text, false);
@@ -218,7 +218,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
 
             // For the file-based provider the file path goes into the server slot. Port, database
             // and user are left empty.
-            return ActionOptions.FindConfig(
+            return DatabaseProviderFactory.GetProvider(
                 (Providers.DatabaseType)comboBoxProvider.SelectedIndex,
                 string.Empty, textBoxFilePath.Text, 0, string.Empty, textBoxPassword.Text, false);
         }
@@ -610,8 +610,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database.UI
                 // connection passes false so that stored values survive.
                 // The default port comes from the number table; without it the box keeps its
                 // minimum.
-                numericUpDownPort.Value = Math.Max(numericUpDownPort.Minimum, ActionOptions.ay(type));
-                textBoxUsername.Text = ActionOptions.FindConfig(type);
+                numericUpDownPort.Value = Math.Max(numericUpDownPort.Minimum, DatabaseProviderFactory.GetDefaultPort(type));
+                textBoxUsername.Text = DatabaseProviderFactory.GetAdminUserName(type);
 
                 if (type == Providers.DatabaseType.MySqlNamedPipe || type == Providers.DatabaseType.MySqlTcpIp)
                 {

@@ -10,9 +10,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
     /// <summary>
     /// Imports Metadata information from a MySQL database.
     /// </summary>
-    internal sealed class TreeNodeStream : Node
+    internal sealed class MySqlProvider : BaseDatabaseProvider
     {
-        public TreeNodeStream()
+        public MySqlProvider()
         {
         }
 

@@ -8,9 +8,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
     /// <summary>
     /// Imports Metadata information from a SQL Server database.
     /// </summary>
-    internal sealed class ViewSet : Node
+    internal sealed class SqlServerProvider : BaseDatabaseProvider
     {
-        public ViewSet()
+        public SqlServerProvider()
         {
         }
 

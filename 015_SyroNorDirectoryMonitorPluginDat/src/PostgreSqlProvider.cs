@@ -10,9 +10,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 	/// <summary>
 	/// Imports Metadata information from a PostgreSQL database.
 	/// </summary>
-	internal sealed class ActivatorStream : Node
+	internal sealed class PostgreSqlProvider : BaseDatabaseProvider
 	{
-		public ActivatorStream()
+		public PostgreSqlProvider()
 		{
 		}
 

@@ -21,7 +21,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
     /// <summary>
     /// This class represents a database node.
     /// </summary>
-    internal abstract class Node : IDatabaseProvider
+    internal abstract class BaseDatabaseProvider : IDatabaseProvider
     {
         /// <summary>
         /// One lock is shared by every node because OrmLiteConfig.DialectProvider is a static

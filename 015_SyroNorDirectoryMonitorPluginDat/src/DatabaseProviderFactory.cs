@@ -5,7 +5,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 	/// <summary>
 	/// Creates a new instance of the database connectivity manager.
 	/// </summary>
-    internal static class ActionOptions
+    internal static class DatabaseProviderFactory
 	{
 		/// <summary>
 		/// Gets the database connectivity manager.
@@ -18,25 +18,25 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <param name="password">The login password.</param>
         /// <param name="tracking">The tracking setting of the provider.</param>
         /// <returns>Instance of an object that adheres to the <see cref="IDatabaseProvider" /> interface.</returns>
-        public static IDatabaseProvider FindConfig(DatabaseType type, string databaseName, string server, int port, string userName, string password, bool tracking)
+        public static IDatabaseProvider GetProvider(DatabaseType type, string databaseName, string server, int port, string userName, string password, bool tracking)
 		{
-			// All supported providers derive from Node, so the settings below are applied the same
+			// All supported providers derive from BaseDatabaseProvider, so the settings below are applied the same
 			// way for each.
-			Node returnValue;
+			BaseDatabaseProvider returnValue;
 
 			switch (type)
 			{
 				// The named-pipe and TCP/IP variants of an engine share one provider class.
 				case DatabaseType.SqlServerNamedPipe:
 				case DatabaseType.SqlServerTcpIp:
-					returnValue = new ViewSet();
+					returnValue = new SqlServerProvider();
 						break;
 				case DatabaseType.MySqlNamedPipe:
 				case DatabaseType.MySqlTcpIp:
-					returnValue = new TreeNodeStream();
+					returnValue = new MySqlProvider();
 					break;
 				case DatabaseType.PostgreTcpIp:
-					returnValue = new ActivatorStream();
+					returnValue = new PostgreSqlProvider();
 					break;
 				default:
 					// An unsupported type returns null instead of throwing, and callers must check
@@ -58,7 +58,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 		/// </summary>
 		/// <param name="databaseType">Type of the database.</param>
 		/// <returns>Returns the default port for this database type.</returns>
-        public static string FindConfig(DatabaseType databaseType)
+        public static string GetAdminUserName(DatabaseType databaseType)
 		{
 			switch (databaseType)
 			{
@@ -77,7 +77,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 		/// </summary>
 		/// <param name="databaseType">Type of the database.</param>
 		/// <returns>Returns the numeric setting for this database type.</returns>
-        public static int ay(DatabaseType databaseType)
+        public static int GetDefaultPort(DatabaseType databaseType)
         {
 			// The database type is shifted by a stored base, so the case labels are offsets from
 			// that base. Offset 1 and any unlisted type fall through to the default value.
