@@ -145,7 +145,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <summary>
         /// Returns the user friendly display text.
         /// </summary>        
-        public override string ToString ( ) => FindConfig;
+        public override string ToString ( ) => DisplayName;
         
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         {
             // Only opening and disposing the connection is needed. Any failure surfaces as the
             // exception from OpenDbConnection.
-            var databaseFactory = SplitProject ( true );
+            var databaseFactory = CreateConnectionFactory ( true );
 
             using ( databaseFactory.OpenDbConnection ( ) )
             {
@@ -174,15 +174,15 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
                 {
                     // Listing databases connects without the configured database (which may not
                     // exist yet), as testing and creating do.
-                    var factory = SplitProject ( true );
+                    var factory = CreateConnectionFactory ( true );
 
                     using ( var connection = factory.OpenDbConnection ( ) )
                     {
                         OrmLiteConfig.DialectProvider = connection.GetDialectProvider ( );
 
-                        // The provider-specific query from CopySolution must return one column of
+                        // The provider-specific query from GetListDatabasesSql must return one column of
                         // names.
-                        return connection.Column<String> ( CopySolution ( ) );
+                        return connection.Column<String> ( GetListDatabasesSql ( ) );
                     }
                 }
                 finally
@@ -201,14 +201,14 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
             {
                 try
                 {
-                    var factory = SplitProject ( true );
+                    var factory = CreateConnectionFactory ( true );
 
                     using ( var connection = factory.OpenDbConnection ( ) )
                     {
                         OrmLiteConfig.DialectProvider = connection.GetDialectProvider ( );
 
-                        // The provider-specific statement from LoadPlugin is run as is.
-                        int value = connection.ExecuteSql ( LoadPlugin ( ) );
+                        // The provider-specific statement from GetCreateDatabaseSql is run as is.
+                        int value = connection.ExecuteSql ( GetCreateDatabaseSql ( ) );
                     }
                 }
                 finally
@@ -386,11 +386,11 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
                 {
                     lock ( connectionLock )
                     {
-                        var databaseFactory = SplitProject ( false );
+                        var databaseFactory = CreateConnectionFactory ( false );
 
                         if ( databaseFactory == null )
                         {
-                            throw new InvalidOperationException ( string.Format ( CultureInfo.InvariantCulture, Strings.PluginNotSet, FindConfig ) );
+                            throw new InvalidOperationException ( string.Format ( CultureInfo.InvariantCulture, Strings.PluginNotSet, DisplayName ) );
                         }
 
                         try
@@ -487,16 +487,16 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <summary>
         /// This is the display text used by ToString and in the error when no factory can be built.
         /// </summary>
-        public abstract String FindConfig { get; }
+        public abstract String DisplayName { get; }
 
-        protected abstract string LoadPlugin ( );
+        protected abstract string GetCreateDatabaseSql ( );
 
-        protected abstract string CopySolution ( );
+        protected abstract string GetListDatabasesSql ( );
 
         /// <summary>
         /// Returning null is treated as an unconfigured plugin during setup.
         /// </summary>
-        protected abstract IDbConnectionFactory SplitProject ( bool names );
+        protected abstract IDbConnectionFactory CreateConnectionFactory ( bool withoutDatabase );
 
         #endregion
     }

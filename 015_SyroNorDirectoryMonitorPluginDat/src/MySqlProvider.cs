@@ -17,10 +17,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         }
 
         /// <summary>
-        /// Gets the Connection string.
+        /// Gets the provider's display text.
         /// </summary>
-        /// <value>The Connection string.</value>
-        public override string FindConfig
+        /// <value>The display text.</value>
+        public override string DisplayName
         {
             get
             {
@@ -31,14 +31,14 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <summary>
         /// Creates the connection factory.
         /// </summary>
-        /// <param name="names">if set to <c>true</c> the configured database is not used.</param>
+        /// <param name="withoutDatabase">if set to <c>true</c> the configured database is not used.</param>
         /// <returns>Returns the connection factory.</returns>
-        protected override ServiceStack.Data.IDbConnectionFactory SplitProject(bool names)
+        protected override ServiceStack.Data.IDbConnectionFactory CreateConnectionFactory(bool withoutDatabase)
         {
             var locations = new MySqlConnectionStringBuilder();
 
 			// Should we include the database name?
-			if (!names)
+			if (!withoutDatabase)
 			{
 				locations.Database = DatabaseName;
 			}
@@ -62,7 +62,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// Builds the SQL text for the configured database.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Security", "CA2100:Review SQL queries for security vulnerabilities", Justification = "DatabaseName is stripped of comments, spaces and quotes in the base class.")]
-        protected override string LoadPlugin()
+        protected override string GetCreateDatabaseSql()
         {
             // The array length and the DatabaseName slot come from the number table, and the
             // format string must have matching placeholders.
@@ -71,7 +71,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
             return string.Format(CultureInfo.InvariantCulture, ServerService.FindConfig(2619), arguments);
         }
 
-        protected override string CopySolution()
+        protected override string GetListDatabasesSql()
         {
             return ServerService.FindConfig(2688);
         }

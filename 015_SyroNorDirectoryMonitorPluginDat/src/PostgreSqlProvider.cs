@@ -17,10 +17,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 		}
 
 		/// <summary>
-		/// Gets the Connection string.
+		/// Gets the provider's display text.
 		/// </summary>
-		/// <value>The Connection string.</value>
-		public override string FindConfig
+		/// <value>The display text.</value>
+		public override string DisplayName
 		{
 			get
 			{
@@ -31,19 +31,19 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 		/// <summary>
 		/// Creates the connection factory.
 		/// </summary>
-		/// <param name="names">if set to <c>true</c> the configured database is not used.</param>
+		/// <param name="withoutDatabase">if set to <c>true</c> the configured database is not used.</param>
 		/// <returns>Returns the connection factory.</returns>
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Globalization", "CA1308:NormalizeStringsToUppercase", Justification = "Postgre database names are lower case.")]
-		protected override ServiceStack.Data.IDbConnectionFactory SplitProject(bool names)
+		protected override ServiceStack.Data.IDbConnectionFactory CreateConnectionFactory(bool withoutDatabase)
 		{
             // The application name comes from the shared string table, so all three engines report
             // the same name.
             var locations = new NpgsqlConnectionStringBuilder();
 			locations.ApplicationName = ServerService.FindConfig(112);
 			
-			// When names is true no database is set, so the connection goes to the server without
+			// When withoutDatabase is true no database is set, so the connection goes to the server without
 			// the configured database.
-			if (!names)
+			if (!withoutDatabase)
 			{
                 // The name is lower-cased because PostgreSQL folds unquoted names to lower case.
                 locations.Database = DatabaseName.ToLowerInvariant();
@@ -66,7 +66,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
 		/// Builds the SQL text for the configured database.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Security", "CA2100:Review SQL queries for security vulnerabilities", Justification = "DatabaseName is stripped of comments, spaces and quotes in the base class.")]
-		protected override string LoadPlugin()
+		protected override string GetCreateDatabaseSql()
 		{
             // The array length and the slot that receives DatabaseName both come from the number
             // table. The slot must fall inside the array, or the assignment throws.
@@ -77,7 +77,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
             return string.Format(System.Globalization.CultureInfo.InvariantCulture, ServerService.FindConfig(585), arguments);
 		}
 
-		protected override string CopySolution()
+		protected override string GetListDatabasesSql()
 		{
             return ServerService.FindConfig(626);
 		}

@@ -15,10 +15,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         }
 
         /// <summary>
-        /// Gets the Connection string.
+        /// Gets the provider's display text.
         /// </summary>
-        /// <value>The Connection string.</value>
-        public override string FindConfig
+        /// <value>The display text.</value>
+        public override string DisplayName
         {
             get
             {
@@ -29,16 +29,16 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// <summary>
         /// Creates the connection factory.
         /// </summary>
-        /// <param name="names">if set to <c>true</c> the configured database is not used.</param>
+        /// <param name="withoutDatabase">if set to <c>true</c> the configured database is not used.</param>
         /// <returns>Returns the connection factory.</returns>
-        protected override ServiceStack.Data.IDbConnectionFactory SplitProject(bool names)
+        protected override ServiceStack.Data.IDbConnectionFactory CreateConnectionFactory(bool withoutDatabase)
         {
             var locations = new SqlConnectionStringBuilder();
             locations.ApplicationName = ServerService.FindConfig(112);
 
-            // When names is true, the initial catalog comes from the string table instead of the
+            // When withoutDatabase is true, the initial catalog comes from the string table instead of the
             // configured database.
-            locations.InitialCatalog = names ? ServerService.FindConfig(2218) : DatabaseName;
+            locations.InitialCatalog = withoutDatabase ? ServerService.FindConfig(2218) : DatabaseName;
 			// A port suffix is appended to the server only when Port is above the stored
 			// threshold. Otherwise the server name is used without a port.
 			locations.DataSource = Internal.TwoStringConcatenation.Concat(Server, Port > LineToken.FindConfig(508) ? Internal.TwoStringConcatenation.Concat(ServerService.FindConfig(2231), Port.ToString(CultureInfo.InvariantCulture)) : string.Empty);
@@ -69,7 +69,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         /// Builds the SQL text for the configured database.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Security", "CA2100:Review SQL queries for security vulnerabilities", Justification = "DatabaseName is stripped of comments, spaces and quotes in the base class.")]
-        protected override string LoadPlugin()
+        protected override string GetCreateDatabaseSql()
         {
             // The slot index must lie within the array length held in the number table, or the
             // assignment throws.
@@ -78,7 +78,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
             return string.Format(CultureInfo.InvariantCulture, ServerService.FindConfig(2234), arguments);
         }
 
-        protected override string CopySolution()
+        protected override string GetListDatabasesSql()
         {
             return ServerService.FindConfig(2410);
         }
