@@ -139,11 +139,11 @@ namespace SyroNor.Core.Monitoring
 
                 if (EventTypes.HasFlag(eventCapture.QueuedEvent.EventType) || eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed)
                 {
-                    pathCapture.Path2 = eventCapture.QueuedEvent.EventTime;
+                    pathCapture.EventTime = eventCapture.QueuedEvent.EventTime;
                     // Renames share the last-event slot with changes, so a rename and a change of
                     // the same path within the window count as repeats of each other.
                     MonitoringEventArgs lastEventArgs = eventArgsByType[eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed ? MonitoringEventTypes.Changed : eventCapture.QueuedEvent.EventType];
-                    TimeSpan timeSinceLastEvent = pathCapture.Path2 - lastEventArgs.EventTime;
+                    TimeSpan timeSinceLastEvent = pathCapture.EventTime - lastEventArgs.EventTime;
 
                     // Skip events that repeat the last event of the same kind for the same item.
                     if (!(Math.Abs(timeSinceLastEvent.TotalMilliseconds) < 1000) || !String.Equals(lastEventArgs.FullPath, eventCapture.QueuedEvent.OriginatingFullPath))
@@ -164,25 +164,25 @@ namespace SyroNor.Core.Monitoring
                                     {
                                         if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Changed)
                                         {
-                                            pathCapture.Path2 = Directory.GetLastWriteTime(eventCapture.QueuedEvent.OriginatingFullPath);
+                                            pathCapture.EventTime = Directory.GetLastWriteTime(eventCapture.QueuedEvent.OriginatingFullPath);
                                             DateTime now = DateTime.Now;
                                             // A directory's write time older than the timer
                                             // interval plus one second counts as stale, so the
                                             // receipt time is used instead. For example, with an
                                             // interval of 5000 ms, a write time more than 6 s
                                             // before now is replaced.
-                                            if (now.AddMilliseconds(-flushTimer.Interval - 1000) > pathCapture.Path2)
+                                            if (now.AddMilliseconds(-flushTimer.Interval - 1000) > pathCapture.EventTime)
                                             {
-                                                pathCapture.Path2 = eventCapture.QueuedEvent.EventTime;
+                                                pathCapture.EventTime = eventCapture.QueuedEvent.EventTime;
                                             }
                                         }
                                         else if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Created)
                                         {
-                                            pathCapture.Path2 = Directory.GetCreationTime(eventCapture.QueuedEvent.OriginatingFullPath);
+                                            pathCapture.EventTime = Directory.GetCreationTime(eventCapture.QueuedEvent.OriginatingFullPath);
                                         }
                                         else if (eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Renamed)
                                         {
-                                            pathCapture.Path2 = Directory.GetLastAccessTime(eventCapture.QueuedEvent.OriginatingFullPath);
+                                            pathCapture.EventTime = Directory.GetLastAccessTime(eventCapture.QueuedEvent.OriginatingFullPath);
                                         }
                                     }
                                     catch (UnauthorizedAccessException) { }
@@ -223,7 +223,7 @@ namespace SyroNor.Core.Monitoring
                                 taskCapture.State = pathCapture;
 
                                 MonitoringEventArgs eventArgs = MonitoringEventArgs.Create(PathToMonitor, eventCapture.QueuedEvent.EventType == MonitoringEventTypes.Deleted);
-                                eventArgs.EventTime = taskCapture.State.Path2;
+                                eventArgs.EventTime = taskCapture.State.EventTime;
                                 eventArgs.FullPath = eventCapture.QueuedEvent.OriginatingFullPath;
                                 taskCapture.Args = eventArgs;
 
@@ -253,7 +253,7 @@ namespace SyroNor.Core.Monitoring
                                                     Log.Info(ResourceStringTable.GetResourceString(4269), new object[] { eventCapture.QueuedEvent.OriginatingFullPath });
                                                     // The status uses the event time chosen above, which
                                                     // for directories may be a file-system timestamp.
-                                                    TryChangeStatus(eventCapture.QueuedEvent.OriginatingFullPath, taskCapture.State.Path2);
+                                                    TryChangeStatus(eventCapture.QueuedEvent.OriginatingFullPath, taskCapture.State.EventTime);
                                                 }
                                             }
                                         }

@@ -39,7 +39,7 @@ namespace SyroNor.Core.Monitoring
                         string message = ResourceStringTable.GetResourceString(17101);
                         object[] values = ObjectArrayFactory.CreateObjectArray(IntConstants.GetInt(4536));
                         values[IntConstants.GetInt(4540)] = Holder132.Invoke(ref this.Change.Capture.QueuedEvent);
-                        values[IntConstants.GetInt(4544)] = Registry112.Invoke(ref this.Change.Path2);
+                        values[IntConstants.GetInt(4544)] = Registry112.Invoke(ref this.Change.EventTime);
                         values[IntConstants.GetInt(4548)] = BetaHolder.Invoke(ref this.Change.Capture.QueuedEvent);
                         values[IntConstants.GetInt(4552)] = Holder018.Invoke(ref this.Change.Capture.QueuedEvent);
                         SigmaHolder.Invoke(message, values);
@@ -49,7 +49,7 @@ namespace SyroNor.Core.Monitoring
                         string message = ResourceStringTable.GetResourceString(17206);
                         object[] values = ObjectArrayFactory.CreateObjectArray(IntConstants.GetInt(4556));
                         values[IntConstants.GetInt(4560)] = Holder132.Invoke(ref this.Change.Capture.QueuedEvent);
-                        values[IntConstants.GetInt(4564)] = Registry112.Invoke(ref this.Change.Path2);
+                        values[IntConstants.GetInt(4564)] = Registry112.Invoke(ref this.Change.EventTime);
                         values[IntConstants.GetInt(4568)] = Holder018.Invoke(ref this.Change.Capture.QueuedEvent);
                         SigmaHolder.Invoke(message, values);
                     }
@@ -59,7 +59,7 @@ namespace SyroNor.Core.Monitoring
                     string message = ResourceStringTable.GetResourceString(17297);
                     object[] values = ObjectArrayFactory.CreateObjectArray(IntConstants.GetInt(4576));
                     values[IntConstants.GetInt(4580)] = Holder132.Invoke(ref this.Change.Capture.QueuedEvent);
-                    values[IntConstants.GetInt(4584)] = Registry112.Invoke(ref this.Change.Path2);
+                    values[IntConstants.GetInt(4584)] = Registry112.Invoke(ref this.Change.EventTime);
                     values[IntConstants.GetInt(4588)] = Holder018.Invoke(ref this.Change.Capture.QueuedEvent);
                     SigmaHolder.Invoke(message, values);
                 }
@@ -95,7 +95,7 @@ namespace SyroNor.Core.Monitoring
                                 : string.Empty);
                         Holder070.Call(
                             this.MonitorArgs,
-                            this.Change.Capture.Owner.FindPlugin(BetaHolder.Invoke(ref this.Change.Capture.QueuedEvent), this.Change.Path2));
+                            this.Change.Capture.Owner.FindPlugin(BetaHolder.Invoke(ref this.Change.Capture.QueuedEvent), this.Change.EventTime));
                     }
                     else if ((int)Holder132.Invoke(ref this.Change.Capture.QueuedEvent) == IntConstants.GetInt(4604)
                         || (int)Holder132.Invoke(ref this.Change.Capture.QueuedEvent) == IntConstants.GetInt(4608))
@@ -111,7 +111,7 @@ namespace SyroNor.Core.Monitoring
                                     TulipHolder.Invoke(InstanceHolder262.Invoke(ref this.Change.Capture.QueuedEvent))
                                         ? Holder018.Invoke(ref this.Change.Capture.QueuedEvent)
                                         : InstanceHolder262.Invoke(ref this.Change.Capture.QueuedEvent),
-                                    this.Change.Path2));
+                                    this.Change.EventTime));
                         }
                     }
                     else if ((int)Holder132.Invoke(ref this.Change.Capture.QueuedEvent) != IntConstants.GetInt(4616))
@@ -120,7 +120,7 @@ namespace SyroNor.Core.Monitoring
                         // plugin.
                         Holder070.Call(
                             this.MonitorArgs,
-                            this.Change.Capture.Owner.FindPlugin(Holder018.Invoke(ref this.Change.Capture.QueuedEvent), this.Change.Path2));
+                            this.Change.Capture.Owner.FindPlugin(Holder018.Invoke(ref this.Change.Capture.QueuedEvent), this.Change.EventTime));
 
                         // The owner-based fallback runs only when the lookup found nothing and
                         // Holder008 allows it for this owner.
@@ -134,7 +134,7 @@ namespace SyroNor.Core.Monitoring
                                 try
                                 {
                                     TimeSpan age = EchoHolder.Invoke(
-                                        this.Change.Path2,
+                                        this.Change.EventTime,
                                         IngotHolder.Invoke(Holder018.Invoke(ref this.Change.Capture.QueuedEvent)));
                                     // Only files younger than the seconds threshold from constant
                                     // 4624 are matched by their owner.

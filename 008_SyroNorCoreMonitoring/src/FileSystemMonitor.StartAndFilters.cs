@@ -92,17 +92,7 @@ namespace SyroNor.Core.Monitoring
             get { return InactivityTime > TimeSpan.Zero; }
         }
 
-        private bool EnablePollingDuringLockDetection
-        {
-            get { return SnapshotsEnabled; }
-        }
-
-        private bool ShouldNotify
-        {
-            get { return IncludeEventUser; }
-        }
-
-        private double ConsolidateTimeoutInMinutes
+        private double QueueIntervalMilliseconds
         {
             get { return flushTimer != null ? flushTimer.Interval : 0d; }
         }
@@ -535,13 +525,13 @@ namespace SyroNor.Core.Monitoring
         }
 
         /// <summary>
-        /// The event and the time it is reported with (Path2).
+        /// The event and the time it is reported with.
         /// </summary>
         private sealed class PathCapture
         {
             public EventCapture Capture;
 
-            public DateTime Path2;
+            public DateTime EventTime;
         }
 
         /// <summary>
@@ -567,7 +557,7 @@ namespace SyroNor.Core.Monitoring
 
                 if (queued.EventType != MonitoringEventTypes.Inactivity && queued.EventType != MonitoringEventTypes.Error)
                 {
-                    Args.User = owner.FindUser(queued.OriginatingFullPath, State.Path2);
+                    Args.User = owner.FindUser(queued.OriginatingFullPath, State.EventTime);
                 }
 
                 owner.RaiseMonitoringEvent(Args);

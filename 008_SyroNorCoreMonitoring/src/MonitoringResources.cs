@@ -36,9 +36,9 @@ namespace SyroNor.Core.Monitoring
         internal const string FileSystemMonitorToStringPath = " monitor of '";
         internal const string FileSystemMonitorToStringOptions = "' (";
         internal const string FileSystemMonitorToStringDueToInactiveness = "inactivity events, ";
-        internal const string FileSystemMonitorToStringPollDuringLockDetection = "snapshots, ";
-        internal const string FileSystemMonitorToStringPollToFindFile = "user detection, ";
-        internal const string FileSystemMonitorToStringConsolidateTimeout = "queue interval ms: ";
+        internal const string FileSystemMonitorToStringSnapshots = "snapshots, ";
+        internal const string FileSystemMonitorToStringUserDetection = "user detection, ";
+        internal const string FileSystemMonitorToStringQueueInterval = "queue interval ms: ";
         internal const string FileSystemMonitorToStringEventCount = ", events: ";
         internal const string FileSystemMonitorToStringNoCountAvailable = "none";
         internal const string FileSystemMonitorToStringEnd = ")";
