@@ -167,7 +167,7 @@ namespace SyroNor.DirectoryMonitor.Common
             // Imports the system plugins into systemPlugins, as Add does for each monitor's plugins.
             if (!disableMefWhenMultipleInstancesPresent)
             {
-                var dummy = AttributedModelServices.SatisfyImportsOnce(container, this);
+                AttributedModelServices.SatisfyImportsOnce(container, this);
             }
         }
 
@@ -335,7 +335,7 @@ namespace SyroNor.DirectoryMonitor.Common
                         {
                             // Add composes plugins first, so the plugin settings below load into
                             // imported plugins.
-                            FileSystemMonitor m = Add(monitor, monitoringEventHandler, pluginErrorHandler);
+                            Add(monitor, monitoringEventHandler, pluginErrorHandler);
 
                             foreach (var plugin in monitor.MonitorPlugins)
                             {
@@ -416,7 +416,7 @@ namespace SyroNor.DirectoryMonitor.Common
                     if (!string.IsNullOrEmpty(serialized))
                     {
                         // Creates the settings folder if it is missing; does nothing if it exists.
-                        DirectoryInfo dir = Directory.CreateDirectory(Path.GetDirectoryName(this.pathHelper.MonitoringSettingsFile));
+                        Directory.CreateDirectory(Path.GetDirectoryName(this.pathHelper.MonitoringSettingsFile));
                         File.WriteAllText(this.pathHelper.MonitoringSettingsFile, serialized);
                     }
                 }
@@ -471,7 +471,7 @@ namespace SyroNor.DirectoryMonitor.Common
                 if (container != null && !disableMefWhenMultipleInstancesPresent)
                 {
                     // just one: loads the destination plugins and anything you might want
-                    var dummy = AttributedModelServices.SatisfyImportsOnce(container, monitor);
+                    AttributedModelServices.SatisfyImportsOnce(container, monitor);
                 }
 
                 if (string.IsNullOrWhiteSpace(monitor.SnapshotFile))
@@ -490,7 +490,7 @@ namespace SyroNor.DirectoryMonitor.Common
                 // Any monitor with the same Id is removed and disposed first, so adding an
                 // existing Id replaces it. TryAdd still fails if another thread adds that Id
                 // between the two calls.
-                var dummy2 = Remove(monitor.Id, false);
+                Remove(monitor.Id, false);
 
                 if (!monitors.TryAdd(monitor.Id, monitor))
                 {
@@ -606,7 +606,7 @@ namespace SyroNor.DirectoryMonitor.Common
                 if (Monitors.Any(m => m.EventTypes.HasFlag(MonitoringEventTypes.Snapshot) && DnsHelper.IsLocalMachine(m.MachineName)))
                 {
                     Log.Info("Update USN-Journal for all monitors to enable snapshot usage: {0}", runMode);
-                    var status = ExternalProcessHelper.FSUtil(out result);
+                    ExternalProcessHelper.FSUtil(out result);
                     if (!string.IsNullOrEmpty(result))
                     {
                         Log.Info(result);

@@ -257,7 +257,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
             {
                 if (!System.IO.Directory.Exists(System.IO.Path.GetFileName(settingsdirectory)))
                 {
-                    System.IO.DirectoryInfo info = System.IO.Directory.CreateDirectory(settingsdirectory);
+                    System.IO.Directory.CreateDirectory(settingsdirectory);
                 }
                 System.IO.File.WriteAllText(Path.Combine(settingsdirectory, Settings.Default.GridLayoutFile), this.gridEvents.SaveSettings());
             }
@@ -457,10 +457,10 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
             // event, watched directory, time, path, file, size, old path, old file, user, process,
             // machine, IP address). The grid matches cells to columns by position, so adding,
             // removing or reordering a column means changing this sequence as well.
-            int colorIndex = row.Cells.Add(colorCell);
-            int eventIndex = row.Cells.Add(new TreeListCell(eventDetail.EventType.GetDescription()));
-            int directoryToWatchIndex = row.Cells.Add(new DirectoryCell(eventDetail.DirectoryPath, eventDetail.DirectoryPath));
-            int dateIndex = row.Cells.Add(new DateTimeCell(eventDetail.EventTime, Resources.OLE_GGGG_MM_DD_HH_MM_SS));
+            row.Cells.Add(colorCell);
+            row.Cells.Add(new TreeListCell(eventDetail.EventType.GetDescription()));
+            row.Cells.Add(new DirectoryCell(eventDetail.DirectoryPath, eventDetail.DirectoryPath));
+            row.Cells.Add(new DateTimeCell(eventDetail.EventTime, Resources.OLE_GGGG_MM_DD_HH_MM_SS));
 
             string path = string.Empty;
             try
@@ -497,9 +497,9 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
                 path = eventDetail.FullPath.Substring(0, eventDetail.FullPath.LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar;
             }
 
-            int directoryIndex = row.Cells.Add(new DirectoryCell(path, path));
-            int fileIndex = row.Cells.Add(new FileCell(eventDetail.FileName, path + eventDetail.FileName));
-            int sizeIndex = row.Cells.Add(new TreeListCell(eventDetail.FileSize));
+            row.Cells.Add(new DirectoryCell(path, path));
+            row.Cells.Add(new FileCell(eventDetail.FileName, path + eventDetail.FileName));
+            row.Cells.Add(new TreeListCell(eventDetail.FileSize));
 
             if (eventDetail.EventType == MonitoringEventTypes.FileRenamedEvent)
             {
@@ -531,7 +531,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
                     Log.Warn(argEx, Resources.GRIDVIEW_ERROR_CONVERTING_FILE_TO_DIRECTORYPATH_PLUGINHOST, eventDetail.OldFullPath);
                     oldPath = eventDetail.OldFullPath.Substring(0, eventDetail.OldFullPath.LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar;
                 }
-                int oldDirectoryIndex = row.Cells.Add(new DirectoryCell(oldPath, oldPath));
+                row.Cells.Add(new DirectoryCell(oldPath, oldPath));
                 row.Cells.Add(new FileCell(eventDetail.OldFileName, oldPath + eventDetail.OldFileName));
             }
             else
@@ -539,28 +539,28 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
                 // Events other than file renames still get two empty cells, so the user cells that
                 // follow stay under their own columns. Directory renames also take this branch and
                 // show no old path.
-                int oldDirectoryIndex = row.Cells.Add(new TreeListCell());
-                int oldFileIndex = row.Cells.Add(new TreeListCell());
+                row.Cells.Add(new TreeListCell());
+                row.Cells.Add(new TreeListCell());
             }
 
             if (eventDetail.User == null)
             {
                 // A missing user still adds four empty cells to keep every row the same width as
                 // the column list.
-                int userIndex = row.Cells.Add(new TreeListCell());
-                int userProcessIndex = row.Cells.Add(new TreeListCell());
-                int machineIndex = row.Cells.Add(new TreeListCell());
-                int ipAddIndex = row.Cells.Add(new TreeListCell());
+                row.Cells.Add(new TreeListCell());
+                row.Cells.Add(new TreeListCell());
+                row.Cells.Add(new TreeListCell());
+                row.Cells.Add(new TreeListCell());
             }
             else
             {
-                int userIndex = row.Cells.Add(new TreeListCell(eventDetail.User.UserName));
-                int userProcessIndex = row.Cells.Add(new TreeListCell(eventDetail.User.ProcessName));
-                int machineIndex = row.Cells.Add(new TreeListCell(eventDetail.User.MachineName));
-                int ipAddIndex = row.Cells.Add(new TreeListCell(eventDetail.User.IpAddress));
+                row.Cells.Add(new TreeListCell(eventDetail.User.UserName));
+                row.Cells.Add(new TreeListCell(eventDetail.User.ProcessName));
+                row.Cells.Add(new TreeListCell(eventDetail.User.MachineName));
+                row.Cells.Add(new TreeListCell(eventDetail.User.IpAddress));
             }
 
-            int rowIndex = this.gridEvents.Rows.Add(row);
+            this.gridEvents.Rows.Add(row);
         }
 
         /// <summary>Trims the grid log.</summary>
@@ -711,7 +711,7 @@ namespace SyroNor.DirectoryMonitor.Plugin.GridLog.UI
                 catch (IOException exception)
                 {
                     Log.Error(exception, Resources.GRIDVIEW_ERROR_EXCEL_FILE_NAME_ALREADY_EXISTS, exception.Message);
-                    DialogResult result = this.pluginHost.ShowMessage(true, exception.Message, Resources.ERROR, HostMessageType.SystemError);
+                    this.pluginHost.ShowMessage(true, exception.Message, Resources.ERROR, HostMessageType.SystemError);
                 }
             }
         }
