@@ -45,11 +45,13 @@ namespace SyroNor.DirectoryMonitor.Common
             // Any failure is logged and turned into null, so callers only need a null check.
             try
             {
+                string instanceServiceName = ServiceName + "$" + instanceName;
+
                 // A controller cached for another instance is dropped without disposing it, since a
                 // caller may still be using it.
                 if (_serviceController != null
                     && !_serviceController.ServiceName.Equals(
-                        ServiceName + "$" + instanceName,
+                        instanceServiceName,
                         StringComparison.OrdinalIgnoreCase))
                 {
                     _serviceController = null;
@@ -94,7 +96,7 @@ namespace SyroNor.DirectoryMonitor.Common
                             service
                                 => service.ServiceName
                                     .Equals(
-                                        ServiceName + "$" + instanceName,
+                                        instanceServiceName,
                                         StringComparison.OrdinalIgnoreCase));
                 }
 

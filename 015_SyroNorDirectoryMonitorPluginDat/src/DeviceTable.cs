@@ -26,11 +26,6 @@ namespace SyroNor.DirectoryMonitor.Plugin.Database
         {
             // Every string, null included, gets the same fixed value from the number table,
             // so strings that compare equal always hash alike.
-            if (xml1 != null)
-            {
-                return LineToken.FindConfig(1004);
-            }
-
             return LineToken.FindConfig(1004);
         }
 
