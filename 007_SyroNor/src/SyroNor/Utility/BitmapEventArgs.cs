@@ -89,15 +89,15 @@ namespace SyroNor.Utility
 
         public override void Write(byte[] buffer, int offset, int count)
         {
-            // The caller's buffer is inverted in place, so its contents stay altered after Write
-            // returns.
+            // An inverted copy is written, so the caller's buffer is left as it was.
+            byte[] inverted = new byte[count];
             for (int i = StreamLoader.ExtractActivator(11216); i < count; i += StreamLoader.ExtractActivator(11220))
             {
-                buffer[offset + i] = (byte)~buffer[offset + i];
+                inverted[i] = (byte)~buffer[offset + i];
             }
 
 
-            Line.ExtractActivator(innerStream, buffer, offset, count);
+            Line.ExtractActivator(innerStream, inverted, 0, count);
         }
     }
 }

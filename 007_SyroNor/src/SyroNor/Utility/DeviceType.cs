@@ -144,16 +144,15 @@ namespace SyroNor.Utility
 		public override void Write(byte[] buffer, int offset, int count)
 		{
 			// write out values
+			byte[] inverted = new byte[count];
 			for (int i = 0; i < count; i++)
 			{
-				// Inverts the caller's buffer in place before writing and does not restore it, so
-				// after Write returns the caller's array holds the inverted bytes. A buffer reused
-				// or rewritten after Write will be inverted again.
-				buffer[offset + i] = (byte)~buffer[offset + i];
+				// The inverted bytes go to a copy, so the caller's array is left as it was.
+				inverted[i] = (byte)~buffer[offset + i];
 			}
 
 			// Invoke underlying write
-			this.innerStream.Write(buffer, offset, count);
+			this.innerStream.Write(inverted, 0, count);
 		}
 	}
 }

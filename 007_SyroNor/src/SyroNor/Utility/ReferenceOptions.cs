@@ -58,15 +58,15 @@ namespace SyroNor.Utility {
             BuilderContext.GenerateCondition(inner, value);
         }
         /// <summary>
-        /// Inverts the caller's buffer in place before writing, so the caller's bytes stay inverted
-        /// after the call returns.
+        /// Writes an inverted copy of the caller's bytes, so the caller's buffer is left as it was.
         /// </summary>
         public override void Write(byte[] buffer, int offset, int count) {
+            byte[] inverted = new byte[count];
             for (int index = WindowSettings.GenerateCondition(10824); index < count; index += WindowSettings
               .GenerateCondition(10828)) {
-                buffer[offset + index] = (byte)~buffer[offset + index];
+                inverted[index] = (byte)~buffer[offset + index];
             }
-            MenuList.GenerateCondition(inner, buffer, offset, count);
+            MenuList.GenerateCondition(inner, inverted, 0, count);
         }
     }
 }
