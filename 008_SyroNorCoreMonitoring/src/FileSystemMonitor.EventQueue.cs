@@ -25,7 +25,7 @@ namespace SyroNor.Core.Monitoring
             // These holders are reused across loop iterations and are only valid right after each
             // TryPeek or TryDequeue.
             FileChangeEvent nextEvent = default(FileChangeEvent), skippedEvent = default(FileChangeEvent);
-            bool hasPendingChanges = false, renameDetected = false;
+            bool hasPendingChanges = false, renameDetected = false, hasSkippedEvent = false;
 
             // A faulted monitor returns without draining, so queued events stay in the queue.
             if (this.IsDisposed)
@@ -34,14 +34,20 @@ namespace SyroNor.Core.Monitoring
             }
 
             // Handle the event based on configuration
-            while (!eventQueue.IsEmpty)
+            while (!eventQueue.IsEmpty || hasSkippedEvent)
             {
                 var eventCapture = new EventCapture();
                 eventCapture.Owner = this;
 
+                // A create held back after a delete is handled before the next queued event.
                 // Dequeueing can fail if another consumer empties the queue first. The loop then
                 // checks IsEmpty again.
-                if (!eventQueue.TryDequeue(out eventCapture.QueuedEvent))
+                if (hasSkippedEvent)
+                {
+                    eventCapture.QueuedEvent = skippedEvent;
+                    hasSkippedEvent = false;
+                }
+                else if (!eventQueue.TryDequeue(out eventCapture.QueuedEvent))
                 {
                     continue;
                 }
@@ -106,10 +112,10 @@ namespace SyroNor.Core.Monitoring
                             }
                             else
                             {
-                                // No matching change follows, so the create goes back onto the
-                                // tail of the queue. It is then handled after any events that were
-                                // queued behind it, not right after the delete.
-                                eventQueue.Enqueue(skippedEvent);
+                                // No matching change follows, so the create is held back and
+                                // handled right after the delete, before the events queued
+                                // behind it.
+                                hasSkippedEvent = true;
                             }
                         }
                     }
