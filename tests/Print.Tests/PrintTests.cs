@@ -77,6 +77,10 @@ namespace SyroNor.Tests
                 using (var plugin = new PrintPluginExport())
                 {
                     Assert.True(plugin.PrintFile(document, string.Empty, true));
+
+                    // An extension key without a default value names no type, so no command is found.
+                    Registry.ClassesRoot.CreateSubKey(extension).DeleteValue(string.Empty);
+                    Assert.Throws<InvalidOperationException>(() => plugin.PrintFile(document, string.Empty, true));
                 }
 
                 Assert.Equal(document + "|", File.ReadAllText(printed));

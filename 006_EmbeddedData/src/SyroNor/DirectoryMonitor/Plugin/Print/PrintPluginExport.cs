@@ -259,7 +259,8 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
                     {
                         if (this.printFileQueue.TryDequeue(out file))
                         {
-                            bool success = this.PrintFile(file, this.printerName, true);
+                            // A file that can't be printed goes to the failure directory for a retry.
+                            bool success = this.PrintFile(file, this.printerName, false);
 
                             if (success)
                             {
@@ -544,7 +545,13 @@ namespace SyroNor.DirectoryMonitor.Plugin.Print
                     return string.Empty;
                 }
 
-                progId = rootKey.GetValue(string.Empty).ToString();
+                progId = rootKey.GetValue(string.Empty) as string;
+            }
+
+            // An extension key without a default value names no file type.
+            if (string.IsNullOrEmpty(progId))
+            {
+                return string.Empty;
             }
 
             using (RegistryKey typeKey = Registry.ClassesRoot.OpenSubKey("{0}\\CurVer".FormatWith(progId)))
