@@ -198,8 +198,7 @@ namespace SyroNor.Core.Monitoring
       }
 
       // This runs only after a successful setup. It reapplies the overwrite policy in the
-      // background on the log opened with logPath as the machine name and sourceName as the log
-      // name.
+      // background on the sourceName log of this machine.
       Task.Factory.StartNew(() =>
                             new KeyValuePair<string, string>(logPath, sourceName), cancellationToken
                                                                                  , TaskCreationOptions.
@@ -211,7 +210,7 @@ namespace SyroNor.Core.Monitoring
                           // AggregateException inside the continuation. Nothing here observes it.
                           var eventData = t.Result;
 
-                          using (var eventLog = new EventLog(eventData.Key, eventData.Value))
+                          using (var eventLog = new EventLog(eventData.Value))
                           {
                             if (eventLog.OverflowAction != OverflowAction.OverwriteAsNeeded)
                             {
