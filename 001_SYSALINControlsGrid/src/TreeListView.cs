@@ -3002,16 +3002,16 @@ namespace SYSALIN.Controls.Grid
         }
 
         /// <summary>
-        /// Walks from the end so indexes stay valid if removing a row also shrinks
-        /// SelectedElements.
+        /// Walks a copy from the end, because removing a row also takes the row and its cells out
+        /// of SelectedElements. A selected cell stands for its row.
         /// </summary>
         public void RemoveSelectedRows()
         {
-            TreeListElementCollection sel = this.SelectedElements;
+            TreeListElement[] sel = this.SelectedElements.ToArray();
 
-            for (int i = sel.Count - 1; i >= 0; i--)
+            for (int i = sel.Length - 1; i >= 0; i--)
             {
-                this.Remove(sel[i] as TreeListRow);
+                this.Remove(sel[i] as TreeListRow ?? ((TreeListCell)sel[i]).ParentRow);
             }
 
             this.Refresh();
@@ -6179,7 +6179,7 @@ namespace SYSALIN.Controls.Grid
                     {
                         // Each row uses the same format with its cell values. Only top-level rows
                         // are written, and filtered rows are included.
-                        textLine += ((string.IsNullOrEmpty(textLine) ? string.Empty : ",") + "\"" + row.Cells[visibleColumns[c].Index].Value.ToString() + "\"");
+                        textLine += ((string.IsNullOrEmpty(textLine) ? string.Empty : ",") + "\"" + Convert.ToString(row.Cells[visibleColumns[c].Index].Value) + "\"");
                     }
 
                     file.WriteLine(textLine);

@@ -156,11 +156,29 @@ namespace Grid.Tests
                 Assert.Equal(6, rows.Length);
                 XElement size = doc.Descendants(Ss + "Data").First(d => d.Value == "20");
                 Assert.Equal("Number", (string)size.Attribute(Ss + "Type"));
+
+                // The CSV export writes an empty cell as an empty quoted value.
+                grid.ExportToCSV(file);
+                Assert.StartsWith("\"c.txt\",\"Text\",\"\",", File.ReadAllLines(file)[4]);
             }
             finally
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void RemovingSelectedRowsInCellSelectionRemovesTheRowsOfTheSelectedCells()
+        {
+            TreeListView grid = CreateGrid();
+            grid.SelectionType = SelectionType.Cell;
+            SelectionUtil.SelectElement(grid.Rows[0].Cells[0], true, false);
+            SelectionUtil.SelectElement(grid.Rows[0].Cells[1], true, false);
+            SelectionUtil.SelectElement(grid.Rows[2].Cells[3], true, false);
+
+            grid.RemoveSelectedRows();
+
+            Assert.Equal(new[] { "a.png", "d.bin" }, Names(grid.Rows));
         }
 
         private sealed class CountSummarizer : SummarizerBase
