@@ -1,6 +1,5 @@
 #region Using Directives
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
@@ -200,7 +199,7 @@ namespace SyroNor.Core.Monitoring
       // This runs only after a successful setup. It reapplies the overwrite policy in the
       // background on the sourceName log of this machine.
       Task.Factory.StartNew(() =>
-                            new KeyValuePair<string, string>(logPath, sourceName), cancellationToken
+                            sourceName, cancellationToken
                                                                                  , TaskCreationOptions.
                                                                                      AttachedToParent
                                                                                  , TaskScheduler.Current)
@@ -208,14 +207,14 @@ namespace SyroNor.Core.Monitoring
                         {
                           // Result rethrows an exception from the first task as an
                           // AggregateException inside the continuation. Nothing here observes it.
-                          var eventData = t.Result;
+                          var logName = t.Result;
 
-                          using (var eventLog = new EventLog(eventData.Value))
+                          using (var eventLog = new EventLog(logName))
                           {
                             if (eventLog.OverflowAction != OverflowAction.OverwriteAsNeeded)
                             {
                               eventLog.ModifyOverflowPolicy(OverflowAction.OverwriteAsNeeded, 0);
-                              Log.Instance.Info("Changed the overflow policy for the [{0}] event log to overwrite as needed.", eventData.Value);
+                              Log.Instance.Info("Changed the overflow policy for the [{0}] event log to overwrite as needed.", logName);
                             }
                           }
                         }, TaskContinuationOptions.LongRunning);

@@ -79,7 +79,11 @@ namespace SyroNor.Tests
                     Assert.True(plugin.PrintFile(document, string.Empty, true));
 
                     // An extension key without a default value names no type, so no command is found.
-                    Registry.ClassesRoot.CreateSubKey(extension).DeleteValue(string.Empty);
+                    using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(extension))
+                    {
+                        key.DeleteValue(string.Empty);
+                    }
+
                     Assert.Throws<InvalidOperationException>(() => plugin.PrintFile(document, string.Empty, true));
                 }
 
